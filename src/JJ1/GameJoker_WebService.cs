@@ -1,0 +1,189 @@
+using Galnevio;
+using GameUtils;
+using LitJson;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using bb = Galnevio.GameController;
+
+namespace JJ1
+{
+    public partial class GameJoker : MonoBehaviour, GameCentre
+    {
+        public void LoadHistory(PrintType printType)
+        {
+            DateTime tOrigin = new DateTime(1970, 1, 1);
+            DateTime todayDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+            TimeSpan diffBetween = todayDate - tOrigin;
+
+            string date_milliSecond = diffBetween.TotalMilliseconds.ToString("####");
+
+            string gameType = "JJ1";
+            switch((int)UIManager.Instance.gameType)
+            {
+                case (int)GameType.GameJJ2:
+                    gameType = "JJ2";
+                    break;
+                 case (int)GameType.GameJJ3:
+                    gameType = "JJ3";
+                    break;
+            }
+            string url = "http://203.0.113.25:9097/results/printerGameResultREST/printerGameResultREST/index?username=" + Galnevio.GameController.Instance.userName + "&game="+ gameType + "&gametype=2&fromDate=" + date_milliSecond + "&toDate=" + date_milliSecond+ "&time="+ System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
+            Debug.Log(url);
+            StartCoroutine(LoadData(url, printType));
+        }
+
+        private string jsonData(WWW url)
+        {
+            if (url.isDone)
+            {
+                return url.text;
+            }
+            return "not loaded";
+        }
+
+        private IEnumerator LoadData(string url, PrintType printType)
+        {
+            string data = string.Empty;
+
+            WWW www = new WWW(url);
+
+            while (!www.isDone)
+            {
+                yield return null;
+            }
+
+            data = jsonData(www);
+            JsonData item = JsonMapper.ToObject(data);
+            JsonData o2 = item["data"];
+            Galnevio.GameController.Instance.gameHistory.Clear();
+            for (int i = 0; i < o2.Count; i++)
+            {
+                int tId = (int)o2[i]["ticketId"];
+                int pCs = (int)o2[i]["playedChips"];
+                int wCs = (int)(double)o2[i]["winChips"];
+                bool claimedd = (bool)o2[i]["claimed"];
+                int gameIdd = (int)o2[i]["gameId"];
+                double comm = (double)o2[i]["stokezPoints"];
+                string LN = (string)o2[i]["luckyNo"];
+                int PSV = (int)o2[i]["bonusSpinVal"];
+                string drawTime = bb.Instance.nextSpinHis;
+                string ticketTime = (string)o2[i]["ticketTime"];
+                bool canceled = (bool)o2[i]["cancelled"];
+                bool hasBonus = (bool)o2[i]["bonusSpin"];
+
+                int sPoint = (int)(double)o2[i]["startChips"];
+                int ePoint = (int)(double)o2[i]["endChips"];
+                List<Bets> n = new List<Bets>();
+                List<Bets> n1 = new List<Bets>();
+                List<Bets> n2 = new List<Bets>();
+                List<GroupBets> grpBet = new List<GroupBets>();
+
+                string gameId = gameIdd.ToString();
+                int midIndex = gameId.Length / 2;
+                string subGameId1 = gameId.Substring(0, midIndex);
+                string subGameId2 = gameId.Substring(midIndex, gameId.Length - midIndex);
+                gameId = subGameId1 + "JJ" + subGameId2;
+
+                for (int r = 0; r < o2[i]["bets"].Count; r++)
+                {
+                    string seatN = (string)o2[i]["bets"][r]["seatNo"];
+                    int bChip = (int)o2[i]["bets"][r]["chips"];
+                    Debug.Log(o2[i]["bets"][r]);
+                    double Pri = (double)o2[i]["bets"][r]["prize"];
+                    Bets b = new Bets(seatN, bChip, Pri);
+                    if (seatN.Length == 1)
+                    {
+                        n.Add(b);
+                    }
+                    else if (seatN.Length == 2)
+                    {
+                        n1.Add(b);
+                    }
+                    else if (seatN.Length == 3)
+                    {
+                        n2.Add(b);
+                    }
+                }
+                n.Sort((Bets x, Bets y) =>
+                {
+                    return x.seatNo.CompareTo(y.seatNo);
+                });
+                n1.Sort((Bets x, Bets y) =>
+                {
+                    return x.seatNo.CompareTo(y.seatNo);
+                });
+                n2.Sort((Bets x, Bets y) =>
+                {
+                    return x.seatNo.CompareTo(y.seatNo);
+                });
+
+
+                for (int r = 0; r < o2[i]["groupBets"].Count; r++)
+                {
+                    string gId = (string)o2[i]["groupBets"][r]["group"];
+                    string seat = (string)o2[i]["groupBets"][r]["seatNo"];
+                    int bChip = (int)o2[i]["groupBets"][r]["chips"];
+                    double Pri = (double)o2[i]["groupBets"][r]["prize"];
+                    GroupBets grp = new GroupBets(gId, seat, bChip, Pri);
+                    grpBet.Add(grp);
+                }
+
+                GameHistory gh = new GameHistory(gameId, pCs, wCs, claimedd, tId, n, n1, n2, LN, PSV, drawTime,ticketTime, canceled, comm, grpBet, hasBonus);
+                bb.Instance.gameHistory.Add(gh);
+            }
+            if (UIManager.Instance.printTicket)
+            {
+                if (printType == PrintType.BETSAVED)
+                {
+                    foreach(GameHistory gh in bb.Instance.gameHistory)
+                    {
+                        if(gh.ticketId.ToString() == Galnevio.GameController.Instance.ticketID)
+                        {
+                            UIManager.Instance.printJob.CreateData(gh, printType,0);
+                        }
+                    }
+                    yield break;
+                }
+                else if (printType == PrintType.AUTO_CLAIM)
+                {
+                    PrintTickets(printType);
+                    yield break;
+                }
+                else if (printType == PrintType.ALL_CLAIM)
+                {
+                    PrintAllTickets(printType);
+                }
+            }
+        }
+
+        void PrintTickets(PrintType printType)
+        {
+            int n = 0;
+            foreach (GameUtils.GameHistory his in bb.Instance.gameHistory)
+            {
+                if (his.gameId == bb.Instance.spinID)
+                {
+                    UIManager.Instance.printJob.CreateData(his, printType, n);
+                    n++;
+                }
+            }
+        }
+
+        void PrintAllTickets(PrintType printType)
+        {
+            for (int ab = 0; ab < bb.Instance.allClaimTickets.Count; ab++)
+            {
+                foreach (GameHistory his in bb.Instance.gameHistory)
+                {
+                    if (his.ticketId == bb.Instance.allClaimTickets[ab])
+                    {
+                        UIManager.Instance.printJob.CreateData(his, printType, ab);
+                    }
+                }
+            }
+        }
+    }
+}
