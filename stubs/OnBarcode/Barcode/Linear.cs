@@ -47,7 +47,9 @@ namespace OnBarcode.Barcode
             hints[EncodeHintType.MARGIN] = 0;
             ZXing.Common.BitMatrix modules = new Code128Writer().encode(Data, BarcodeFormat.CODE_128, 1, 1, hints);
 
-            int barsWidth = (int)Math.Ceiling(modules.Width * X);
+            // A bar is a whole number of pixels wide, or the bars come out uneven and don't scan.
+            float x = (float)Math.Max(1, Math.Ceiling(X));
+            int barsWidth = (int)Math.Ceiling(modules.Width * x);
             int barsHeight = (int)Math.Ceiling(Y);
             using (Font font = new Font(FontFamily.GenericSansSerif, 10f, GraphicsUnit.Pixel))
             {
@@ -67,8 +69,8 @@ namespace OnBarcode.Barcode
                         {
                             if (modules[i, 0])
                             {
-                                int left = (int)Math.Round(LeftMargin + i * X);
-                                int right = (int)Math.Round(LeftMargin + (i + 1) * X);
+                                int left = (int)Math.Round(LeftMargin + i * x);
+                                int right = (int)Math.Round(LeftMargin + (i + 1) * x);
                                 g.FillRectangle(Brushes.Black, left, TopMargin, Math.Max(1, right - left), barsHeight);
                             }
                         }

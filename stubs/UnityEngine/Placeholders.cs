@@ -1,0 +1,152 @@
+// Part of the Unity stand-in: the scene loader with no scenes (blank placeholders for unset serialized fields and failed lookups).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        // One length for every placeholder array: the code indexes such arrays up to 99 (seats 00-99).
+        internal const int ArrayLength = 100;
+        // A component type may appear this often in the chain of placeholders being filled.
+        private const int MaxSameType = 2;
+        private const int MaxDepth = 6;
+        private static readonly List<Type> filling = new List<Type>();
+
+        internal static GameObject Make(string name, Transform parent)
+        {
+            GameObject go = new GameObject(name);
+            go.isPlaceholder = true;
+            if (parent != null) Engine.SetParent(go.transform, parent, false);
+            return go;
+        }
+
+        internal static GameObject MakeRoot(string name)
+        {
+            return Make(name, null);
+        }
+
+        internal static Transform ChildAt(Transform t, int index)
+        {
+            if (index < 0) throw new ArgumentOutOfRangeException("index", "Transform child out of bounds");
+            while (t.children.Count <= index) Make("GameObject", t);
+            return t.children[index];
+        }
+
+        internal static Transform FindChild(Transform t, string path)
+        {
+            Transform cur = t;
+            foreach (string part in path.Split('/'))
+            {
+                Transform next = null;
+                foreach (Transform child in cur.children)
+                {
+                    if (!child.destroyed && child.owner.name == part)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                cur = next ?? Make(part, cur).transform;
+            }
+            return cur;
+        }
+
+        internal static GameObject MakePath(string[] parts)
+        {
+            GameObject cur = null;
+            foreach (GameObject go in Engine.ActiveObjects())
+            {
+                if (go.name == parts[0])
+                {
+                    cur = go;
+                    break;
+                }
+            }
+            if (cur == null) cur = MakeRoot(parts[0]);
+            for (int i = 1; i < parts.Length; i++)
+            {
+                GameObject next = null;
+                foreach (Transform child in cur.transform.children)
+                {
+                    if (!child.destroyed && child.owner.activeFlag && child.owner.name == parts[i])
+                    {
+                        next = child.owner;
+                        break;
+                    }
+                }
+                cur = next ?? Make(parts[i], cur.transform);
+            }
+            return cur;
+        }
+
+        internal static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral) return false;
+            if (f.IsPublic) return !f.IsNotSerialized;
+            return f.IsDefined(typeof(SerializeField), false);
+        }
+
+        internal static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (IsSerialized(f)) yield return f;
+                }
+            }
+        }
+
+        internal static void Fill(Component c)
+        {
+            Type type = c.GetType();
+            if (type.Assembly == typeof(Object).Assembly) return;
+            if (filling.Count >= MaxDepth || filling.FindAll(t => t == type).Count >= MaxSameType) return;
+            filling.Add(type);
+            try
+            {
+                foreach (FieldInfo f in SerializedFields(type))
+                {
+                    if (f.GetValue(c) != null) continue;
+                    Type ft = f.FieldType;
+                    if (typeof(Object).IsAssignableFrom(ft))
+                    {
+                        f.SetValue(c, MakeValue(ft, f.Name, c.transform));
+                    }
+                    else if (ft.IsArray && ft.GetArrayRank() == 1 && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+                    {
+                        Type et = ft.GetElementType();
+                        Array arr = Array.CreateInstance(et, ArrayLength);
+                        for (int i = 0; i < ArrayLength; i++)
+                        {
+                            arr.SetValue(MakeValue(et, f.Name + i, c.transform), i);
+                        }
+                        f.SetValue(c, arr);
+                    }
+                }
+            }
+            finally
+            {
+                filling.RemoveAt(filling.Count - 1);
+            }
+        }
+
+        private static Object MakeValue(Type ft, string name, Transform parent)
+        {
+            if (ft == typeof(Sprite) || ft == typeof(Texture2D) || ft == typeof(Texture) || ft == typeof(AudioClip))
+            {
+                Object asset = (Object)Activator.CreateInstance(ft, true);
+                asset.name = name;
+                return asset;
+            }
+            if (ft == typeof(GameObject)) return Make(name, parent);
+            if (!typeof(Component).IsAssignableFrom(ft)) return null;
+            GameObject go = Make(name, parent);
+            if (typeof(Transform).IsAssignableFrom(ft)) return go.transform;
+            if (!Engine.CanAdd(ft)) return null;
+            return Engine.AddComponent(go, ft);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Part of the Unity stand-in: how a scene is loaded.
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+}

@@ -1,0 +1,76 @@
+// Part of the Unity stand-in: scenes registered by the start; loading one makes a root carrying its game component.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        private static readonly Dictionary<string, Type> registered = new Dictionary<string, Type>();
+        private static readonly Dictionary<string, List<GameObject>> loaded = new Dictionary<string, List<GameObject>>();
+
+        public static void RegisterScene(string sceneName, Type gameComponent)
+        {
+            registered[sceneName] = gameComponent;
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            Type component;
+            if (!registered.TryGetValue(sceneName, out component))
+            {
+                Debug.Log("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
+                return null;
+            }
+            List<GameObject> roots;
+            if (!loaded.TryGetValue(sceneName, out roots))
+            {
+                roots = new List<GameObject>();
+                loaded[sceneName] = roots;
+            }
+            GameObject root = new GameObject(sceneName);
+            roots.Add(root);
+            if (component != null) root.AddComponent(component);
+            return new AsyncOperation();
+        }
+
+        public static Scene GetSceneByName(string name)
+        {
+            return new Scene(name);
+        }
+
+        public static AsyncOperation UnloadSceneAsync(Scene scene)
+        {
+            if (scene.name == null || !loaded.ContainsKey(scene.name)) return null;
+            foreach (GameObject root in RootsOf(scene.name)) Object.Destroy(root);
+            loaded.Remove(scene.name);
+            return new AsyncOperation();
+        }
+
+        internal static bool IsLoaded(string sceneName)
+        {
+            return loaded.ContainsKey(sceneName);
+        }
+
+        internal static GameObject[] RootsOf(string sceneName)
+        {
+            // The scene's roots are the objects it made that are still alive and still at the root.
+            List<GameObject> result = new List<GameObject>();
+            List<GameObject> roots;
+            if (sceneName != null && loaded.TryGetValue(sceneName, out roots))
+            {
+                foreach (GameObject root in roots)
+                {
+                    if (root && root.transform.parent == null) result.Add(root);
+                }
+            }
+            return result.ToArray();
+        }
+
+        internal static void Clear()
+        {
+            registered.Clear();
+            loaded.Clear();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+// Part of the Unity stand-in: a UI image (sprite and fill amount kept as state).
+namespace UnityEngine.UI
+{
+    public class Image : MaskableGraphic
+    {
+        [SerializeField]
+        private Sprite m_Sprite;
+        [SerializeField]
+        private float m_FillAmount = 1f;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+    }
+}

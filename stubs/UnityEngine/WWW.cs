@@ -1,0 +1,71 @@
+// Part of the Unity stand-in: the legacy WWW class as a real HTTP GET on a background thread.
+using System;
+using System.Net.Http;
+using System.Threading;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction
+    {
+        private static readonly HttpClient client = new HttpClient();
+        private readonly string address;
+        private volatile bool done;
+        private string body = "";
+        private string failure;
+
+        public WWW(string url)
+        {
+            address = url;
+            Thread worker = new Thread(Fetch);
+            worker.IsBackground = true;
+            worker.Start();
+        }
+
+        private void Fetch()
+        {
+            try
+            {
+                using (HttpResponseMessage response = client.GetAsync(address).Result)
+                {
+                    body = response.Content.ReadAsStringAsync().Result;
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Exception inner = e is AggregateException && e.InnerException != null ? e.InnerException : e;
+                failure = inner.Message;
+                body = "";
+            }
+            done = true;
+        }
+
+        public string url
+        {
+            get { return address; }
+        }
+
+        public bool isDone
+        {
+            get { return done; }
+        }
+
+        public string text
+        {
+            get { return done ? body : ""; }
+        }
+
+        public string error
+        {
+            get { return done ? failure : null; }
+        }
+
+        public override bool keepWaiting
+        {
+            get { return !done; }
+        }
+    }
+}
