@@ -123,7 +123,7 @@ public class InfoPanel : MonoBehaviour
 
 		public void ChangeReportPage (bool increase)
 		{
-				string url = "http://203.0.113.10:9097/valdario/printerGameResultREST/";
+				string url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/";
 				DateTime time = new DateTime (1970, 1, 1); // adding the initiali date and 0 for the meille seconds
 				DateTime currentTime = new DateTime (DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day); // adding latest selected time and converting that to int
 				TimeSpan ovarallTime = currentTime - time; // getting the final time for converting it into milesecond
@@ -421,7 +421,7 @@ public class InfoPanel : MonoBehaviour
 				switch (UIManager.Instance.gameType) {
 				case GameUtils.GameType.TC1:
 						gameHistoryloadingPanel.SetActive (true);
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=TC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=TC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						Debug.Log (url);
 						WWW www = new WWW (url);
 						StartCoroutine (loadData (www));
@@ -435,7 +435,7 @@ public class InfoPanel : MonoBehaviour
 
 				case GameUtils.GameType.TC2:
 						gameHistoryloadingPanel.SetActive (true);
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=TC2&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=TC2&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						Debug.Log (url);
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
@@ -456,7 +456,7 @@ public class InfoPanel : MonoBehaviour
 						AudioManager.Instance.PlayMusic (Music.CHIPS);
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=STW1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=STW1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
@@ -468,7 +468,7 @@ public class InfoPanel : MonoBehaviour
 						reportBtn.GetComponent<Image> ().sprite = normalSprite;
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=DC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=DC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						Debug.Log (url);
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
@@ -483,7 +483,7 @@ public class InfoPanel : MonoBehaviour
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
 
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						Debug.Log (url);
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
@@ -498,7 +498,7 @@ public class InfoPanel : MonoBehaviour
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
 
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ2&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ2&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						Debug.Log (url);
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
@@ -510,7 +510,7 @@ public class InfoPanel : MonoBehaviour
 						AudioManager.Instance.PlayMusic (Music.CHIPS);
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ3&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ3&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						Debug.Log (url);
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
@@ -525,7 +525,7 @@ public class InfoPanel : MonoBehaviour
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
 
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=SC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=SC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
@@ -539,7 +539,7 @@ public class InfoPanel : MonoBehaviour
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
 
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=FC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=FC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
@@ -554,7 +554,7 @@ public class InfoPanel : MonoBehaviour
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
 
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=RT1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=RT1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
@@ -569,7 +569,7 @@ public class InfoPanel : MonoBehaviour
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
 
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=ABC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=ABC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
@@ -584,7 +584,7 @@ public class InfoPanel : MonoBehaviour
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
 
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=TFC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=TFC1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
@@ -599,7 +599,7 @@ public class InfoPanel : MonoBehaviour
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
 
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=HR1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=HR1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
@@ -614,7 +614,7 @@ public class InfoPanel : MonoBehaviour
 						gameObject.SetActive (true);
 						TabsActivate (false, false, true, false, false);
 
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=AB1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=AB1&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + currentTimeC + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 
@@ -643,7 +643,7 @@ public class InfoPanel : MonoBehaviour
 				switch (UIManager.Instance.gameType) {
 				case GameUtils.GameType.TC1:
 						gameHistoryloadingPanel.SetActive (true);
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=TC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=TC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						Debug.Log (url);
 						WWW www = new WWW (url);
 						StartCoroutine (loadData (www));
@@ -651,7 +651,7 @@ public class InfoPanel : MonoBehaviour
 
 				case GameUtils.GameType.TC2:
 						gameHistoryloadingPanel.SetActive (true);
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=TC2" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=TC2" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						Debug.Log (url);
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
@@ -659,13 +659,13 @@ public class InfoPanel : MonoBehaviour
 
 				case GameUtils.GameType.GameS2W:
 				case GameUtils.GameType.GameS2W2:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=STW1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=STW1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.DOUBLE_CHANCE:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=DC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=DC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						Debug.Log (url);
 
 						www = new WWW (url);
@@ -673,64 +673,64 @@ public class InfoPanel : MonoBehaviour
 						break;
 
 				case GameUtils.GameType.GameJJ1:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						Debug.Log (url);
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.GameJJ2:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ2" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ2" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						Debug.Log (url);
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.GameJJ3:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ3" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=JJ3" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						Debug.Log (url);
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.Game16C:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=SC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=SC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.Game52C:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=FC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=FC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.RT1:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=RT1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=RT1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.ABC1:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=ABC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=ABC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.TFC1:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=TFC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=TFC1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.HR1:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=HR1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=HR1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
 
 				case GameUtils.GameType.DC_AB1:
-						url = "http://203.0.113.10:9097/valdario/printerGameResultREST/index?username=" + username + "&game=AB1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/index?username=" + username + "&game=AB1" + "&fromDate=" + selectedTimeFrom + "&toDate=" + selectedTimeTo + "&time=" + selectedTime + "offset=" + currentOffset;
 						www = new WWW (url);
 						StartCoroutine (loadData (www));
 						break;
@@ -779,38 +779,38 @@ public class InfoPanel : MonoBehaviour
 
 				switch (UIManager.Instance.gameType) {
 				case GameUtils.GameType.TC1:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=TC1" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=TC1" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.TC2:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=TC2" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=TC2" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.GameS2W:
 				case GameUtils.GameType.GameS2W2:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.DOUBLE_CHANCE:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=DC1" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=DC1" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.GameJJ1:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ1" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ1" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.GameJJ2:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ2" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ2" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.GameJJ3:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ3" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ3" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.Game16C:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=SC1" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=SC1" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.TFC1:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=TFC1" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=TFC1" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.Game52C:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=FC1" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=FC1" + "&time=" + timeObject;
 						break;
 				case GameUtils.GameType.RT1:
-						url = "http://203.0.113.10:9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&time=" + timeObject;
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&time=" + timeObject;
 						break;
 				}
 

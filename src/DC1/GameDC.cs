@@ -2540,7 +2540,7 @@ namespace DC1
             var secondsSinceEpoch = t.TotalMilliseconds.ToString("####");
             string dateTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
             string URL = string.Concat(new string[] {
-                            "http://203.0.113.10:9097/lotteryhost/printerGameResultREST/printerGameResultREST/index",
+                            "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/lotteryhost/printerGameResultREST/printerGameResultREST/index",
                             "?username=",
                             GameController.Instance.userName,
                             "&game=DC1&gametype=2&fromDate=" + secondsSinceEpoch + "&toDate=" + secondsSinceEpoch + "&time=" +dateTime

@@ -8,7 +8,6 @@ using Sfs2X.Entities.Data;
 using Sfs2X.Entities;
 using System.Globalization;
 using LitJson;
-using AppConstants;
 using GameUtils;
 using Galnevio;
 
@@ -2229,7 +2228,7 @@ namespace FC1
 			System.TimeSpan joinUnixTime = UIToday.Subtract(epochStart);
 			String unixTime = joinUnixTime.TotalMilliseconds.ToString("####");
 			string localDateTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-			string url = "http://203.0.113.10:9097/ticketsvc/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=FC1&gametype=2&fromDate=" + unixTime + "&toDate=" + unixTime + "&time=" + localDateTime;
+			string url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/ticketsvc/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=FC1&gametype=2&fromDate=" + unixTime + "&toDate=" + unixTime + "&time=" + localDateTime;
 			Debug.Log(url);
 			StartCoroutine(LoadData(url, printType));
 		}

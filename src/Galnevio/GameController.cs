@@ -54,8 +54,8 @@ namespace Galnevio
 
         #region Web service address
 
-        public const string baseURL = "http://203.0.113.10:9097/gameserver/printerGameResultREST/";
-        public const string baseURLResult = "http://203.0.113.10:9097/gameserver/";
+        public static readonly string baseURL = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/gameserver/printerGameResultREST/";
+        public static readonly string baseURLResult = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/gameserver/";
 
         #endregion
 

@@ -30,7 +30,7 @@ namespace JJ1
                     gameType = "JJ3";
                     break;
             }
-            string url = "http://203.0.113.25:9097/results/printerGameResultREST/printerGameResultREST/index?username=" + Galnevio.GameController.Instance.userName + "&game="+ gameType + "&gametype=2&fromDate=" + date_milliSecond + "&toDate=" + date_milliSecond+ "&time="+ System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
+            string url = "http://" + Galnevio.SFSConnect.Host("203.0.113.25") + ":9097/results/printerGameResultREST/printerGameResultREST/index?username=" + Galnevio.GameController.Instance.userName + "&game="+ gameType + "&gametype=2&fromDate=" + date_milliSecond + "&toDate=" + date_milliSecond+ "&time="+ System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
             Debug.Log(url);
             StartCoroutine(LoadData(url, printType));
         }
@@ -162,7 +162,7 @@ namespace JJ1
         void PrintTickets(PrintType printType)
         {
             int n = 0;
-            foreach (GameUtils.GameHistory his in bb.Instance.gameHistory)
+            foreach (GameHistory his in bb.Instance.gameHistory)
             {
                 if (his.gameId == bb.Instance.spinID)
                 {

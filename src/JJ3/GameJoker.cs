@@ -2915,7 +2915,7 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         string endDate = timeSpan1.TotalMilliseconds.ToString("####");
         string endDate2 = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
 
-        string getURL = "http://203.0.113.10:9097/gameserver/printerGameResultREST/printerGameResultREST/index?username=" +
+        string getURL = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/gameserver/printerGameResultREST/printerGameResultREST/index?username=" +
             Galnevio.GameController.Instance.userName + "&game=" + gameID + "&gametype=2&fromDate="
             + endDate + "&toDate=" + endDate + "&"
             + "time=" + endDate2;
@@ -2951,9 +2951,9 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
 
         data = jsonData(wwwImgUrl);
 
-        JsonData jsonData = LitJson.JsonMapper.ToObject(data);
+        JsonData jsonD = LitJson.JsonMapper.ToObject(data);
 
-        JsonData jsonArray = jsonData["data"];
+        JsonData jsonArray = jsonD["data"];
 
         Galnevio.GameController.Instance.gameHistory.Clear();
 

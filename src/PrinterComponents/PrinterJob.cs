@@ -883,7 +883,7 @@ namespace PrinterComponents {
         /// which header and body lines go on the ticket; index is passed on to CreateFile
         /// unchanged.
         /// </summary>
-        public void CreateData(GameHistory gameHistory, PrintType pType, int index) {
+        public void CreateData(GameHistory gameHistory, PrintType pType, int index = 0) {
 
             Debug.Log("creating print data");
             string header = string.Empty;

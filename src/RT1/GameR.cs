@@ -2369,7 +2369,7 @@ namespace RT1
 
             string ticketDrawTime = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
 
-            string url = "http://203.0.113.10:9097/valdario/printerGameResultREST/printerGameResultREST/index?username=" + Galnevio.GameController.Instance.userName + "&game=RT1&gametype=2&fromDate=" + milisec + "&toDate=" + milisec + "&time=" + ticketDrawTime;
+            string url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/printerGameResultREST/printerGameResultREST/index?username=" + Galnevio.GameController.Instance.userName + "&game=RT1&gametype=2&fromDate=" + milisec + "&toDate=" + milisec + "&time=" + ticketDrawTime;
             Debug.Log(url);
             StartCoroutine(LoadData(url, printType));
         }

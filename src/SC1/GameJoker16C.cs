@@ -2538,7 +2538,7 @@ namespace SC1
             TimeSpan varTime = (datetime - start);
             string providedTimeEpoch = varTime.TotalMilliseconds.ToString("####");
             string timeDate = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-            string fullUrl = "http://203.0.113.10:9097/lotteryservice/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&gametype=2&fromDate=" + providedTimeEpoch + "&toDate=" + providedTimeEpoch + "&time=" + timeDate;
+            string fullUrl = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/lotteryservice/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&gametype=2&fromDate=" + providedTimeEpoch + "&toDate=" + providedTimeEpoch + "&time=" + timeDate;
             Debug.Log(fullUrl);
             StartCoroutine(LoadData(fullUrl, printType));
         }

@@ -2490,7 +2490,7 @@ namespace STW1
             TimeSpan span = today - epoch;
             string date = span.TotalMilliseconds.ToString("####");
             string time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-            string url = "http://203.0.113.10:9097/ticketservice/printerGameResultREST/printerGameResultREST/index?username=" + Galnevio.GameController.Instance.userName + "&game=STW1&gametype=2&fromDate=" + date + "&toDate=" + date + "&time=" + time;
+            string url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/ticketservice/printerGameResultREST/printerGameResultREST/index?username=" + Galnevio.GameController.Instance.userName + "&game=STW1&gametype=2&fromDate=" + date + "&toDate=" + date + "&time=" + time;
             Debug.Log(url);
             StartCoroutine(LoadData(url, printType));
         }

@@ -2639,7 +2639,7 @@ namespace STW2
             TimeSpan t_span = currentTime - epochStart;
             string ms = t_span.TotalMilliseconds.ToString("####");
             string time = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
-            string url = "http://203.0.113.10:9097/example/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW2&gametype=2&fromDate=" + ms + "&toDate=" + ms + "&time=" + time;
+            string url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/example/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW2&gametype=2&fromDate=" + ms + "&toDate=" + ms + "&time=" + time;
             Debug.Log(url);
             StartCoroutine(LoadData(url, printType));
         }

@@ -18,7 +18,7 @@ namespace TC1
     /// for single seats, `groupBetDict` for group keys), mirrors `balance` and `inPlay` on screen,
     /// and reacts to server responses through the GameCentre members.
     /// </summary>
-    public class Game : MonoBehaviour, GameCentre
+    public class GameModelTC : MonoBehaviour, GameCentre
     {
         [HideInInspector]
         public int curChip { get; set; }
@@ -3035,7 +3035,7 @@ namespace TC1
             {
                 gameName = "TC2";
             }
-            string url = "http://203.0.113.10:9097/drawservice/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=" + gameName + "&gametype=2&fromDate=" + s + "&toDate=" + s + "&time=" + formattedDateTimeForAPI;
+            string url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/drawservice/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=" + gameName + "&gametype=2&fromDate=" + s + "&toDate=" + s + "&time=" + formattedDateTimeForAPI;
             Debug.Log(url);
             StartCoroutine(LoadData(url, printType));
         }

@@ -1,0 +1,13 @@
+// Stand-in for the DC1 chip selector (BetChipDC): a HoverButton that also makes its chip the stake of DC1's game and moves the game's chip highlight onto it.
+namespace DC1
+{
+    public class BetChipDC : HoverButton
+    {
+        protected override void TellGame(int chip)
+        {
+            GameDC game = FindObjectOfType<GameDC>();
+            game.curChip = chip;
+            game.chipHighLight.transform.position = transform.position;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+// Stand-in for the 52-card seat button (Button52C): the seat button of TC1.UISetup, listed in
+// Game52C.clearbtn52c. valueTxt and suiteImg show the card; the chip shows the stake.
+using UnityEngine.UI;
+
+namespace FC1
+{
+    public class Button52C : TC1.UISetup
+    {
+        public Image suiteImg;
+        public Text valueTxt;
+
+        protected override void Register(bool add)
+        {
+            if (add)
+            {
+                Game52C.clearbtn52c.Add(this);
+            }
+            else
+            {
+                Game52C.clearbtn52c.Remove(this);
+            }
+        }
+
+        /// <summary>
+        /// The game hides the chip of an empty seat, so a cleared seat hides it again.
+        /// </summary>
+        protected override void ShowAmount(int chip)
+        {
+            base.ShowAmount(chip);
+            valueChipG.SetActive(chip > 0);
+        }
+
+        /// <summary>
+        /// Every caller passes false for `flag`; no use of it is known, so it changes nothing.
+        /// </summary>
+        public void valueUpdates(int chip, bool flag)
+        {
+            valueUpdates(chip);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Replacement for the missing horse race game screen (HR1).
+namespace HR1
+{
+    /// <summary>
+    /// Same screen as ABC1.GameAB; its room id carries no game mark, as its ticket game ids do not.
+    /// </summary>
+    public class GameTez : ABC1.GameAB
+    {
+        protected override string roomIDMark
+        {
+            get
+            {
+                return string.Empty;
+            }
+        }
+    }
+}

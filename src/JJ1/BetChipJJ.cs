@@ -1,0 +1,13 @@
+// Stand-in for the JJ1 chip selector (BetChipJJ): a HoverButton that also makes its chip the stake of JJ1's game and moves the game's chip highlight onto it.
+namespace JJ1
+{
+    public class BetChipJJ : HoverButton
+    {
+        protected override void TellGame(int chip)
+        {
+            GameJoker game = FindObjectOfType<GameJoker>();
+            game.curChip = chip;
+            game.chipHighlight.localPosition = transform.localPosition;
+        }
+    }
+}

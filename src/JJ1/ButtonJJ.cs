@@ -1,0 +1,88 @@
+// Stand-in for the Jeeto Joker seat button (JJ1.ButtonJJ): the seat button of TC1.UISetup, listed
+// in GameJoker.betButtons. Its chip shows "Play" while the seat is empty; the game counts the row
+// and column bets that reached the seat (groupBetCount, parentName, lastbetGroup).
+// GroupButtonJJ, SC1.ButtonSC and JJ3.ButtonJJ derive from it.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace JJ1
+{
+    public class ButtonJJ : TC1.UISetup
+    {
+        public int groupBetCount;
+        public List<string> parentName = new List<string>();
+        public bool lastbetGroup;
+
+        protected bool playCleared;
+
+        // JJ3's chip shows the amount in its first Text and "Play" in its second, with its Image
+        // on only under a stake; JJ1's and SC1's show both in the first Text.
+        protected virtual bool PlayLabelApart
+        {
+            get { return false; }
+        }
+
+        protected override void Register(bool add)
+        {
+            if (add)
+            {
+                GameJoker.betButtons.Add(this);
+            }
+            else
+            {
+                GameJoker.betButtons.Remove(this);
+            }
+        }
+
+        /// <summary>
+        /// Betting closed (true) hides the "Play" prompt of empty seats; false shows it again.
+        /// </summary>
+        public void clearPlay(bool clear)
+        {
+            playCleared = clear;
+            ShowAmount(amount);
+        }
+
+        /// <summary>
+        /// The drawn card's seat pulses once.
+        /// </summary>
+        public void PlayAnimation()
+        {
+            LeanTween.scale(gameObject, new Vector3(1.2f, 1.2f, 1.2f), 0.3f).setOnComplete(() =>
+            {
+                LeanTween.scale(gameObject, new Vector3(1f, 1f, 1f), 0.3f);
+            });
+        }
+
+        /// <summary>
+        /// An emptied seat also forgets the row and column bets that reached it.
+        /// </summary>
+        protected override void ShowAmount(int chip)
+        {
+            amount = chip;
+            if (chip <= 0)
+            {
+                groupBetCount = 0;
+                parentName.Clear();
+                lastbetGroup = false;
+            }
+            ShowValue(chip);
+        }
+
+        protected void ShowValue(int value)
+        {
+            string play = (value <= 0 && !playCleared) ? "Play" : string.Empty;
+            if (PlayLabelApart)
+            {
+                valueChipG.GetComponent<Image>().enabled = value > 0;
+                AmountText().text = value > 0 ? value.ToString() : string.Empty;
+                valueChipG.transform.GetChild(1).GetComponent<Text>().text = play;
+            }
+            else
+            {
+                AmountText().text = value > 0 ? value.ToString() : play;
+            }
+        }
+    }
+}

@@ -1,0 +1,5 @@
+// Replacement for the project's missing WheelSTW: the Spin2Win wheel board of STW1 and STW2 (so it
+// is global), the same as TC1.Wheel.
+public class WheelSTW : TC1.Wheel
+{
+}
