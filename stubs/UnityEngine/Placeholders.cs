@@ -13,6 +13,8 @@ namespace UnityEngine
         private const int MaxSameType = 2;
         private const int MaxDepth = 6;
         private static readonly List<Type> filling = new List<Type>();
+        // Arrays that a scene gives another length or named elements, by "Type.field".
+        internal static readonly Dictionary<string, string[]> arrays = new Dictionary<string, string[]>();
 
         internal static GameObject Make(string name, Transform parent)
         {
@@ -118,10 +120,13 @@ namespace UnityEngine
                     else if (ft.IsArray && ft.GetArrayRank() == 1 && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
                         Type et = ft.GetElementType();
-                        Array arr = Array.CreateInstance(et, ArrayLength);
-                        for (int i = 0; i < ArrayLength; i++)
+                        string[] names;
+                        arrays.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out names);
+                        int length = names != null ? names.Length : ArrayLength;
+                        Array arr = Array.CreateInstance(et, length);
+                        for (int i = 0; i < length; i++)
                         {
-                            arr.SetValue(MakeValue(et, f.Name + i, c.transform), i);
+                            arr.SetValue(MakeValue(et, names != null && names[i] != null ? names[i] : f.Name + i, c.transform), i);
                         }
                         f.SetValue(c, arr);
                     }

@@ -9,6 +9,18 @@ namespace UnityEngine.SceneManagement
         private static readonly Dictionary<string, Type> registered = new Dictionary<string, Type>();
         private static readonly Dictionary<string, List<GameObject>> loaded = new Dictionary<string, List<GameObject>>();
 
+        // What a scene would give a serialized array of a component type: its element names
+        // (and so its length), or only its length.
+        public static void SetArray(Type owner, string field, params string[] names)
+        {
+            Placeholders.arrays[owner.FullName + "." + field] = names;
+        }
+
+        public static void SetArray(Type owner, string field, int length)
+        {
+            SetArray(owner, field, new string[length]);
+        }
+
         public static void RegisterScene(string sceneName, Type gameComponent)
         {
             registered[sceneName] = gameComponent;
