@@ -16,7 +16,7 @@ namespace GameServer
         public RestService(Server server, int port)
         {
             this.server = server;
-            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            http.Prefixes.Add("http://" + Server.Host + ":" + port + "/");
         }
 
         public void Start()

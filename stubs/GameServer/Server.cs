@@ -36,12 +36,15 @@ namespace GameServer
             this.tcpPort = tcpPort;
             this.httpPort = httpPort;
             RoundSeconds = roundSeconds;
-            // About 12 s of spin pause after the draw, scaled down for short rounds.
-            PauseSeconds = Math.Max(2, Math.Min(12, roundSeconds / 5));
+            // The spin pause after the draw: the clients' wheels turn for up to about 12 s.
+            PauseSeconds = 12;
             // stop_betting before the client's 5-second mark.
             StopSec = Math.Min(8, roundSeconds - 1);
             desk = new TicketDesk(this);
         }
+
+        // The address it listens on: the clients' GAME_SERVER_HOST setting, 127.0.0.1 when unset.
+        internal static readonly string Host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "127.0.0.1";
 
         public void Start()
         {
@@ -59,14 +62,14 @@ namespace GameServer
                 Rooms.Add(r);
             }
             running = true;
-            listener = new TcpListener(IPAddress.Loopback, tcpPort);
+            listener = new TcpListener(IPAddress.Parse(Host), tcpPort);
             listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             rest = new RestService(this, httpPort);
             rest.Start();
             StartThread(AcceptLoop);
             StartThread(ClockLoop);
-            Log.Line("game server: tcp 127.0.0.1:" + tcpPort + ", http 127.0.0.1:" + httpPort + ", round " + RoundSeconds
+            Log.Line("game server: tcp " + Host + ":" + tcpPort + ", http " + Host + ":" + httpPort + ", round " + RoundSeconds
                 + " s, stop_betting at " + StopSec + " s, spin pause " + PauseSeconds + " s, " + Users.Count + " users");
         }
 
