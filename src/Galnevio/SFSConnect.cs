@@ -32,13 +32,22 @@ namespace Galnevio
         private string userName;
         private string password;
 
+        /// <summary>
+        /// The connection object. While the app quits and the scene's SFSConnect is already
+        /// destroyed, the last one keeps answering (as its managed object does in Unity), so
+        /// OnDisable/OnDestroy handlers can still detach from its events.
+        /// </summary>
         public static SFSConnect Instance
         {
             get
             {
                 if (!sfsConnect)
                 {
-                    sfsConnect = FindObjectOfType(typeof(SFSConnect)) as SFSConnect;
+                    SFSConnect found = FindObjectOfType(typeof(SFSConnect)) as SFSConnect;
+                    if (found)
+                    {
+                        sfsConnect = found;
+                    }
                 }
 
                 return sfsConnect;
