@@ -1,5 +1,7 @@
 // Stand-in for the 52-card seat button (Button52C): the seat button of TC1.UISetup, listed in
-// Game52C.clearbtn52c. valueTxt and suiteImg show the card; the chip shows the stake.
+// Game52C.clearbtn52c. valueTxt and suiteImg show the card; the chip shows the stake. A refused
+// stake is reported by the game's OnError.
+using GameUtils;
 using UnityEngine.UI;
 
 namespace FC1
@@ -31,11 +33,26 @@ namespace FC1
         }
 
         /// <summary>
+        /// A refused stake goes to the game's OnError (status message and alert).
+        /// </summary>
+        public override void OnClick()
+        {
+            UIManager.Instance.SendBetRequest(seat, FindObjectOfType<Game52C>().OnError);
+        }
+
+        /// <summary>
         /// Every caller passes false for `flag`; no use of it is known, so it changes nothing.
+        /// A stake enables the game's Clear and Double buttons (nothing in the game does).
         /// </summary>
         public void valueUpdates(int chip, bool flag)
         {
             valueUpdates(chip);
+            if (chip > 0)
+            {
+                Game52C game = FindObjectOfType<Game52C>();
+                game.EnablePlayButton(ButtonType.CLEAR, true);
+                game.EnablePlayButton(ButtonType.DOUBLE, true);
+            }
         }
     }
 }

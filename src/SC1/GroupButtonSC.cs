@@ -1,5 +1,8 @@
 // Stand-in for the 16-card row/column button (GroupButtonSC): JJ1.GroupButtonJJ over the cards
-// A, J, Q, K, listed in GameJoker16C.grpButtons.
+// A, J, Q, K, listed in GameJoker16C.grpButtons. A click stakes the current chip on the group
+// itself (GameJoker16C.SendGroupBetRequest), which goes out as one SC_GRP<n> bet over its seats.
+// A stake shown on it enables the play buttons and a refused stake goes to the game's OnError, as
+// on ButtonSC.
 namespace SC1
 {
     public class GroupButtonSC : JJ1.GroupButtonJJ
@@ -12,6 +15,20 @@ namespace SC1
         protected override int BetSection
         {
             get { return 5; }
+        }
+
+        public new void valueUpdates(int chip)
+        {
+            base.valueUpdates(chip);
+            if (chip > 0)
+            {
+                ButtonSC.EnablePlay(FindObjectOfType<GameJoker16C>());
+            }
+        }
+
+        public override void OnClick()
+        {
+            UIManager.Instance.SendGroupBetRequest(name, name, FindObjectOfType<GameJoker16C>().OnError);
         }
 
         protected override void Register(bool add)

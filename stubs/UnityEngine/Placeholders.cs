@@ -15,6 +15,18 @@ namespace UnityEngine
         private static readonly List<Type> filling = new List<Type>();
         // Arrays that a scene gives another length or named elements, by "Type.field".
         internal static readonly Dictionary<string, string[]> arrays = new Dictionary<string, string[]>();
+        // Children that a scene gives a field's object, by "Type.field": their component and names.
+        internal static readonly Dictionary<string, KeyValuePair<Type, string[]>> children = new Dictionary<string, KeyValuePair<Type, string[]>>();
+        // The component that a scene's array elements carry besides the element type, by "Type.field".
+        internal static readonly Dictionary<string, Type> arrayComponents = new Dictionary<string, Type>();
+        // The child of the component's object under which a field's placeholder sits, by "Type.field".
+        internal static readonly Dictionary<string, string> parents = new Dictionary<string, string>();
+        // Names that a scene gives a field's object instead of the field's name, by "Type.field".
+        internal static readonly Dictionary<string, string> objectNames = new Dictionary<string, string>();
+        // Values that a scene gives serialized fields of plain types, by "Type.field".
+        internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        // Prefabs that a scene gives a field, by "Type.field": their component and child names.
+        internal static readonly Dictionary<string, KeyValuePair<Type, string[]>> prefabs = new Dictionary<string, KeyValuePair<Type, string[]>>();
 
         internal static GameObject Make(string name, Transform parent)
         {
@@ -112,10 +124,22 @@ namespace UnityEngine
                 foreach (FieldInfo f in SerializedFields(type))
                 {
                     if (f.GetValue(c) != null) continue;
+                    object given;
+                    if (values.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out given))
+                    {
+                        f.SetValue(c, given);
+                        continue;
+                    }
                     Type ft = f.FieldType;
                     if (typeof(Object).IsAssignableFrom(ft))
                     {
-                        f.SetValue(c, MakeValue(ft, f.Name, c.transform));
+                        string parentName;
+                        parents.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out parentName);
+                        string objectName;
+                        objectNames.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out objectName);
+                        f.SetValue(c, MakeValue(ft, objectName ?? f.Name, parentName != null ? FindChild(c.transform, parentName) : c.transform));
+                        AddChildren(f, f.GetValue(c));
+                        AddPrefabParts(f, f.GetValue(c));
                     }
                     else if (ft.IsArray && ft.GetArrayRank() == 1 && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
@@ -127,6 +151,11 @@ namespace UnityEngine
                         for (int i = 0; i < length; i++)
                         {
                             arr.SetValue(MakeValue(et, names != null && names[i] != null ? names[i] : f.Name + i, c.transform), i);
+                            Type extra;
+                            if (arrayComponents.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out extra) && arr.GetValue(i) is Component)
+                            {
+                                Engine.AddComponent(((Component)arr.GetValue(i)).gameObject, extra);
+                            }
                         }
                         f.SetValue(c, arr);
                     }
@@ -136,6 +165,32 @@ namespace UnityEngine
             {
                 filling.RemoveAt(filling.Count - 1);
             }
+        }
+
+        // Children made as code makes objects (exact), each with a Button and then its component.
+        private static void AddChildren(FieldInfo f, object value)
+        {
+            KeyValuePair<Type, string[]> set;
+            if (!children.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out set)) return;
+            Transform parent = value is GameObject ? ((GameObject)value).transform : value is Component ? ((Component)value).transform : null;
+            if (parent == null) return;
+            foreach (string childName in set.Value)
+            {
+                GameObject child = new GameObject(childName);
+                Engine.SetParent(child.transform, parent, false);
+                Engine.AddComponent(child, typeof(UI.Button));
+                Engine.AddComponent(child, set.Key);
+            }
+        }
+
+        // A prefab's parts: its named children (placeholders, in this order), then its component.
+        private static void AddPrefabParts(FieldInfo f, object value)
+        {
+            KeyValuePair<Type, string[]> set;
+            GameObject go = value as GameObject;
+            if (go == null || !prefabs.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out set)) return;
+            foreach (string childName in set.Value) Make(childName, go.transform);
+            Engine.AddComponent(go, set.Key);
         }
 
         private static Object MakeValue(Type ft, string name, Transform parent)

@@ -16,9 +16,49 @@ namespace UnityEngine.SceneManagement
             Placeholders.arrays[owner.FullName + "." + field] = names;
         }
 
+        // Named elements that each carry `component` as well (seat buttons listed in an array).
+        public static void SetArray(Type owner, string field, Type component, params string[] names)
+        {
+            SetArray(owner, field, names);
+            Placeholders.arrayComponents[owner.FullName + "." + field] = component;
+        }
+
         public static void SetArray(Type owner, string field, int length)
         {
             SetArray(owner, field, new string[length]);
+        }
+
+        // What a scene would hold under a component's Transform or GameObject field: children with
+        // these names, each a Button carrying `component` (seat buttons laid out in the scene).
+        public static void SetChildren(Type owner, string field, Type component, params string[] names)
+        {
+            Placeholders.children[owner.FullName + "." + field] = new KeyValuePair<Type, string[]>(component, names);
+        }
+
+        // A field's object that the scene keeps inside a panel: its placeholder is made under the
+        // child `parentName` of the component's object.
+        public static void SetParent(Type owner, string field, string parentName)
+        {
+            Placeholders.parents[owner.FullName + "." + field] = parentName;
+        }
+
+        // A prefab that a scene gives a GameObject field (a seat's prefab): a placeholder with these
+        // children, in this order, that carries `component`.
+        public static void SetPrefab(Type owner, string field, Type component, params string[] childNames)
+        {
+            Placeholders.prefabs[owner.FullName + "." + field] = new KeyValuePair<Type, string[]>(component, childNames);
+        }
+
+        // The name a scene gives a field's object, where code finds it by that name.
+        public static void SetName(Type owner, string field, string name)
+        {
+            Placeholders.objectNames[owner.FullName + "." + field] = name;
+        }
+
+        // A value that a scene gives a serialized field of a plain type (a table of colours).
+        public static void SetValue(Type owner, string field, object value)
+        {
+            Placeholders.values[owner.FullName + "." + field] = value;
         }
 
         public static void RegisterScene(string sceneName, Type gameComponent)
