@@ -487,6 +487,8 @@ namespace Galnevio
                             {
                                 case GameUtils.GameType.Game16C:
                                 case GameUtils.GameType.GameJJ1:
+                                case GameUtils.GameType.GameJJ2:
+                                case GameUtils.GameType.GameJJ3:
                                 case GameUtils.GameType.TFC1:
                                 case GameUtils.GameType.Game52C:
                                 case GameUtils.GameType.RT1:

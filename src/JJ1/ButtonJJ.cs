@@ -2,6 +2,7 @@
 // in GameJoker.betButtons. Its chip shows "Play" while the seat is empty; the game counts the row
 // and column bets that reached the seat (groupBetCount, parentName, lastbetGroup).
 // GroupButtonJJ, SC1.ButtonSC and JJ3.ButtonJJ derive from it.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,6 +34,22 @@ namespace JJ1
             {
                 GameJoker.betButtons.Remove(this);
             }
+        }
+
+        /// <summary>
+        /// The player's click: one chip on this seat; a refused stake is reported by the game.
+        /// </summary>
+        public override void OnClick()
+        {
+            UIManager.Instance.SendBetRequest(seat, ReportError);
+        }
+
+        /// <summary>
+        /// A refused stake goes to the game's OnError (status message and alert).
+        /// </summary>
+        protected virtual void ReportError(Exception e)
+        {
+            FindObjectOfType<GameJoker>().OnError(e);
         }
 
         /// <summary>
@@ -68,6 +85,25 @@ namespace JJ1
                 lastbetGroup = false;
             }
             ShowValue(chip);
+            if (chip > 0)
+            {
+                EnableGameButtons();
+            }
+        }
+
+        /// <summary>
+        /// A stake on the board makes the game's Clear, Double and Bet buttons usable (the game
+        /// code only ever turns them off).
+        /// </summary>
+        protected virtual void EnableGameButtons()
+        {
+            GameJoker game = FindObjectOfType<GameJoker>();
+            if (game != null)
+            {
+                game.EnablePlayButton(GameUtils.ButtonType.CLEAR, true);
+                game.EnablePlayButton(GameUtils.ButtonType.DOUBLE, true);
+                game.EnablePlayButton(GameUtils.ButtonType.BET, true);
+            }
         }
 
         protected void ShowValue(int value)

@@ -1,7 +1,8 @@
 // Stand-in for the Jeeto Joker row/column button (JJ1.GroupButtonJJ), listed in
-// GameJoker.grpButtons. A click lays the current chip on every seat in ConnectButtons
-// (GameJoker.SendBetArrayRequest); undo takes the group's last chip back off them. Its chip shows
-// the chips laid through the group. SC1.GroupButtonSC and JJ3.GroupButtonJJ derive from it.
+// GameJoker.grpButtons. A click stakes the current chip on the group (GameJoker.SendGroupBetRequest),
+// which goes out as one GRP<n> bet over the seats in ConnectButtons; undo takes its last chip back.
+// Its chip shows the group's stake and any chips laid on its seats through it. SC1.GroupButtonSC
+// and JJ3.GroupButtonJJ derive from it.
 using System.Collections.Generic;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -87,11 +88,13 @@ namespace JJ1
             return true;
         }
 
+        /// <summary>
+        /// The player's click: one chip on the group itself (GameJoker.SendGroupBetRequest), sent
+        /// as one bet over its ConnectButtons.
+        /// </summary>
         public override void OnClick()
         {
-            bool row = IsRow();
-            int tab = int.Parse(row ? ConnectButtons[0].Substring(1, 1) : ConnectButtons[0].Substring(0, 1));
-            UIManager.Instance.SendBetArrayRequest(BetSection, row, tab, name, OnBetError);
+            UIManager.Instance.SendGroupBetRequest(name, name, ReportError);
         }
 
         /// <summary>
@@ -167,6 +170,10 @@ namespace JJ1
         {
             amount = chip;
             UpdateTotalAmount();
+            if (chip > 0)
+            {
+                EnableGameButtons();
+            }
         }
     }
 }

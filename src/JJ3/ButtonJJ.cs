@@ -1,5 +1,8 @@
 // Stand-in for JJ3's own seat button (JJ3.ButtonJJ): JJ1.ButtonJJ under JJ3's capitalised names,
-// listed in GameJoker.betButtons, with the amount InputField that keyboard play selects.
+// listed in GameJoker.betButtons, with the amount InputField that keyboard play selects. The board
+// is a row of J, Q, K per suit: the field's arrow neighbours are the seats beside it (left/right:
+// value digit -/+ 1) and above and below it (up/down: suit digit -/+ 1).
+using UnityEngine;
 using UnityEngine.UI;
 
 namespace JJ3
@@ -8,9 +11,47 @@ namespace JJ3
     {
         public InputField inputField;
 
+        void Start()
+        {
+            Navigation nav = inputField.navigation;
+            nav.mode = Navigation.Mode.Explicit;
+            nav.selectOnLeft = Neighbour(-1, 0);
+            nav.selectOnRight = Neighbour(1, 0);
+            nav.selectOnUp = Neighbour(0, -1);
+            nav.selectOnDown = Neighbour(0, 1);
+            inputField.navigation = nav;
+        }
+
+        Selectable Neighbour(int dValue, int dSuit)
+        {
+            int value = name[0] - '0' + dValue;
+            int suit = name[1] - '0' + dSuit;
+            if (value < 0 || value > 2 || suit < 0 || suit > 3)
+            {
+                return null;
+            }
+            return transform.parent.Find(value + "" + suit).GetComponent<Button>();
+        }
+
         protected override bool PlayLabelApart
         {
             get { return true; }
+        }
+
+        protected override void ReportError(System.Exception e)
+        {
+            FindObjectOfType<GameJoker>().OnError(e);
+        }
+
+        protected override void EnableGameButtons()
+        {
+            GameJoker game = FindObjectOfType<GameJoker>();
+            if (game != null)
+            {
+                game.EnablePlayButton(GameUtils.ButtonType.CLEAR, true);
+                game.EnablePlayButton(GameUtils.ButtonType.DOUBLE, true);
+                game.EnablePlayButton(GameUtils.ButtonType.BET, true);
+            }
         }
 
         protected override void Register(bool add)

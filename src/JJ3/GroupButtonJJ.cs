@@ -9,6 +9,22 @@ namespace JJ3
             get { return true; }
         }
 
+        protected override void ReportError(System.Exception e)
+        {
+            FindObjectOfType<GameJoker>().OnError(e);
+        }
+
+        protected override void EnableGameButtons()
+        {
+            GameJoker game = FindObjectOfType<GameJoker>();
+            if (game != null)
+            {
+                game.EnablePlayButton(GameUtils.ButtonType.CLEAR, true);
+                game.EnablePlayButton(GameUtils.ButtonType.DOUBLE, true);
+                game.EnablePlayButton(GameUtils.ButtonType.BET, true);
+            }
+        }
+
         protected override void Register(bool add)
         {
             if (add)

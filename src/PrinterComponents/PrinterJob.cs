@@ -235,6 +235,8 @@ namespace PrinterComponents {
                 {
                     case GameUtils.GameType.ABC1: break;
                     case GameUtils.GameType.GameJJ1:
+                    case GameUtils.GameType.GameJJ2:
+                    case GameUtils.GameType.GameJJ3:
                         comparData = JJResultProcess(groupBet[i].seatNo);
                         comparCount = groupBet[i].chips.ToString().Length;
                         y = JJResultProcess(groupBet[i].seatNo) + groupSpacing(comparData);
