@@ -1,5 +1,6 @@
 // Stand-in for the roulette seat button (BetButton): the seat button of TC1.UISetup, listed in
-// GameR.clearBtnR. ButtonConnecter derives from it.
+// GameR.clearBtnR. A stake shown on it enables the game's Clear and Double buttons (the game code
+// only ever turns them off). ButtonConnecter derives from it.
 namespace RT1
 {
     public class BetButton : TC1.UISetup
@@ -22,6 +23,13 @@ namespace RT1
         public void valueUpdates(int chip, bool flag1, bool flag2)
         {
             valueUpdates(chip);
+        }
+
+        protected override void EnablePlayButtons()
+        {
+            GameR game = FindObjectOfType<GameR>();
+            game.EnablePlayButton(GameUtils.ButtonType.CLEAR, true);
+            game.EnablePlayButton(GameUtils.ButtonType.DOUBLE, true);
         }
     }
 }

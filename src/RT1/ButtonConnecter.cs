@@ -19,8 +19,8 @@ namespace RT1
         static readonly int[] redNumbers = { 1, 3, 5, 7, 9, 12, 14, 16, 18, 19, 21, 23, 25, 27, 30, 32, 34, 36 };
 
         /// <summary>
-        /// A scene lists the seats of every group. When none are listed and the button is named
-        /// after its group ("C1", "R2", "RED" …), the seats follow from that name.
+        /// A scene lists the seats of every group. When none are listed, the seats follow from the
+        /// button's name: a group's name ("C1", "R2", "RED" …) or the seats themselves ("1,2,4,5").
         /// </summary>
         protected override void Awake()
         {
@@ -29,6 +29,10 @@ namespace RT1
             {
                 _groupBetTypes = (GroupBetType)Enum.Parse(typeof(GroupBetType), name);
                 ConnectButtons = SeatsOf(_groupBetTypes);
+            }
+            else if ((ConnectButtons == null || ConnectButtons.Length == 0) && name.Contains(","))
+            {
+                ConnectButtons = name.Split(',');
             }
         }
 

@@ -1,6 +1,6 @@
 // Replacement for the project's missing RT1.WheelR1: the roulette wheel. It turns slowly while bets
-// are open, stops when betting closes, spins the draw with the ball out and is reset for the next
-// round.
+// are open, stops when betting closes, spins the draw with the ball out, opens the win dialog when
+// it stops on a win and is reset for the next round.
 using UnityEngine;
 
 namespace RT1
@@ -29,6 +29,7 @@ namespace RT1
         private bool idle = true;
         private float spinLeft;
         private string pending;
+        private int pendingWin;
 
         void Update()
         {
@@ -40,6 +41,11 @@ namespace RT1
                 if (spinLeft <= 0f)
                 {
                     result = pending;
+                    Debug.Log("wheel stopped on " + result);
+                    if (pendingWin > 0)
+                    {
+                        FindObjectOfType<GameR>().ShowWindialog(pendingWin.ToString());
+                    }
                 }
             }
             else if (idle)
@@ -59,6 +65,7 @@ namespace RT1
             idle = false;
             ball.SetActive(true);
             pending = luckyNo;
+            pendingWin = totalWon;
             spinLeft = spinTime;
         }
 
