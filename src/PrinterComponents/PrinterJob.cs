@@ -998,7 +998,7 @@ namespace PrinterComponents {
                 case PrintType.AUTO_CLAIM:
                 case PrintType.CLAIM:
                     d = "      CLAIM TICKET\n" + "Game Name : " + GameName() + "\nPLAYER NAME : " + gameController.userName + "\nGAME ID : " + gId + "\n";
-                    t = "TICKET ID: " + tId + "\nDraw Time : " + dTime +  "\nCLAIM POINTS : " + payoutChips + "\n";
+                    t = "TICKET ID: " + tId + "\nDraw Time : " + dTime +  "\nCLAIM POINTS : " + gamwWinChips + "\n";
                     c = d + t;
                     footer = "Claim Time : \n" + DateTime.Now.ToString("g") + "\n";
                     // The claim time line is built and then discarded, so claim tickets carry no
