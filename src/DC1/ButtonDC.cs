@@ -1,5 +1,6 @@
 // Stand-in for the DC1 seat button (ButtonDC): the seat button of TC1.UISetup, listed in
-// GameDC.clearbtnDC, with the capitalised Clear that GameDC calls.
+// GameDC.clearbtnDC, with the capitalised Clear that GameDC calls. A stake on it enables GameDC's
+// Clear, Double and Bet buttons.
 namespace DC1
 {
     public class ButtonDC : TC1.UISetup
@@ -14,6 +15,14 @@ namespace DC1
             {
                 GameDC.clearbtnDC.Remove(this);
             }
+        }
+
+        protected override void EnablePlayButtons()
+        {
+            GameDC game = FindObjectOfType<GameDC>();
+            game.EnablePlayButton(GameUtils.ButtonType.CLEAR, true);
+            game.EnablePlayButton(GameUtils.ButtonType.DOUBLE, true);
+            game.EnablePlayButton(GameUtils.ButtonType.BET, true);
         }
 
         public void Clear()

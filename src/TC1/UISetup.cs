@@ -47,6 +47,15 @@ namespace TC1
             Register(true);
         }
 
+        /// <summary>
+        /// The game finds a seat by its full seat number ("InnerFrame/309"), so a triple seat takes
+        /// it as its name once it is in its tab.
+        /// </summary>
+        protected virtual void Start()
+        {
+            name = seat;
+        }
+
         protected virtual void OnDestroy()
         {
             Register(false);
@@ -149,6 +158,22 @@ namespace TC1
             if (chip > 0)
             {
                 valueChipG.SetActive(true);
+                EnablePlayButtons();
+            }
+        }
+
+        /// <summary>
+        /// A stake on the board makes the game's Clear, Double and Bet buttons usable (the game
+        /// code only ever turns them off).
+        /// </summary>
+        protected virtual void EnablePlayButtons()
+        {
+            GameModelTC game = FindObjectOfType<GameModelTC>();
+            if (game != null)
+            {
+                game.EnablePlayButton(GameUtils.ButtonType.CLEAR, true);
+                game.EnablePlayButton(GameUtils.ButtonType.DOUBLE, true);
+                game.EnablePlayButton(GameUtils.ButtonType.BET, true);
             }
         }
     }
