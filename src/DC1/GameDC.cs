@@ -557,7 +557,7 @@ namespace DC1
             if (singleBetWinChips > 0)
             {
                 string seat = singleBetNumber.GetComponent<ButtonDC>().seat;
-                int seatBet = seatBetDict[seat];
+                int seatBet = previousBet.ContainsKey(seat) ? previousBet[seat] : 0;
 
                 singleBetNumber.GetComponent<Image>().sprite = myNumberWonImg;
                 if (gc.betPriceMap.ContainsKey(seat.Length))
@@ -576,7 +576,7 @@ namespace DC1
             if (doubleBetWinChips > 0)
             {
                 string seat = doubleBetNumber.GetComponent<ButtonDC>().seat;
-                int seatBet = seatBetDict[seat];
+                int seatBet = previousBet.ContainsKey(seat) ? previousBet[seat] : 0;
                 doubleBetNumber.GetComponent<Image>().sprite = myNumberWonImg;
                 if (gc.betPriceMap.ContainsKey(seat.Length))
                 {
