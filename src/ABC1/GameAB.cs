@@ -417,6 +417,7 @@ namespace ABC1
             infoPanel.OnCloseInfoDialog();
             infoBtn.interactable = false;
             SendAllBetRequest();
+            inPlay = 0;
         }
 
         /// <summary>

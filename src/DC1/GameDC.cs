@@ -1236,6 +1236,7 @@ namespace DC1
         {
             DisableUI(false);
             SendAllBetRequest();
+            inPlay = 0;
         }
 
         public void UpdateBetNotSavedResponse(int bal)

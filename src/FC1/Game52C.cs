@@ -1050,6 +1050,7 @@ namespace FC1
         {
 			DisableUI(false);
 			SendAllBetRequest();
+			inPlay = 0;
         }
 
         public void UpdateBetNotSavedResponse(int bal)

@@ -330,6 +330,7 @@ namespace JJ1
         {
             DisableUI(false);
             SendAllBetRequest();
+            inPlay = 0;
         }
 
         public void UpdateBetNotSavedResponse(int bal)

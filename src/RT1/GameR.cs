@@ -902,6 +902,7 @@ namespace RT1
         {
             DisableUI(false);
             SendAllBetRequest();
+            inPlay = 0;
         }
 
         public void UpdateBetNotSavedResponse(int bal)

@@ -1008,6 +1008,7 @@ namespace SC1
             // bets are sent.
             DisableUI(false);
             SendAllBetRequest();
+            inPlay = 0;
         }
         public void UpdateBetNotSavedResponse(int bal)
         {

@@ -1,5 +1,7 @@
 // Stand-in for the Spin2Win seat button (ButtonSTW): the seat button of TC1.UISetup, listed in
 // GameSpin.clearbtnSTW. STW2.ButtonSTW derives from it.
+using GameUtils;
+
 namespace STW1
 {
     public class ButtonSTW : TC1.UISetup
@@ -18,10 +20,22 @@ namespace STW1
 
         /// <summary>
         /// Every caller passes false for `flag`; no use of it is known, so it changes nothing.
+        /// A stake shown on the seat enables the game's Clear and Double buttons (nothing in the game does).
         /// </summary>
         public void valueUpdates(int chip, bool flag)
         {
             valueUpdates(chip);
+            if (chip > 0)
+            {
+                EnablePlay();
+            }
+        }
+
+        protected virtual void EnablePlay()
+        {
+            GameSpin game = FindObjectOfType<GameSpin>();
+            game.EnablePlayButton(ButtonType.CLEAR, true);
+            game.EnablePlayButton(ButtonType.DOUBLE, true);
         }
     }
 }

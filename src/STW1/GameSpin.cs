@@ -1065,6 +1065,7 @@ namespace STW1
         {
             DisableUI(false);
             SendAllBetRequest();
+            inPlay = 0;
         }
 
         public void UpdateBetNotSavedResponse(int bal)

@@ -1,5 +1,7 @@
 // Stand-in for the Spin2Win seat button of STW2: STW1.ButtonSTW, listed in STW2's own
 // GameSpin.clearbtnSTW.
+using GameUtils;
+
 namespace STW2
 {
     public class ButtonSTW : STW1.ButtonSTW
@@ -14,6 +16,17 @@ namespace STW2
             {
                 GameSpin.clearbtnSTW.Remove(this);
             }
+        }
+
+        /// <summary>
+        /// A stake shown on the seat enables STW2's Clear, Double and Bet buttons (nothing in the game does).
+        /// </summary>
+        protected override void EnablePlay()
+        {
+            GameSpin game = FindObjectOfType<GameSpin>();
+            game.EnablePlayButton(ButtonType.CLEAR, true);
+            game.EnablePlayButton(ButtonType.DOUBLE, true);
+            game.EnablePlayButton(ButtonType.BET, true);
         }
     }
 }

@@ -1110,6 +1110,7 @@ namespace STW2
         {
             DisableUI(false);
             SendAllBetRequest();
+            inPlay = 0;
         }
 
         public void UpdateBetNotSavedResponse(int bal)

@@ -54,6 +54,13 @@ namespace GameServer
             }
         }
 
+        /// <summary>How long the game's spin shows after the draw, where it outlasts the spin pause:
+        /// the Spin2Win wheel (STW1/STW2) shows its win 13 s after the draw and ends at 16 s.</summary>
+        public static int SpinSeconds(string game)
+        {
+            return game == "STW1" || game == "STW2" ? 16 : 0;
+        }
+
         public static bool Matches(string game, string seat, string lucky)
         {
             if (string.IsNullOrEmpty(seat) || string.IsNullOrEmpty(lucky))

@@ -51,7 +51,7 @@ namespace GameServer
                 {
                     Sec = 0;
                     Betting = false;
-                    PauseLeft = server.PauseSeconds;
+                    PauseLeft = Math.Max(server.PauseSeconds, GameRules.SpinSeconds(Name));
                     Draw();
                 }
             }
