@@ -110,8 +110,11 @@ namespace GameServer
                 Close();
                 return;
             }
-            string cmd = action == "ext" ? " " + p.GetUtfString("c") + " " + Log.Flat(p.GetSFSObject("p")) : " " + Log.Flat(p);
-            Log.Line("-> " + Label + " " + action + cmd);
+            if (action != "pong")
+            {
+                string cmd = action == "ext" ? " " + p.GetUtfString("c") + " " + Log.Flat(p.GetSFSObject("p")) : " " + Log.Flat(p);
+                Log.Line("-> " + Label + " " + action + cmd);
+            }
         }
 
         /// <summary>Sends an extension response {c: cmd, p: params}.</summary>

@@ -70,7 +70,7 @@ namespace GameServer
             StartThread(AcceptLoop);
             StartThread(ClockLoop);
             Log.Line("game server: tcp " + Host + ":" + tcpPort + ", http " + Host + ":" + httpPort + ", round " + RoundSeconds
-                + " s, stop_betting at " + StopSec + " s, spin pause " + PauseSeconds + " s, " + Users.Count + " users");
+                + " s, stop_betting at " + StopSec + " s, spin pause " + PauseSeconds + " s (S2W " + GameRules.SpinSeconds("STW1") + " s), " + Users.Count + " users");
         }
 
         public void Stop()
@@ -224,7 +224,7 @@ namespace GameServer
             {
                 Log.Line("<- " + s.Label + " ext " + p.GetUtfString("c") + " " + Log.Flat(p.GetSFSObject("p")));
             }
-            else
+            else if (action != "ping")
             {
                 Log.Line("<- " + s.Label + " " + action + " " + Log.Flat(action == "login" ? Masked(p) : p));
             }
