@@ -19,29 +19,6 @@ namespace Tests
 
         static readonly string[] Seats16 = { "00", "01", "02", "03", "10", "11", "12", "13", "20", "21", "22", "23", "30", "31", "32", "33" };
 
-        // Waits for a round with time enough to bet before stop_betting.
-        static void WaitForBetting(Func<int> gameTime)
-        {
-            Assert.True(TestClient.RunUntil(() => gameTime() >= 13, 40));
-        }
-
-        // What the client prints (Debug.Log, tickets) while `run` runs.
-        static string Printed(Action run)
-        {
-            TextWriter console = Console.Out;
-            StringWriter copy = new StringWriter();
-            Console.SetOut(copy);
-            try
-            {
-                run();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return copy.ToString();
-        }
-
         static void OpenSC1As(string user)
         {
             TestClient.Start();
@@ -51,18 +28,12 @@ namespace Tests
                 && GameController.Instance.spinID != null && GameController.Instance.spinID != "", 10));
         }
 
-        static bool AlertShows(string text)
-        {
-            return UIManager.Instance.alertDialog.activeSelf
-                && UIManager.Instance.alertDialog.GetComponent<AlertDialog>().messageTxt.text == text;
-        }
-
         [Fact]
         public void SixteenCardsTicketDrawWinAndClaim()
         {
             TestClient.Start();
             SC1.GameJoker16C game = TestClient.OpenGame<SC1.GameJoker16C>("SC1");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             TestClient.Cmd("click " + SC + "selectedChip5");
             Assert.Equal(5, game.curChip);
             int start = GameController.Instance.balance;
@@ -74,7 +45,7 @@ namespace Tests
             Assert.Equal((start - 80).ToString(), game.Balance.text);
 
             // The Bet button sends the board as a ticket and prints it.
-            string printed = Printed(() =>
+            string printed = TestClient.Printed(() =>
             {
                 TestClient.Cmd("click " + SC + "betBtn");
                 Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
@@ -89,7 +60,7 @@ namespace Tests
 
             // A group stake left on the board goes out at stop_betting as a second ticket.
             TestClient.Cmd("click " + SC + "rowButtonPanel/AH");
-            printed = Printed(() => Assert.True(TestClient.RunUntil(
+            printed = TestClient.Printed(() => Assert.True(TestClient.RunUntil(
                 () => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED) && !game.txtMsg.text.EndsWith(ticket), 20)));
             Assert.Contains("Total Point : 5", printed);
 
@@ -129,7 +100,7 @@ namespace Tests
         {
             TestClient.Start();
             FC1.Game52C game = TestClient.OpenGame<FC1.Game52C>("FC1");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             TestClient.Cmd("click " + FC + "selectedChip5");
             int start = GameController.Instance.balance;
             for (int suit = 0; suit < 4; suit++)
@@ -142,7 +113,7 @@ namespace Tests
             Assert.Equal("260", game.txtInPlay.text);
             Assert.Equal(Constants.PLACE_YOUR_CHIPS, game.txtMsg.text);
 
-            string printed = Printed(() => Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 20)));
+            string printed = TestClient.Printed(() => Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 20)));
             Assert.Contains("Game Name : 52 Card Timer", printed);
             Assert.Contains("Total Point : 260", printed);
             Assert.Contains("CK", printed);
@@ -161,13 +132,13 @@ namespace Tests
         {
             OpenSC1As("cards");
             SC1.GameJoker16C game = UnityEngine.Object.FindObjectOfType<SC1.GameJoker16C>();
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int start = GameController.Instance.balance;
             TestClient.Cmd("call " + SC + "selectedChip10 SelectChip 6000");
             TestClient.Cmd("click " + SC + "betButtonContainer/00");
             TestClient.Cmd("click " + SC + "betButtonContainer/00");
             Assert.Equal(Constants.MAX_LIMIT_REACHED, game.txtMsg.text);
-            Assert.True(AlertShows(Constants.MAX_LIMIT_REACHED));
+            Assert.True(TestClient.AlertShows(Constants.MAX_LIMIT_REACHED));
             Assert.Equal((start - 6000).ToString(), game.Balance.text);
 
             UIManager.Instance.alertDialog.SetActive(false);
@@ -175,7 +146,7 @@ namespace Tests
             TestClient.Cmd("click " + SC + "betButtonContainer/02");
             TestClient.Cmd("click " + SC + "rowButtonPanel/AC");
             Assert.Equal(Constants.NOT_ENOUGH_POINTS, game.txtMsg.text);
-            Assert.True(AlertShows("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT OR CONTACT ADMINISTATOR"));
+            Assert.True(TestClient.AlertShows("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT OR CONTACT ADMINISTATOR"));
             Assert.Equal((start - 18000).ToString(), game.Balance.text);
 
             TestClient.Cmd("click " + SC + "clearBtn");
@@ -194,7 +165,7 @@ namespace Tests
             // Another user than the round test's, so that its ticket is not in that test's win.
             OpenSC1As("cards");
             SC1.GameJoker16C game = UnityEngine.Object.FindObjectOfType<SC1.GameJoker16C>();
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int start = GameController.Instance.balance;
             TestClient.Cmd("click " + SC + "selectedChip5");
 

@@ -28,12 +28,6 @@ namespace Tests
             Console.SetOut(console);
         }
 
-        /// <summary>Waits for a round with at least 13 s of betting left on the game's clock.</summary>
-        private static void WaitForBetting(Func<int> gameTime)
-        {
-            Assert.True(TestClient.RunUntil(() => gameTime() >= 13, 40));
-        }
-
         /// <summary>Lays one chip on each seat as the seat buttons do, presses Bet, returns the saved ticket id.</summary>
         private static string Bet(Action<string, Action<Exception>> seatClick, Action betButton, params string[] seats)
         {
@@ -70,7 +64,7 @@ namespace Tests
         {
             TestClient.Start();
             DC1.GameDC game = TestClient.OpenGame<DC1.GameDC>("DC1");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int stake;
             string ticket = Bet(game.SendBetRequest, game.BetBtnPressed, out stake, "42");
             InfoPanel info = game.infoPanel;
@@ -130,7 +124,7 @@ namespace Tests
         {
             TestClient.Start();
             DC1.GameDC game = TestClient.OpenGame<DC1.GameDC>("DC1");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int stake;
             string ticket = Bet(game.SendBetRequest, game.BetBtnPressed, out stake, "7", "42");
             int balance = GameController.Instance.balance;
@@ -157,7 +151,7 @@ namespace Tests
         {
             TestClient.Start();
             TC1.GameModelTC game = TestClient.OpenGame<TC1.GameModelTC>("TC1");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             string[] everyLastDigit = { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
             int stake;
             string picked = Bet(game.SendBetRequest, game.BetBtnPressed, out stake, everyLastDigit);
@@ -215,7 +209,7 @@ namespace Tests
         {
             TestClient.Start();
             DC1.GameDC game = TestClient.OpenGame<DC1.GameDC>("DC1");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             string drawn = Bet(game.SendBetRequest, game.BetBtnPressed, "0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
             string round = GameController.Instance.spinID;
             Assert.True(TestClient.RunUntil(() => GameController.Instance.spinID != round, 45));

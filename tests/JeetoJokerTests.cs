@@ -17,41 +17,12 @@ namespace Tests
         const string JJ1 = "Canvas/GameJJ_PS/";
         const string JJ3 = "Canvas/GameJJ3/";
 
-        // Waits for a round with time enough to bet before stop_betting.
-        static void WaitForBetting(Func<int> gameTime)
-        {
-            Assert.True(TestClient.RunUntil(() => gameTime() >= 13, 40));
-        }
-
-        // What the client prints (Debug.Log, tickets) while `run` runs.
-        static string Printed(Action run)
-        {
-            TextWriter console = Console.Out;
-            StringWriter copy = new StringWriter();
-            Console.SetOut(copy);
-            try
-            {
-                run();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return copy.ToString();
-        }
-
-        static bool AlertShows(string text)
-        {
-            return UIManager.Instance.alertDialog.activeSelf
-                && UIManager.Instance.alertDialog.GetComponent<AlertDialog>().messageTxt.text == text;
-        }
-
         [Fact]
         public void JJ1RowBetsAreSavedAsATicketDrawnWonAndClaimed()
         {
             TestClient.Start();
             JJ1.GameJoker game = TestClient.OpenGame<JJ1.GameJoker>("JJ1");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int balance = game.balance;
 
             // One chip on each row covers all twelve cards, so the draw wins 100 x 9.
@@ -61,7 +32,7 @@ namespace Tests
                 TestClient.Cmd("click " + JJ1 + "rowButtonPanel/" + row);
             }
             Assert.Equal("400", game.txtInPlay.text);
-            string printed = Printed(() =>
+            string printed = TestClient.Printed(() =>
             {
                 TestClient.Cmd("click " + JJ1 + "betBtn");
                 Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
@@ -99,7 +70,7 @@ namespace Tests
         {
             TestClient.Start();
             JJ1.GameJoker game = TestClient.OpenGame<JJ1.GameJoker>("JJ1");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int balance = game.balance;
 
             // Over 10000 on one card: refused with the status and the alert.
@@ -109,7 +80,7 @@ namespace Tests
             TestClient.Cmd("click " + JJ1 + "betButtonContainer/00");
             Assert.Equal(10000, game.seatBetDict["00"]);
             Assert.Equal(Constants.MAX_LIMIT_REACHED, game.txtMsg.text);
-            Assert.True(AlertShows(Constants.MAX_LIMIT_REACHED));
+            Assert.True(TestClient.AlertShows(Constants.MAX_LIMIT_REACHED));
 
             // Doubling a stake over the limit aborts the whole double.
             TestClient.Cmd("click " + JJ1 + "doubleUpBtn");
@@ -136,7 +107,7 @@ namespace Tests
             TestClient.Cmd("click " + JJ1 + "betButtonContainer/" + seats[s]);
             Assert.Equal(left, game.balance);
             Assert.Equal(Constants.NOT_ENOUGH_POINTS, game.txtMsg.text);
-            Assert.True(AlertShows("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT OR CONTACT ADMINISTATOR"));
+            Assert.True(TestClient.AlertShows("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT OR CONTACT ADMINISTATOR"));
 
             // Clear gives every stake back.
             TestClient.Cmd("click " + JJ1 + "clearBtn");
@@ -150,7 +121,7 @@ namespace Tests
         {
             TestClient.Start();
             JJ3.GameJoker game = TestClient.OpenGame<JJ3.GameJoker>("JJ3");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
 
             TestClient.Cmd("call " + JJ3 + "chip10 OnClick");
             TestClient.Cmd("click " + JJ3 + "betButtonContainer/12");
@@ -169,7 +140,7 @@ namespace Tests
             Assert.Equal(20, game.groupBetDict["AK"]);
             Assert.Equal("40", game.txtInPlay.text);
 
-            string printed = Printed(() =>
+            string printed = TestClient.Printed(() =>
             {
                 TestClient.Cmd("key Return");
                 Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));

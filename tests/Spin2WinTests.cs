@@ -32,11 +32,6 @@ namespace Tests
 
         /// <summary>
         /// Waits for a round with betting open long enough for a test's bets.
-        /// </summary>
-        private static void WaitForBetting(System.Func<int> gameTime)
-        {
-            Assert.True(TestClient.RunUntil(() => gameTime() >= 14, 45));
-        }
 
         [Fact]
         public void Stw1RoundSendsStakesAtStopBettingThenDrawsPaysAndClaims()
@@ -48,7 +43,7 @@ namespace Tests
                 TestClient.Cmd("click " + G1 + "autoClaimToggle");
                 Assert.True(TestClient.RunUntil(() => !UIManager.Instance.autoClaim && game.autoClaimToggle.interactable, 5));
             }
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int start = GameController.Instance.balance;
 
             // Chip 10 on seat 3, odds and evens: every number holds a stake (20 on 3).
@@ -105,7 +100,7 @@ namespace Tests
         {
             TestClient.Start();
             STW2.GameSpin game = TestClient.OpenGame<STW2.GameSpin>("STW2");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int start = GameController.Instance.balance;
             Assert.False(game.betBtn.interactable);
 
@@ -181,7 +176,7 @@ namespace Tests
             STW1.GameSpin game = null;
             Assert.True(TestClient.RunUntil(() => (game = Object.FindObjectOfType<STW1.GameSpin>()) != null
                 && !string.IsNullOrEmpty(GameController.Instance.spinID), 10));
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
 
             // 10 points: chip 50 on a seat gives the status; odds with chip 5 (5 x 5) also the alert.
             TestClient.Cmd("click " + G1 + "chip50");

@@ -103,5 +103,37 @@ namespace Tests
                 && Galnevio.GameController.Instance.spinID != null && Galnevio.GameController.Instance.spinID != "", 10));
             return game;
         }
+        /// <summary>
+        /// Waits for a round with time enough to bet before stop_betting.
+        /// </summary>
+        public static void WaitForBetting(Func<int> gameTime)
+        {
+            Assert.True(RunUntil(() => gameTime() >= 14, 45));
+        }
+
+        /// <summary>
+        /// What the client prints (Debug.Log, tickets) while `run` runs.
+        /// </summary>
+        public static string Printed(Action run)
+        {
+            System.IO.TextWriter console = Console.Out;
+            System.IO.StringWriter copy = new System.IO.StringWriter();
+            Console.SetOut(System.IO.TextWriter.Synchronized(copy));
+            try
+            {
+                run();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return copy.ToString();
+        }
+
+        public static bool AlertShows(string text)
+        {
+            return UIManager.Instance.alertDialog.activeSelf
+                && UIManager.Instance.alertDialog.GetComponent<AlertDialog>().messageTxt.text == text;
+        }
     }
 }

@@ -17,29 +17,6 @@ namespace Tests
         const string TC = "Canvas/Game90/";
         const string DC = "Canvas/GameDC/";
 
-        // Waits for a round with time enough to bet before stop_betting.
-        static void WaitForBetting(Func<int> gameTime)
-        {
-            Assert.True(TestClient.RunUntil(() => gameTime() >= 14, 40));
-        }
-
-        // What the client prints (Debug.Log, tickets) while `run` runs.
-        static string Printed(Action run)
-        {
-            TextWriter console = Console.Out;
-            StringWriter copy = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(copy));
-            try
-            {
-                run();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return copy.ToString();
-        }
-
         // Auto-claim would pay a win at the draw; these rounds claim by ticket id.
         static void AutoClaimOff(string game, UnityEngine.UI.Toggle toggle)
         {
@@ -69,7 +46,7 @@ namespace Tests
             TestClient.Start();
             TC1.GameModelTC game = TestClient.OpenGame<TC1.GameModelTC>("TC1");
             AutoClaimOff(TC, game.autoClaimToggle);
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int start = GameController.Instance.balance;
 
             // Single seats, a triple seat in tab 3, and column 2 of that tab.
@@ -84,7 +61,7 @@ namespace Tests
             Assert.Contains("392/valueChipG/GameObject: 10", TestClient.Cmd("show " + TC + "RightPanel/tripleBetContainer/300Pan/InnerFrame/392"));
             Assert.Equal("210", game.txtInPlay.text);
 
-            string ticket = Printed(() =>
+            string ticket = TestClient.Printed(() =>
             {
                 TestClient.Cmd("click " + TC + "betBtn");
                 Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
@@ -152,7 +129,7 @@ namespace Tests
             TestClient.Start();
             DC1.GameDC game = TestClient.OpenGame<DC1.GameDC>("DC1");
             AutoClaimOff(DC, game.autoClaimToggle);
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int start = GameController.Instance.balance;
 
             TestClient.Cmd("click " + DC + "chip10");
@@ -163,7 +140,7 @@ namespace Tests
             Assert.Equal(10, game.seatBetDict["02"]);
             Assert.Equal(10, game.seatBetDict["79"]);
             Assert.Equal("300", game.txtInPlay.text);
-            string ticket = Printed(() =>
+            string ticket = TestClient.Printed(() =>
             {
                 TestClient.Cmd("click " + DC + "betBtn");
                 Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
@@ -199,7 +176,7 @@ namespace Tests
         {
             TestClient.Start();
             TC1.GameModelTC game = TestClient.OpenGame<TC1.GameModelTC>("TC1");
-            WaitForBetting(() => game.gameTime);
+            TestClient.WaitForBetting(() => game.gameTime);
             int start = GameController.Instance.balance;
             TestClient.Cmd("click " + TC + "chip10");
 
@@ -242,7 +219,7 @@ namespace Tests
             // With printing off the ticket is saved but not printed; Repeat lays it again once.
             TestClient.Cmd("click " + TC + "printT");
             Assert.False(UIManager.Instance.printTicket);
-            string printed = Printed(() =>
+            string printed = TestClient.Printed(() =>
             {
                 TestClient.Cmd("click " + TC + "betBtn");
                 Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
