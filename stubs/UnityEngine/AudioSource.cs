@@ -13,11 +13,6 @@ namespace UnityEngine
             set { currentClip = value; }
         }
 
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
         public void Play()
         {
             playing = true;

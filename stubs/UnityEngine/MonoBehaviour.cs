@@ -18,11 +18,6 @@ namespace UnityEngine
             Scheduler.StopCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            Scheduler.StopCoroutine(this, routine);
-        }
-
         public void StopAllCoroutines()
         {
             Scheduler.StopAllCoroutines(this);

@@ -48,13 +48,6 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.finished);
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine routine)
-        {
-            if (routine == null) return;
-            routine.finished = true;
-            coroutines.Remove(routine);
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines)

@@ -11,7 +11,6 @@ namespace UnityEngine
         private readonly string address;
         private volatile bool done;
         private string body = "";
-        private string failure;
 
         public WWW(string url)
         {
@@ -28,16 +27,10 @@ namespace UnityEngine
                 using (HttpResponseMessage response = client.GetAsync(address).Result)
                 {
                     body = response.Content.ReadAsStringAsync().Result;
-                    if (!response.IsSuccessStatusCode)
-                    {
-                        failure = (int)response.StatusCode + " " + response.ReasonPhrase;
-                    }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                Exception inner = e is AggregateException && e.InnerException != null ? e.InnerException : e;
-                failure = inner.Message;
                 body = "";
             }
             done = true;
@@ -56,11 +49,6 @@ namespace UnityEngine
         public string text
         {
             get { return done ? body : ""; }
-        }
-
-        public string error
-        {
-            get { return done ? failure : null; }
         }
 
         public override bool keepWaiting
