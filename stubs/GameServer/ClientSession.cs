@@ -4,6 +4,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using Sfs2X.Entities.Data;
+using Sfs2X.Util;
 
 namespace GameServer
 {
@@ -42,16 +43,9 @@ namespace GameServer
         {
             try
             {
-                byte[] head = new byte[4];
-                while (ReadFully(head))
+                ISFSObject msg;
+                while ((msg = WireFrame.Read(stream)) != null)
                 {
-                    int len = (head[0] << 24) | (head[1] << 16) | (head[2] << 8) | head[3];
-                    byte[] payload = new byte[len];
-                    if (!ReadFully(payload))
-                    {
-                        break;
-                    }
-                    ISFSObject msg = SFSObject.NewFromBinaryData(payload);
                     server.Handle(this, msg);
                 }
             }
@@ -66,34 +60,13 @@ namespace GameServer
             server.Remove(this);
         }
 
-        bool ReadFully(byte[] buf)
-        {
-            int off = 0;
-            while (off < buf.Length)
-            {
-                int n = stream.Read(buf, off, buf.Length - off);
-                if (n <= 0)
-                {
-                    return false;
-                }
-                off += n;
-            }
-            return true;
-        }
-
         /// <summary>Sends {a: action, p: params}.</summary>
         public void Send(string action, ISFSObject p)
         {
             ISFSObject msg = SFSObject.NewInstance();
             msg.PutUtfString("a", action);
             msg.PutSFSObject("p", p);
-            byte[] payload = msg.ToBinary();
-            byte[] frame = new byte[payload.Length + 4];
-            frame[0] = (byte)(payload.Length >> 24);
-            frame[1] = (byte)(payload.Length >> 16);
-            frame[2] = (byte)(payload.Length >> 8);
-            frame[3] = (byte)payload.Length;
-            Buffer.BlockCopy(payload, 0, frame, 4, payload.Length);
+            byte[] frame = WireFrame.Frame(msg);
             try
             {
                 lock (writeGate)

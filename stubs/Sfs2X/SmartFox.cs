@@ -9,6 +9,7 @@ using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Entities.Managers;
 using Sfs2X.Requests;
+using Sfs2X.Util;
 
 namespace Sfs2X
 {
@@ -171,7 +172,7 @@ namespace Sfs2X
             {
                 while (true)
                 {
-                    SFSObject message = ReadFrame(tcp.GetStream());
+                    SFSObject message = WireFrame.Read(tcp.GetStream());
                     if (message == null)
                     {
                         break;
@@ -287,13 +288,7 @@ namespace Sfs2X
 
         private void WriteFrame(NetworkStream s, SFSObject message)
         {
-            byte[] payload = message.ToBinary();
-            byte[] frame = new byte[4 + payload.Length];
-            frame[0] = (byte)(payload.Length >> 24);
-            frame[1] = (byte)(payload.Length >> 16);
-            frame[2] = (byte)(payload.Length >> 8);
-            frame[3] = (byte)payload.Length;
-            Buffer.BlockCopy(payload, 0, frame, 4, payload.Length);
+            byte[] frame = WireFrame.Frame(message);
             // Like the real client, a send on a broken socket does not throw; the reader thread
             // reports the lost connection.
             try
@@ -306,38 +301,6 @@ namespace Sfs2X
             catch (Exception)
             {
             }
-        }
-
-        private static SFSObject ReadFrame(NetworkStream s)
-        {
-            byte[] header = ReadExactly(s, 4);
-            if (header == null)
-            {
-                return null;
-            }
-            int length = (header[0] << 24) | (header[1] << 16) | (header[2] << 8) | header[3];
-            byte[] payload = ReadExactly(s, length);
-            if (payload == null)
-            {
-                return null;
-            }
-            return SFSObject.NewFromBinaryData(payload);
-        }
-
-        private static byte[] ReadExactly(NetworkStream s, int n)
-        {
-            byte[] buffer = new byte[n];
-            int read = 0;
-            while (read < n)
-            {
-                int got = s.Read(buffer, read, n - read);
-                if (got <= 0)
-                {
-                    return null;
-                }
-                read += got;
-            }
-            return buffer;
         }
     }
 }
