@@ -40,10 +40,21 @@ namespace JJ3
 
         protected override void ReportError(System.Exception e)
         {
-            FindObjectOfType<GameJoker>().OnError(e);
+            ReportToGame(e);
         }
 
         protected override void EnableGameButtons()
+        {
+            EnableGame();
+        }
+
+        // What JJ3's seats and its group buttons (GroupButtonJJ) both tell the game.
+        internal static void ReportToGame(System.Exception e)
+        {
+            FindObjectOfType<GameJoker>().OnError(e);
+        }
+
+        internal static void EnableGame()
         {
             GameJoker game = FindObjectOfType<GameJoker>();
             if (game != null)

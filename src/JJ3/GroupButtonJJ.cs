@@ -11,18 +11,12 @@ namespace JJ3
 
         protected override void ReportError(System.Exception e)
         {
-            FindObjectOfType<GameJoker>().OnError(e);
+            ButtonJJ.ReportToGame(e);
         }
 
         protected override void EnableGameButtons()
         {
-            GameJoker game = FindObjectOfType<GameJoker>();
-            if (game != null)
-            {
-                game.EnablePlayButton(GameUtils.ButtonType.CLEAR, true);
-                game.EnablePlayButton(GameUtils.ButtonType.DOUBLE, true);
-                game.EnablePlayButton(GameUtils.ButtonType.BET, true);
-            }
+            ButtonJJ.EnableGame();
         }
 
         protected override void Register(bool add)
