@@ -81,12 +81,12 @@ public static class Program
         // The Spin2Win scenes (STW1, STW2): the seats are made from the seat prefab (its number face
         // first) in the container named BetContainer, where the games look them up; the chips; and
         // STW2's history colours by number (black 0; white 1, 3, 9; red 2, 4, 5; yellow 6, 7, 8).
-        SceneManager.SetName(typeof(STW1.GameSpin), "singleBetContainer", "BetContainer");
-        SceneManager.SetName(typeof(STW2.GameSpin), "singleBetContainer", "BetContainer");
-        SceneManager.SetPrefab(typeof(STW1.GameSpin), "singleBetSlotPrefab", typeof(STW1.ButtonSTW), "face");
-        SceneManager.SetPrefab(typeof(STW2.GameSpin), "singleBetSlotPrefab", typeof(STW2.ButtonSTW), "face");
-        SceneManager.SetArray(typeof(STW1.GameSpin), "selectedChip", "chip1", "chip5", "chip10", "chip50", "chip100", "chip500", "chip1000", "chip5000");
-        SceneManager.SetArray(typeof(STW2.GameSpin), "selectedChip", "chip1", "chip5", "chip10", "chip50", "chip100", "chip500", "chip1000", "chip5000");
+        foreach (System.Type stw in new[] { typeof(STW1.GameSpin), typeof(STW2.GameSpin) })
+        {
+            SceneManager.SetName(stw, "singleBetContainer", "BetContainer");
+            SceneManager.SetPrefab(stw, "singleBetSlotPrefab", stw == typeof(STW1.GameSpin) ? typeof(STW1.ButtonSTW) : typeof(STW2.ButtonSTW), "face");
+            SceneManager.SetArray(stw, "selectedChip", "chip1", "chip5", "chip10", "chip50", "chip100", "chip500", "chip1000", "chip5000");
+        }
         SceneManager.SetValue(typeof(STW2.GameSpin), "scoreCardColors", new[] { Color.black, Color.white, Color.red, Color.white, Color.red,
             Color.red, Color.yellow, Color.yellow, Color.yellow, Color.white });
 
