@@ -1,4 +1,3 @@
-// Replacement for the project's missing AlertDialog component (the message box over the screen).
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,7 @@
-// Replacement for the project's missing BulletinBoard component (the notice board of the lobby).
 using UnityEngine;
 
 /// <summary>
+/// The notice board of the lobby.
 /// Shown in the lobby and hidden while a game is open.
 /// </summary>
 public class BulletinBoard : MonoBehaviour

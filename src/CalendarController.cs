@@ -1,9 +1,9 @@
-// Replacement for the project's missing CalendarController component (a date picker of the info panel).
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The date picker of the info panel.
 /// A date stepped by day or month, today at first. date is that day's local midnight as epoch
 /// milliseconds, written the way the other history requests write their dates.
 /// </summary>

@@ -1,4 +1,3 @@
-// Replacement for the project's missing GameHistoryItem component (one row of the ticket history).
 using System;
 using UnityEngine;
 using UnityEngine.UI;

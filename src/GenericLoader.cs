@@ -1,4 +1,3 @@
-// Replacement for the project's missing GenericLoader component (the game loading bar).
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,8 @@
-// Replacement for the project's missing Header component (the bar above the lobby and the games).
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The bar above the lobby and the games.
 /// Shows the user name and balance, and switches between the lobby view and the game view. Its
 /// close button leaves the running game and returns to the lobby.
 /// </summary>

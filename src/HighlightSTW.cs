@@ -1,8 +1,8 @@
-// Replacement for the project's missing HighlightSTW: the result highlight of STW1 and STW2 (so it
-// is global). The other games' highlights derive from it.
 using UnityEngine;
 
 /// <summary>
+/// The result highlight of STW1 and STW2 (so it is global); the other games' highlights
+/// derive from it.
 /// Marks the drawn result: `frame` around it with its animation, `HighLightBG` behind it (the
 /// games show it on a win) and an optional backing `panel`.
 /// </summary>

@@ -1,9 +1,11 @@
-// Stand-in for the chip selector (HoverButton) of TC1 and JJ3; every game's BetChip* derives from
-// it. A click selects the chip: it is marked (selected, enlarged), the other chips of its game are
-// unmarked, and its value becomes the game's stake (curChip).
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The chip selector of TC1 and JJ3; every game's BetChip* derives from it. A click selects the
+/// chip: it is marked (selected, enlarged), the other chips of its game are unmarked, and its value
+/// becomes the game's stake (curChip).
+/// </summary>
 public class HoverButton : MonoBehaviour
 {
     public int chips;

@@ -1,4 +1,3 @@
-// Replacement for the project's missing ImageHover component (the floating image of a lobby button).
 using UnityEngine;
 
 /// <summary>

@@ -1,10 +1,10 @@
-// Replacement for the project's missing Report component (the report tab of the info panel).
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Galnevio;
 
 /// <summary>
+/// The report tab of the info panel.
 /// Builds the terminal's report from the ticket history the info panel has loaded
 /// (GameController.gameHistory), shows it and prints it. When it is done, the callback given to
 /// Init tells the info panel to enable its report button again.

@@ -1,8 +1,8 @@
-// Replacement for the project's missing Signup component (the sign-up panel of the login screen).
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// The sign-up panel of the login screen.
 /// Init puts the panel in the state it opens in: fields empty, panel hidden until
 /// Login.OnSignUp shows it; its close button hides it again.
 /// </summary>

@@ -1,11 +1,11 @@
-// Replacement for the project's missing SpinWheelnew: one ring of a game wheel (outer, middle or
-// inner). The games set `temp` and call startRotation to spin the ring to the draw, or
-// startRotationImmediate to put it there at once.
 using UnityEngine;
 
 /// <summary>
+/// One ring of a game wheel (outer, middle or inner).
 /// A ring that turns on the player loop and stops on the slot `temp`. Its angle is kept in
 /// transform.localEulerAngles.z; slot n sits n * 360 / slots degrees clockwise from the pointer.
+/// The games set `temp` and call startRotation to spin the ring to the draw, or
+/// startRotationImmediate to put it there at once.
 /// </summary>
 public class SpinWheelnew : MonoBehaviour
 {

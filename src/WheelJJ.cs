@@ -1,5 +1,7 @@
-// Replacement for the project's missing WheelJJ: the Jeeto Joker wheel board of JJ1 and JJ3 (so it
-// is global), TC1.Wheel with one scene setting more.
+/// <summary>
+/// The Jeeto Joker wheel board of JJ1 and JJ3 (so it is global), TC1.Wheel with one scene
+/// setting more.
+/// </summary>
 public class WheelJJ : TC1.Wheel
 {
     /// <summary>

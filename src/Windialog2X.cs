@@ -1,8 +1,10 @@
-// Replacement for the project's missing Windialog2X: the win dialog of a power-spin round (shared by
-// TC1, DC1, JJ1, JJ3, SC1 and FC1, so it is global), with the amount won and the multiplier.
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The win dialog of a power-spin round (shared by TC1, DC1, JJ1, JJ3, SC1 and FC1, so it is
+/// global), with the amount won and the multiplier.
+/// </summary>
 public class Windialog2X : MonoBehaviour
 {
     public Text winAmountTxt;

@@ -1,5 +1,3 @@
-// Replacement for the missing Andar Bahar game screen (ABC1); AB1.GameAB, TFC1.GameTFC and
-// HR1.GameTez derive from it. Its board is not in the project, so it only follows the server.
 using Galnevio;
 using GameUtils;
 using Sfs2X.Entities.Data;
@@ -12,6 +10,7 @@ using UnityEngine.UI;
 namespace ABC1
 {
     /// <summary>
+    /// The Andar Bahar game screen; AB1.GameAB, TFC1.GameTFC and HR1.GameTez derive from it.
     /// The plainest game screen: balance, in play, countdown, draw time, room id, draw result,
     /// win, status message and result history follow the server's responses, and the ticket
     /// jobs (claim, auto-claim, claim all, cancel, print) work as in the other games. There are

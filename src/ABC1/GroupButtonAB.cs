@@ -1,5 +1,3 @@
-// Replacement for the missing group button of the Andar Bahar board (ABC1); PrinterJob reads it
-// to name a group bet on a ticket.
 using UnityEngine;
 
 namespace ABC1
@@ -7,6 +5,7 @@ namespace ABC1
     /// <summary>
     /// A board button that stands for a group of seats: connectButtons are the seats it covers
     /// and _groupBetTypes is the kind of group.
+    /// PrinterJob reads it to name a group bet on a ticket.
     /// </summary>
     public class GroupButtonAB : MonoBehaviour
     {

@@ -1,8 +1,10 @@
-// Stand-in for the DC1 seat button (ButtonDC): the seat button of TC1.UISetup, listed in
-// GameDC.clearbtnDC, with the capitalised Clear that GameDC calls. A stake on it enables GameDC's
-// Clear, Double and Bet buttons.
 namespace DC1
 {
+    /// <summary>
+    /// The DC1 seat button: the seat button of TC1.UISetup, listed in GameDC.clearbtnDC, with the
+    /// capitalised Clear that GameDC calls. A stake on it enables GameDC's Clear, Double and Bet
+    /// buttons.
+    /// </summary>
     public class ButtonDC : TC1.UISetup
     {
         protected override void Register(bool add)

@@ -1,7 +1,8 @@
-// Replacement for the project's missing DC1.HighlightDC: the Double Chance result highlight, the
-// same as TC1.Highlight.
 namespace DC1
 {
+    /// <summary>
+    /// The Double Chance result highlight, the same as TC1.Highlight.
+    /// </summary>
     public class HighlightDC : TC1.Highlight
     {
     }

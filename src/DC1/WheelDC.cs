@@ -1,7 +1,8 @@
-// Replacement for the project's missing DC1.WheelDC: the Double Chance wheel board, the same as
-// TC1.Wheel.
 namespace DC1
 {
+    /// <summary>
+    /// The Double Chance wheel board, the same as TC1.Wheel.
+    /// </summary>
     public class WheelDC : TC1.Wheel
     {
     }

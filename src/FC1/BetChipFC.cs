@@ -1,6 +1,9 @@
-// Stand-in for the FC1 chip selector (BetChipFC): a HoverButton that also makes its chip the stake of FC1's game and moves the game's chip highlight onto it.
 namespace FC1
 {
+    /// <summary>
+    /// The FC1 chip selector: a HoverButton that also makes its chip the stake of FC1's game and
+    /// moves the game's chip highlight onto it.
+    /// </summary>
     public class BetChipFC : HoverButton
     {
         protected override void TellGame(int chip)

@@ -1,11 +1,13 @@
-// Stand-in for the 52-card seat button (Button52C): the seat button of TC1.UISetup, listed in
-// Game52C.clearbtn52c. valueTxt and suiteImg show the card; the chip shows the stake. A refused
-// stake is reported by the game's OnError.
 using GameUtils;
 using UnityEngine.UI;
 
 namespace FC1
 {
+    /// <summary>
+    /// The 52-card seat button: the seat button of TC1.UISetup, listed in Game52C.clearbtn52c.
+    /// valueTxt and suiteImg show the card; the chip shows the stake. A refused stake is reported
+    /// by the game's OnError.
+    /// </summary>
     public class Button52C : TC1.UISetup
     {
         public Image suiteImg;

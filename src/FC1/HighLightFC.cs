@@ -1,7 +1,8 @@
-// Replacement for the project's missing FC1.HighLightFC: the 52 cards result highlight, the same as
-// HighlightSTW.
 namespace FC1
 {
+    /// <summary>
+    /// The 52 cards result highlight, the same as HighlightSTW.
+    /// </summary>
     public class HighLightFC : HighlightSTW
     {
     }

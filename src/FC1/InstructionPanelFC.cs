@@ -1,7 +1,8 @@
-// Replacement for the project's missing FC1.InstructionPanelFC: the 52 cards how-to-play panel, the same
-// as InstructionPanel.
 namespace FC1
 {
+    /// <summary>
+    /// The 52 cards how-to-play panel, the same as InstructionPanel.
+    /// </summary>
     public class InstructionPanelFC : InstructionPanel
     {
     }

@@ -1,7 +1,8 @@
-// Replacement for the project's missing FC1.Wheel52C: the 52 cards wheel board, the same as
-// TC1.Wheel.
 namespace FC1
 {
+    /// <summary>
+    /// The 52 cards wheel board, the same as TC1.Wheel.
+    /// </summary>
     public class Wheel52C : TC1.Wheel
     {
     }

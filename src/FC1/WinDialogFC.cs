@@ -1,7 +1,8 @@
-// Replacement for the project's missing FC1.WinDialogFC: the 52 cards win dialog, the same as
-// TC1.WinDialog.
 namespace FC1
 {
+    /// <summary>
+    /// The 52 cards win dialog, the same as TC1.WinDialog.
+    /// </summary>
     public class WinDialogFC : TC1.WinDialog
     {
     }

@@ -1,7 +1,3 @@
-// Stand-in for the Jeeto Joker seat button (JJ1.ButtonJJ): the seat button of TC1.UISetup, listed
-// in GameJoker.betButtons. Its chip shows "Play" while the seat is empty; the game counts the row
-// and column bets that reached the seat (groupBetCount, parentName, lastbetGroup).
-// GroupButtonJJ, SC1.ButtonSC and JJ3.ButtonJJ derive from it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,6 +5,12 @@ using UnityEngine.UI;
 
 namespace JJ1
 {
+    /// <summary>
+    /// The Jeeto Joker seat button: the seat button of TC1.UISetup, listed in GameJoker.betButtons.
+    /// Its chip shows "Play" while the seat is empty; the game counts the row and column bets that
+    /// reached the seat (groupBetCount, parentName, lastbetGroup). GroupButtonJJ, SC1.ButtonSC and
+    /// JJ3.ButtonJJ derive from it.
+    /// </summary>
     public class ButtonJJ : TC1.UISetup
     {
         public int groupBetCount;

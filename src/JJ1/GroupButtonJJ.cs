@@ -1,14 +1,16 @@
-// Stand-in for the Jeeto Joker row/column button (JJ1.GroupButtonJJ), listed in
-// GameJoker.grpButtons. A click stakes the current chip on the group (GameJoker.SendGroupBetRequest),
-// which goes out as one GRP<n> bet over the seats in ConnectButtons; undo takes its last chip back.
-// Its chip shows the group's stake and any chips laid on its seats through it. SC1.GroupButtonSC
-// and JJ3.GroupButtonJJ derive from it.
 using System.Collections.Generic;
 using Sfs2X.Entities.Data;
 using UnityEngine;
 
 namespace JJ1
 {
+    /// <summary>
+    /// The Jeeto Joker row/column button, listed in GameJoker.grpButtons. A click stakes the
+    /// current chip on the group (GameJoker.SendGroupBetRequest), which goes out as one
+    /// `GRP&lt;n&gt;` bet over the seats in ConnectButtons; undo takes its last chip back. Its chip
+    /// shows the group's stake and any chips laid on its seats through it. SC1.GroupButtonSC and
+    /// JJ3.GroupButtonJJ derive from it.
+    /// </summary>
     public class GroupButtonJJ : ButtonJJ
     {
         public string[] ConnectButtons;

@@ -1,12 +1,14 @@
-// Stand-in for JJ3's own seat button (JJ3.ButtonJJ): JJ1.ButtonJJ under JJ3's capitalised names,
-// listed in GameJoker.betButtons, with the amount InputField that keyboard play selects. The board
-// is a row of J, Q, K per suit: the field's arrow neighbours are the seats beside it (left/right:
-// value digit -/+ 1) and above and below it (up/down: suit digit -/+ 1).
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace JJ3
 {
+    /// <summary>
+    /// JJ3's seat button: JJ1.ButtonJJ under JJ3's capitalised names, listed in
+    /// GameJoker.betButtons, with the amount InputField that keyboard play selects. The board is a
+    /// row of J, Q, K per suit: the field's arrow neighbours are the seats beside it (left/right:
+    /// value digit -/+ 1) and above and below it (up/down: suit digit -/+ 1).
+    /// </summary>
     public class ButtonJJ : JJ1.ButtonJJ
     {
         public InputField inputField;

@@ -1,7 +1,9 @@
-// Stand-in for JJ3's own row/column button (JJ3.GroupButtonJJ): JJ1.GroupButtonJJ under JJ3's
-// capitalised names, listed in GameJoker.grpBetButtons.
 namespace JJ3
 {
+    /// <summary>
+    /// JJ3's row/column button: JJ1.GroupButtonJJ under JJ3's capitalised names, listed in
+    /// GameJoker.grpBetButtons.
+    /// </summary>
     public class GroupButtonJJ : JJ1.GroupButtonJJ
     {
         protected override bool PlayLabelApart

@@ -1,12 +1,13 @@
-// Replacement for the project's missing JJ3.SpriteChangeJJ: the flip animation of a won card. It
-// steps the card's Image through `sprites` for `duration` seconds and then gives it back its own
-// sprite.
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace JJ3
 {
+    /// <summary>
+    /// The flip animation of a won card. It steps the card's Image through `sprites` for `duration`
+    /// seconds and then gives it back its own sprite.
+    /// </summary>
     public class SpriteChangeJJ : MonoBehaviour
     {
         public Sprite[] sprites;

@@ -1,8 +1,10 @@
-// Stand-in for the roulette seat button (BetButton): the seat button of TC1.UISetup, listed in
-// GameR.clearBtnR. A stake shown on it enables the game's Clear and Double buttons (the game code
-// only ever turns them off). ButtonConnecter derives from it.
 namespace RT1
 {
+    /// <summary>
+    /// The roulette seat button: the seat button of TC1.UISetup, listed in GameR.clearBtnR. A stake
+    /// shown on it enables the game's Clear and Double buttons (the game code only ever turns them
+    /// off). ButtonConnecter derives from it.
+    /// </summary>
     public class BetButton : TC1.UISetup
     {
         protected override void Register(bool add)

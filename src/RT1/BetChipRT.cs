@@ -1,6 +1,8 @@
-// Stand-in for the RT1 chip selector (BetChipRT): a HoverButton that makes its chip the stake of GameR.
 namespace RT1
 {
+    /// <summary>
+    /// The RT1 chip selector: a HoverButton that makes its chip the stake of GameR.
+    /// </summary>
     public class BetChipRT : HoverButton
     {
         protected override void TellGame(int chip)

@@ -1,11 +1,12 @@
-// Stand-in for the roulette group button (RT1.ButtonConnecter): a BetButton whose stake is a
-// group bet (GameR.groupBetDict, keyed by the button's name) over the seats in ConnectButtons.
-// Listed in GameR.clearBtnCR.
 using System;
 using System.Collections.Generic;
 
 namespace RT1
 {
+    /// <summary>
+    /// The roulette group button: a BetButton whose stake is a group bet (GameR.groupBetDict, keyed
+    /// by the button's name) over the seats in ConnectButtons. Listed in GameR.clearBtnCR.
+    /// </summary>
     public class ButtonConnecter : BetButton
     {
         public enum GroupBetType

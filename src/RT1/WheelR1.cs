@@ -1,10 +1,12 @@
-// Replacement for the project's missing RT1.WheelR1: the roulette wheel. It turns slowly while bets
-// are open, stops when betting closes, spins the draw with the ball out, opens the win dialog when
-// it stops on a win and is reset for the next round.
 using UnityEngine;
 
 namespace RT1
 {
+    /// <summary>
+    /// The roulette wheel. It turns slowly while bets are open, stops when betting closes, spins
+    /// the draw with the ball out, opens the win dialog when it stops on a win and is reset for the
+    /// next round.
+    /// </summary>
     public class WheelR1 : MonoBehaviour
     {
         public GameObject ball;

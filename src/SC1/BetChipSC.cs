@@ -1,6 +1,9 @@
-// Stand-in for the SC1 chip selector (BetChipSC): a HoverButton that also makes its chip the stake of SC1's game and moves the game's chip highlight onto it.
 namespace SC1
 {
+    /// <summary>
+    /// The SC1 chip selector: a HoverButton that also makes its chip the stake of SC1's game and
+    /// moves the game's chip highlight onto it.
+    /// </summary>
     public class BetChipSC : HoverButton
     {
         protected override void TellGame(int chip)

@@ -1,10 +1,12 @@
-// Stand-in for the 16-card seat button (ButtonSC): JJ1.ButtonJJ, listed in GameJoker16C.betButtons.
-// A stake shown on it enables the game's Clear, Double and Bet buttons (nothing in the game does);
-// a refused stake is reported by the game's OnError.
 using GameUtils;
 
 namespace SC1
 {
+    /// <summary>
+    /// The 16-card seat button: JJ1.ButtonJJ, listed in GameJoker16C.betButtons. A stake shown on
+    /// it enables the game's Clear, Double and Bet buttons (nothing in the game does); a refused
+    /// stake is reported by the game's OnError.
+    /// </summary>
     public class ButtonSC : JJ1.ButtonJJ
     {
         /// <summary>

@@ -1,10 +1,12 @@
-// Stand-in for the 16-card row/column button (GroupButtonSC): JJ1.GroupButtonJJ over the cards
-// A, J, Q, K, listed in GameJoker16C.grpButtons. A click stakes the current chip on the group
-// itself (GameJoker16C.SendGroupBetRequest), which goes out as one SC_GRP<n> bet over its seats.
-// A stake shown on it enables the play buttons and a refused stake goes to the game's OnError, as
-// on ButtonSC.
 namespace SC1
 {
+    /// <summary>
+    /// The 16-card row/column button: JJ1.GroupButtonJJ over the cards A, J, Q, K, listed in
+    /// GameJoker16C.grpButtons. A click stakes the current chip on the group itself
+    /// (GameJoker16C.SendGroupBetRequest), which goes out as one `SC_GRP&lt;n&gt;` bet over its
+    /// seats. A stake shown on it enables the play buttons and a refused stake goes to the game's
+    /// OnError, as on ButtonSC.
+    /// </summary>
     public class GroupButtonSC : JJ1.GroupButtonJJ
     {
         protected override string ValueLetters

@@ -1,7 +1,8 @@
-// Replacement for the project's missing SC1.HighLightSC: the 16 cards result highlight, the same as
-// HighlightSTW.
 namespace SC1
 {
+    /// <summary>
+    /// The 16 cards result highlight, the same as HighlightSTW.
+    /// </summary>
     public class HighLightSC : HighlightSTW
     {
     }

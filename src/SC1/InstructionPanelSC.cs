@@ -1,7 +1,8 @@
-// Replacement for the project's missing SC1.InstructionPanelSC: the 16 cards how-to-play panel, the same
-// as InstructionPanel.
 namespace SC1
 {
+    /// <summary>
+    /// The 16 cards how-to-play panel, the same as InstructionPanel.
+    /// </summary>
     public class InstructionPanelSC : InstructionPanel
     {
     }

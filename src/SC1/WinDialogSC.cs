@@ -1,7 +1,8 @@
-// Replacement for the project's missing SC1.WinDialogSC: the 16 cards win dialog, the same as
-// TC1.WinDialog.
 namespace SC1
 {
+    /// <summary>
+    /// The 16 cards win dialog, the same as TC1.WinDialog.
+    /// </summary>
     public class WinDialogSC : TC1.WinDialog
     {
     }

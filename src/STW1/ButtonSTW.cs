@@ -1,9 +1,11 @@
-// Stand-in for the Spin2Win seat button (ButtonSTW): the seat button of TC1.UISetup, listed in
-// GameSpin.clearbtnSTW. STW2.ButtonSTW derives from it.
 using GameUtils;
 
 namespace STW1
 {
+    /// <summary>
+    /// The Spin2Win seat button: the seat button of TC1.UISetup, listed in GameSpin.clearbtnSTW.
+    /// STW2.ButtonSTW derives from it.
+    /// </summary>
     public class ButtonSTW : TC1.UISetup
     {
         protected override void Register(bool add)

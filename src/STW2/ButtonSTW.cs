@@ -1,9 +1,10 @@
-// Stand-in for the Spin2Win seat button of STW2: STW1.ButtonSTW, listed in STW2's own
-// GameSpin.clearbtnSTW.
 using GameUtils;
 
 namespace STW2
 {
+    /// <summary>
+    /// The Spin2Win seat button of STW2: STW1.ButtonSTW, listed in STW2's own GameSpin.clearbtnSTW.
+    /// </summary>
     public class ButtonSTW : STW1.ButtonSTW
     {
         protected override void Register(bool add)

@@ -1,13 +1,15 @@
-// Stand-in for the row/column button of the Triple Chance and Double Chance boards (GroupBtnScript).
-// A click lays the current chip on the ten seats of its line (SendBetArrayRequest). Its name says
-// which line: "doubleRow4" is seats 40..49, "doubleCol4" is 04, 14 .. 94, "tripleRow4" and
-// "tripleCol4" the same lines in the triple tab on screen.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace TC1
 {
+    /// <summary>
+    /// The row/column button of the Triple Chance and Double Chance boards. A click lays the
+    /// current chip on the ten seats of its line (SendBetArrayRequest). Its name says which line:
+    /// "doubleRow4" is seats 40..49, "doubleCol4" is 04, 14 .. 94, "tripleRow4" and "tripleCol4"
+    /// the same lines in the triple tab on screen.
+    /// </summary>
     public class GroupBtnScript : MonoBehaviour
     {
         void Awake()

@@ -1,9 +1,11 @@
-// Replacement for the project's missing TC1.Highlight: the result highlight of Triple Chance, with a
-// mark per wheel (outer, middle, inner) whose first child's Text shows that wheel's digit.
 using UnityEngine;
 
 namespace TC1
 {
+    /// <summary>
+    /// The result highlight of Triple Chance, with a mark per wheel (outer, middle, inner) whose
+    /// first child's Text shows that wheel's digit.
+    /// </summary>
     public class Highlight : HighlightSTW
     {
         public GameObject outerHighlight;

@@ -1,7 +1,3 @@
-// Stand-in for the seat button of the scenes (TC1.UISetup). It shows the chips laid on one seat,
-// sends the player's click (a bet) and undo on to the game through UIManager, and is the base of
-// every game's seat and group button (ButtonDC, ButtonSTW, ButtonJJ, ButtonSC, Button52C, BetButton,
-// GroupButtonJJ, GroupButtonSC, ButtonConnecter).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,6 +5,12 @@ using UnityEngine.UI;
 
 namespace TC1
 {
+    /// <summary>
+    /// The seat button of the scenes. It shows the chips laid on one seat, sends the player's click
+    /// (a bet) and undo on to the game through UIManager, and is the base of every game's seat and
+    /// group button (ButtonDC, ButtonSTW, ButtonJJ, ButtonSC, Button52C, BetButton, GroupButtonJJ,
+    /// GroupButtonSC, ButtonConnecter).
+    /// </summary>
     public class UISetup : MonoBehaviour
     {
         public bool redBtn;

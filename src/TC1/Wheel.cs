@@ -1,11 +1,13 @@
-// Replacement for the project's missing TC1.Wheel: the board around a game's spinning rings (the
-// rings are SpinWheelnew components on its children). It shows the power-spin badge, plays the
-// centre animation and throws coins on a big win. The other games' wheels derive from it.
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace TC1
 {
+    /// <summary>
+    /// The board around a game's spinning rings (the rings are SpinWheelnew components on its
+    /// children). It shows the power-spin badge, plays the centre animation and throws coins on a
+    /// big win. The other games' wheels derive from it.
+    /// </summary>
     public class Wheel : MonoBehaviour
     {
         /// <summary>

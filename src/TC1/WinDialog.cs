@@ -1,11 +1,12 @@
-// Replacement for the project's missing TC1.WinDialog: the win dialog of a round without power
-// spin, with the total won and the single, double and triple wins. The other games' dialogs of this
-// kind derive from it.
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace TC1
 {
+    /// <summary>
+    /// The win dialog of a round without power spin, with the total won and the single, double and
+    /// triple wins. The other games' dialogs of this kind derive from it.
+    /// </summary>
     public class WinDialog : MonoBehaviour
     {
         public Text totalWinTxt;

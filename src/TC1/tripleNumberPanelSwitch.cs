@@ -1,10 +1,11 @@
-// Replacement for the project's missing TC1.tripleNumberPanelSwitch: switches the ten tabs of
-// three-digit seats. Tab n holds seats n00..n99; it is the GameObject "n00Pan" ("000Pan" for tab 0)
-// that GameModelTC.InitTripleBetContainer fills.
 using UnityEngine;
 
 namespace TC1
 {
+    /// <summary>
+    /// Switches the ten tabs of three-digit seats. Tab n holds seats n00..n99; it is the GameObject
+    /// "n00Pan" ("000Pan" for tab 0) that GameModelTC.InitTripleBetContainer fills.
+    /// </summary>
     public class tripleNumberPanelSwitch : MonoBehaviour
     {
         private const int TabCount = 10;

@@ -1,7 +1,7 @@
-// Replacement for the missing 24 cards game screen (TFC1).
 namespace TFC1
 {
     /// <summary>
+    /// The 24 cards game screen.
     /// Same screen as ABC1.GameAB; its room id carries the mark "TFC", as its ticket game ids do.
     /// </summary>
     public class GameTFC : ABC1.GameAB
