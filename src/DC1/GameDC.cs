@@ -2663,7 +2663,7 @@ namespace DC1
                 {
                     PrintTickets(printType);
                 }
-                else if (printType == PrintType.SETTINGS)
+                else if (printType == PrintType.ALL_CLAIM)
                 {
                     PrintAllTickets(printType);
                 }

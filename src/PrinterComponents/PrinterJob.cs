@@ -345,11 +345,9 @@ namespace PrinterComponents {
             string comparData = string.Empty;
             int comparCount = 0;
 
-            // Sorting by seatNo as an integer throws a FormatException on any non-numeric seat,
-            // for example a comma-joined list, and the exception reaches the caller.
             groupBet.Sort(delegate (GroupBets x, GroupBets other)
             {
-                return int.Parse(x.seatNo).CompareTo(int.Parse(other.seatNo));
+                return parseInt(x.seatNo).CompareTo(parseInt(other.seatNo));
             });
             // Each group bet goes on its own line: the item label, padding chosen from the label's
             // text, then the points.
@@ -601,6 +599,10 @@ namespace PrinterComponents {
                     case "3": second = "C"; break;
                 }
                 result = first + second;
+            }
+            else
+            {
+                result = JJResultProcess(data);
             }
             return result;
         }
@@ -947,11 +949,9 @@ namespace PrinterComponents {
                     {
                         comparData.Add(gameHistory.GroupBs[i]);
                     }
-                    // Group seats are parsed as int here, even for games whose group seats are
-                    // comma lists, and that parse would throw.
                     comparData.Sort(delegate (GroupBets x, GroupBets y)
                     {
-                        return int.Parse(x.seatNo).CompareTo(int.Parse(y.seatNo));
+                        return parseInt(x.seatNo).CompareTo(parseInt(y.seatNo));
                     });
                     switch (UIManager.Instance.gameType) {
                         default:
@@ -1034,7 +1034,7 @@ namespace PrinterComponents {
                     }
                     comparData.Sort(delegate (GroupBets x, GroupBets y)
                     {
-                        return int.Parse(x.seatNo).CompareTo(int.Parse(y.seatNo));
+                        return parseInt(x.seatNo).CompareTo(parseInt(y.seatNo));
                     });
                     switch (UIManager.Instance.gameType)
                     {
@@ -1156,8 +1156,7 @@ namespace PrinterComponents {
                 byte[] imageData = oLinear.drawBarcodeAsBytes();
                 Stream baromageFileStream= new MemoryStream(imageData);
 
-                // The barcode bytes are wrapped in a reader kept on the instance, but pd_PrintPage
-                // draws text only, so the barcode image never reaches the page.
+                // The barcode bytes are kept on the instance; pd_PrintPage draws them below the text.
                 barcodeReader = new StreamReader(baromageFileStream);
 
                 try
@@ -1280,6 +1279,7 @@ namespace PrinterComponents {
             else
             {
                 ev.HasMorePages = false;
+                ev.Graphics.DrawImage(Image.FromStream(barcodeReader.BaseStream), leftMargin, yPos);
             }
         }
     }

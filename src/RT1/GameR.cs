@@ -2498,7 +2498,7 @@ namespace RT1
                         }
                         break;
 
-                    case PrintType.NORMAL:
+                    case PrintType.ALL_CLAIM:
                         PrintAllTickets(printType);
                         break;
 

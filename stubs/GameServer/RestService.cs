@@ -224,24 +224,21 @@ namespace GameServer
             sb.Append(",\"cancelled\":").Append(t.Cancelled ? "true" : "false");
         }
 
-        /// <summary>"bets" (flat tickets) and "groupBets" (grouped tickets), one row per seat with its share of the stake.</summary>
+        /// <summary>"bets" (flat tickets) and "groupBets" (grouped tickets), one row per stake: its seats comma-joined, the whole stake.</summary>
         static void Bets(StringBuilder sb, Ticket t)
         {
             StringBuilder rows = new StringBuilder();
             foreach (TicketBet b in t.Bets)
             {
-                for (int j = 0; j < b.Seats.Count; j++)
+                rows.Append(rows.Length == 0 ? "{" : ",{");
+                if (t.Grouped)
                 {
-                    rows.Append(rows.Length == 0 ? "{" : ",{");
-                    if (t.Grouped)
-                    {
-                        rows.Append("\"group\":").Append(S(b.GroupId)).Append(",");
-                    }
-                    rows.Append("\"seatNo\":").Append(S(b.Seats[j]));
-                    rows.Append(",\"chips\":").Append(b.Share(j));
-                    rows.Append(",\"prize\":").Append(D(t.Cancelled ? 0 : b.Prize(j)));
-                    rows.Append("}");
+                    rows.Append("\"group\":").Append(S(b.GroupId)).Append(",");
                 }
+                rows.Append("\"seatNo\":").Append(S(b.SeatList));
+                rows.Append(",\"chips\":").Append(b.Stake);
+                rows.Append(",\"prize\":").Append(D(t.Cancelled ? 0 : b.Win));
+                rows.Append("}");
             }
             sb.Append(",\"bets\":[").Append(t.Grouped ? "" : rows.ToString()).Append("]");
             sb.Append(",\"groupBets\":[").Append(t.Grouped ? rows.ToString() : "").Append("]");

@@ -11,16 +11,10 @@ namespace GameServer
         public long Win;
         public int WinSeatLength;
 
-        /// <summary>The stake spread over the seats in whole chips (the first seats take the remainder).</summary>
-        public int Share(int index)
+        /// <summary>The seats as the client sent them, comma-joined (one seat for a single bet).</summary>
+        public string SeatList
         {
-            int n = Seats.Count;
-            return Stake / n + (index < Stake % n ? 1 : 0);
-        }
-
-        public long Prize(int index)
-        {
-            return Win > 0 ? (long)Share(index) * GameRules.Multiplier : 0;
+            get { return string.Join(",", Seats); }
         }
 
         public void Settle(string game, string lucky)

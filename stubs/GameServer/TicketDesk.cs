@@ -129,14 +129,11 @@ namespace GameServer
             ISFSArray echo = SFSArray.NewInstance();
             foreach (TicketBet b in t.Bets)
             {
-                for (int j = 0; j < b.Seats.Count; j++)
-                {
-                    ISFSObject o = SFSObject.NewInstance();
-                    o.PutText("seat", b.Seats[j]);
-                    o.PutFloat("chips", b.Share(j));
-                    o.PutText("groupId", b.GroupId);
-                    echo.AddSFSObject(o);
-                }
+                ISFSObject o = SFSObject.NewInstance();
+                o.PutText("seat", b.SeatList);
+                o.PutFloat("chips", b.Stake);
+                o.PutText("groupId", b.GroupId);
+                echo.AddSFSObject(o);
             }
             data.PutSFSArray("seats", echo);
             ISFSObject r = SFSObject.NewInstance();
