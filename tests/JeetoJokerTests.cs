@@ -41,7 +41,9 @@ namespace Tests
             Assert.Equal(Constants.TICKET_SAVED + ticket, game.txtMsg.text);
             Assert.Contains("Ticket ID: " + ticket, printed);
             Assert.Contains("Total Point : 400", printed);
-            Assert.Contains("JH", printed);
+            // Each row is printed once, by its name, with its whole stake.
+            Assert.Contains("AH          100", printed);
+            Assert.Contains("AD          100", printed);
             Assert.Equal((balance - 400).ToString(), game.Balance.text);
             Assert.Equal("0", game.txtInPlay.text);
 
@@ -122,6 +124,7 @@ namespace Tests
             TestClient.Start();
             JJ3.GameJoker game = TestClient.OpenGame<JJ3.GameJoker>("JJ3");
             TestClient.WaitForBetting(() => game.gameTime);
+            Assert.Contains("JJ", game.txtRoomID.text);
 
             TestClient.Cmd("call " + JJ3 + "chip10 OnClick");
             TestClient.Cmd("click " + JJ3 + "betButtonContainer/12");
@@ -147,7 +150,7 @@ namespace Tests
             });
             Assert.Contains("Total Point : 40", printed);
             Assert.Contains("QD         20", printed);
-            Assert.Contains("KH", printed);
+            Assert.Contains("AK          20", printed);
 
             // Esc closes the game and goes back to the lobby.
             TestClient.Cmd("key Escape");

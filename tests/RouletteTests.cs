@@ -63,7 +63,7 @@ namespace Tests
                 Assert.Contains("Game Name : Roulette", printed);
                 Assert.Contains("Ticket ID: " + ticket, printed);
                 Assert.Contains("Total Point : 4040", printed);
-                foreach (string item in new[] { "\n0 ", "\n00 ", "\nRed ", "\nBlack ", "\n1 - 18 ", "\nOdd " })
+                foreach (string item in new[] { "\n0 ", "\n00 ", "\nRed ", "\nBlack ", "\n1 - 18 ", "\nOdd ", "\n1st 12 ", "\n1,2,4,5 " })
                 {
                     Assert.Contains(item, printed);
                 }
