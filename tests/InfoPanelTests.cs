@@ -170,6 +170,9 @@ namespace Tests
             Assert.Contains("EndPTxt: " + (stake - won) + "\n", rowText);
             Assert.Contains("ClaimTxt: NO\n", rowText);
             Assert.Contains("GameIdTxt: " + round.Substring(0, round.Length / 2) + "TC", rowText);
+            // The totals under the list sum the drawn tickets it shows, these two among them.
+            Assert.True(int.Parse(info.playTotalT.text) >= 2 * stake);
+            Assert.True(int.Parse(info.wonTotalT.text) >= 2 * won);
             string lucky = rowText.Substring(rowText.IndexOf("ResultTxt: ") + 11, 3);
 
             TestClient.Cmd("click " + row);
@@ -205,12 +208,13 @@ namespace Tests
         }
 
         [Fact]
-        public void ClaimedTicketCannotBeClaimedAgainNorCancelledAfterTheDrawNorTheRunningGamesClaimed()
+        public void ClaimedTicketCannotBeClaimedAgainNorCancelledAfterTheDrawNorTheRunningGamesClaimedAndClaimAllPrintsTheRest()
         {
             TestClient.Start();
             DC1.GameDC game = TestClient.OpenGame<DC1.GameDC>("DC1");
             TestClient.WaitForBetting(() => game.gameTime);
             string drawn = Bet(game.SendBetRequest, game.BetBtnPressed, "0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
+            string other = Bet(game.SendBetRequest, game.BetBtnPressed, "0", "1", "2", "3", "4", "5", "6", "7", "8", "9");
             string round = GameController.Instance.spinID;
             Assert.True(TestClient.RunUntil(() => GameController.Instance.spinID != round, 45));
             string running = Bet(game.SendBetRequest, game.BetBtnPressed, "42");
@@ -239,6 +243,12 @@ namespace Tests
             TestClient.Cmd("click " + Row("Canvas/GameDC", running));
             info.ClaimTicket();
             Assert.Equal(Constants.LAST_SPIN_CANT_CLAIM, game.txtMsg.text);
+
+            // Claim all in DC1 prints a claim ticket for the drawn win left unclaimed.
+            log.GetStringBuilder().Clear();
+            info.AllClaimTicket();
+            Assert.True(TestClient.RunUntil(() => log.ToString().Contains("TICKET ID: " + other + "\n"), 10));
+            Assert.Contains("CLAIM TICKET", log.ToString());
         }
     }
 }
