@@ -1808,6 +1808,9 @@ public class InfoPanel : MonoBehaviour
 								counter++;
 						}
 				}
+				playTotalT.text = playTotal.ToString ();
+				wonTotalT.text = wonTotal.ToString ();
+				endPTotalT.text = endPTotal.ToString ();
 				gameHistoryloadingPanel.SetActive (false);
 		}
 

@@ -89,12 +89,20 @@ public static class Program
         }
         SceneManager.SetValue(typeof(STW2.GameSpin), "scoreCardColors", new[] { Color.black, Color.white, Color.red, Color.white, Color.red,
             Color.red, Color.yellow, Color.yellow, Color.yellow, Color.white });
+        // JJ3 marks its room and game ids "JJ"; the info panel counts its history pages from 1.
+        SceneManager.SetValue(typeof(JJ3.GameJoker), "gameIDMark", "JJ");
+        SceneManager.SetValue(typeof(InfoPanel), "currentpageNumber", 1);
 
         new GameObject("Main Camera").AddComponent<Galnevio.LoginController>();
 
         GameObject canvas = new GameObject("Canvas");
         // The terminal is played by keyboard as well as by touch (only JJ3 reads it).
         canvas.AddComponent<UIManager>().inputType = InputType.Keyboard;
+        // The header's lobby and game parts are its first two children: UIManager.SwitchTab shows
+        // and hides them by index.
+        Header header = canvas.GetComponent<UIManager>().header;
+        header.gameView.transform.SetAsFirstSibling();
+        header.lobbyView.transform.SetAsFirstSibling();
         canvas.AddComponent<Galnevio.SFSConnect>();
         canvas.AddComponent<Galnevio.GameController>();
         canvas.AddComponent<AudioManager>();

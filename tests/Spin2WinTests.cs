@@ -96,6 +96,30 @@ namespace Tests
         }
 
         [Fact]
+        public void Stw1RepeatLaysLastRoundsStakesAfterTheReset()
+        {
+            TestClient.Start();
+            STW1.GameSpin game = TestClient.OpenGame<STW1.GameSpin>("STW1");
+            TestClient.WaitForBetting(() => game.gameTime);
+
+            // Chip 10 on seats 3 and 7, sent at stop_betting.
+            TestClient.Cmd("click " + G1 + "chip10");
+            TestClient.Cmd("click " + G1 + "BetContainer/3");
+            TestClient.Cmd("click " + G1 + "BetContainer/7");
+            Assert.True(TestClient.RunUntil(() => GameController.Instance.ticketID != null, 20));
+
+            // The next round offers Repeat, which lays both stakes again.
+            Assert.True(TestClient.RunUntil(() => game.txtMsg.text == Constants.PLACE_YOUR_CHIPS, 40));
+            int start = int.Parse(game.balanceTxt.text);
+            Assert.True(game.rebetBtn.interactable);
+            TestClient.Cmd("click " + G1 + "rebetBtn");
+            Assert.Equal(10, game.seatBetDict["3"]);
+            Assert.Equal(10, game.seatBetDict["7"]);
+            Assert.Equal("20", game.txtInPlay.text);
+            Assert.Equal((start - 20).ToString(), game.balanceTxt.text);
+        }
+
+        [Fact]
         public void Stw2BetButtonSavesATicketAtOnceAndTheBoardButtonsWork()
         {
             TestClient.Start();

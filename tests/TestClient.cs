@@ -22,6 +22,8 @@ namespace Tests
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
             }
+            // Power spins only where a test asks for one, so that the other rounds' wins are known.
+            Server.PowerSpinOdds = 0;
             Server.Start();
         }
 

@@ -16,6 +16,12 @@ namespace Tests
     {
         const string TC = "Canvas/Game90/";
         const string DC = "Canvas/GameDC/";
+        private readonly ServerFixture fixture;
+
+        public TripleDoubleChanceTests(ServerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
 
         // Auto-claim would pay a win at the draw; these rounds claim by ticket id.
         static void AutoClaimOff(string game, UnityEngine.UI.Toggle toggle)
@@ -45,6 +51,9 @@ namespace Tests
         {
             TestClient.Start();
             TC1.GameModelTC game = TestClient.OpenGame<TC1.GameModelTC>("TC1");
+            // The room id shows the game id from the start, as each reset shows it.
+            string gameId = GameController.Instance.spinID;
+            Assert.Equal(gameId.Substring(0, gameId.Length / 2) + "TC" + gameId.Substring(gameId.Length / 2), game.txtRoomID.text);
             AutoClaimOff(TC, game.autoClaimToggle);
             TestClient.WaitForBetting(() => game.gameTime);
             int start = GameController.Instance.balance;
@@ -121,6 +130,40 @@ namespace Tests
             Assert.True(TestClient.RunUntil(() => game.gameTime > 15, 15));
             Assert.False(game.winSingleBetSlotInfoUI.activeSelf);
             Assert.Equal(Constants.PLACE_YOUR_CHIPS, game.txtMsg.text);
+        }
+
+        [Fact]
+        public void TripleChancePowerSpinShowsItsMultiplierAndPaysTwice()
+        {
+            TestClient.Start();
+            TC1.GameModelTC game = TestClient.OpenGame<TC1.GameModelTC>("TC1");
+            AutoClaimOff(TC, game.autoClaimToggle);
+            TestClient.WaitForBetting(() => game.gameTime);
+            int start = GameController.Instance.balance;
+            TestClient.Cmd("click " + TC + "chip10");
+            StakeAllSingles(TC);
+            TestClient.Cmd("click " + TC + "betBtn");
+            Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
+            string id = GameController.Instance.ticketID;
+
+            fixture.Server.PowerSpinOdds = 1;
+            try
+            {
+                Assert.True(TestClient.RunUntil(() => game.txtMsg.text == Constants.YOU_WIN, 45));
+            }
+            finally
+            {
+                fixture.Server.PowerSpinOdds = 0;
+            }
+            Windialog2X dialog = game.windialog2X.GetComponent<Windialog2X>();
+            Assert.True(dialog.gameObject.activeSelf);
+            Assert.Equal("2X", dialog.multiplierTxt.text);
+            Assert.Equal("180", dialog.winAmountTxt.text);
+
+            TestClient.Cmd("type " + TC + "ticketIDF " + id);
+            TestClient.Cmd("click " + TC + "claimBtn");
+            Assert.True(TestClient.RunUntil(() => game.txtMsg.text == Constants.TICKET_CLAIMED, 5));
+            Assert.Equal((start - 100 + 180).ToString(), game.balanceTxt.text);
         }
 
         [Fact]

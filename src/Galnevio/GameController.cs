@@ -227,7 +227,7 @@ namespace Galnevio
                         spinID = dt.GetLong("game_id").ToString();
                         bool autoClaim = dt.GetBool("auto_claim");
 
-                        UIManager.Instance.UpdateInitResponse(userName, balance, inPlay, spin_no, gameSecs, betting_rules, single_bet_limit, double_bet_limit, triple_bet_limit, powerSpinMode, powerSpinValue, spinHistory, isSpinStarted, spinID, nextSpin, autoClaim);
+                        UIManager.Instance.UpdateInitResponse(userName, balance, inPlay, gNum, gameSecs, betting_rules, single_bet_limit, double_bet_limit, triple_bet_limit, powerSpinMode, powerSpinValue, spinHistory, isSpinStarted, spinID, nextSpin, autoClaim);
 
                         break;
 

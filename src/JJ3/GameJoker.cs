@@ -2549,6 +2549,17 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
                         previousBet.Add(item.Key, item.Value);
                     }
                 }
+                if (groupBetDict.Count > 0)
+                {
+                    EnablePlayButton(GameUtils.ButtonType.REPEAT, true);
+                    SwitchDoubleBtn(false);
+                    EnablePlayButton(GameUtils.ButtonType.BET, false);
+                    previousGroupBet.Clear();
+                    foreach (var item in groupBetDict)
+                    {
+                        previousGroupBet.Add(item.Key, item.Value);
+                    }
+                }
                 Galnevio.SFSConnect.Instance.SendExtensionRequest("PRINTER_BET", obj);
                 break;
 

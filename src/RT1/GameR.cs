@@ -706,27 +706,10 @@ namespace RT1
             UpdateMsg(playstatus);
 
             inPlay = 0;
-            previousBet.Clear();
-            previousGroupBet.Clear();
             winMarker.SetActive(false);
-            // Current bets are copied into previousBet/previousGroupBet before Clear wipes them,
-            // so Repeat can replay the last round.
-            if (seatBetDict.Count > 0)
-            {
-                EnablePlayButton(GameUtils.ButtonType.REPEAT, true);
-                foreach (var kv in seatBetDict)
-                {
-                    previousBet.Add(kv.Key, kv.Value);
-                }
-            }
-            if (groupBetDict.Count > 0)
-            {
-                EnablePlayButton(GameUtils.ButtonType.REPEAT, true);
-                foreach (var kv in groupBetDict)
-                {
-                    previousGroupBet.Add(kv.Key, kv.Value);
-                }
-            }
+            // previousBet/previousGroupBet keep the stakes SendAllBetRequest sent last round, so
+            // Repeat can replay them.
+            if (previousBet.Count > 0 || previousGroupBet.Count > 0) EnablePlayButton(GameUtils.ButtonType.REPEAT, true);
 
             playstatus = true;
             startG = true;
@@ -1854,6 +1837,17 @@ namespace RT1
             Debug.Log(groupBetDict.Count + " g s " + seatBetDict.Count);
             if (groupBetDict.Count > 0 || seatBetDict.Count > 0)
             {
+                // The stakes sent are kept in previousBet/previousGroupBet for Repeat.
+                if (seatBetDict.Count > 0)
+                {
+                    previousBet.Clear();
+                    foreach (var kv in seatBetDict) previousBet.Add(kv.Key, kv.Value);
+                }
+                if (groupBetDict.Count > 0)
+                {
+                    previousGroupBet.Clear();
+                    foreach (var kv in groupBetDict) previousGroupBet.Add(kv.Key, kv.Value);
+                }
                 foreach (var kv in seatBetDict)
                 {
                     ISFSObject data = new SFSObject();

@@ -826,27 +826,9 @@ namespace SC1
             UpdateMsg(playstatus);
 
             inPlay = 0;
-            previousBet.Clear();
-            previousGroupBet.Clear();
             if (FirstGame) FirstGame = false;
-            // Before the tables are cleared for the new round, the last round's bets are copied
-            // into previousBet and previousGroupBet so Repeat can restore them.
-            if (seatBetDict.Count > 0)
-            {
-                EnablePlayButton(ButtonType.REPEAT, true);
-                foreach (var item in seatBetDict)
-                {
-                    previousBet.Add(item.Key, item.Value);
-                }
-            }
-            if (groupBetDict.Count > 0)
-            {
-                EnablePlayButton(ButtonType.REPEAT, true);
-                foreach (var item in groupBetDict)
-                {
-                    previousGroupBet.Add(item.Key, item.Value);
-                }
-            }
+            // previousBet and previousGroupBet keep the stakes SendAllBetRequest sent last round;
+            // clrAction below enables Repeat when they hold any.
             playstatus = true;
             UpdateMsg(playstatus);
             ShowPowerModeOnReset(powerSpinMode, powerSpinValue);

@@ -895,18 +895,12 @@ namespace STW1
             inPlay = 0;
             EnablePlayButton(ButtonType.EVENS, true);
             EnablePlayButton(ButtonType.ODDS, true);
-            if (seatBetDict.Count > 0)
+            if (previousBet.Count > 0)
             {
                 EnablePlayButton(ButtonType.REPEAT, true);
-                previousBet.Clear();
-                foreach (var pBet in seatBetDict)
-                {
-                    previousBet.Add(pBet.Key, pBet.Value);
-                }
             }
             else
             {
-                previousBet.Clear();
                 EnablePlayButton(ButtonType.REPEAT, false);
             }
             playstatus = true;
@@ -1964,12 +1958,14 @@ namespace STW1
             Debug.Log(groupBetDict.Count + " g s " + seatBetDict.Count);
             if (seatBetDict.Count > 0)
             {
+                previousBet.Clear();
                 foreach (var pair in seatBetDict)
                 {
                     SFSObject obj = new SFSObject();
                     obj.PutText("seat", pair.Key.ToString());
                     obj.PutInt("bet", pair.Value);
                     dt.AddSFSObject(obj);
+                    previousBet.Add(pair.Key, pair.Value);
                 }
             }
             SFSObject sfs = new SFSObject();

@@ -937,18 +937,12 @@ namespace STW2
             EnablePlayButton(ButtonType.ODDS, true);
 
 
-            if (seatBetDict.Count > 0)
+            if (previousBet.Count > 0)
             {
                 EnablePlayButton(ButtonType.REPEAT, true);
-                previousBet.Clear();
-                foreach (KeyValuePair<string, int> item in seatBetDict)
-                {
-                    previousBet.Add(item.Key, item.Value);
-                }
             }
             else
             {
-                previousBet.Clear();
                 EnablePlayButton(ButtonType.REPEAT, false);
             }
             playstatus = true;

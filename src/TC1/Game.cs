@@ -737,12 +737,10 @@ namespace TC1
         /// </summary>
         public void HighlightWonNumber(string number, int totalWin, int s, int d, int t)
         {
-            // Fixed at 1, so the 2X dialog branch below never runs and power spin value is reset
-            // to 1 when power mode is on.
             int labelStatus = 1;
 
             if (powerSpinMode)
-                powerSpinValue = labelStatus;
+                labelStatus = powerSpinValue;
 
             singleBetWinChips = 0;
             doubleBetWinChips = 0;

@@ -1,6 +1,6 @@
 // Part of the stand-in game server: the plain rule shared by every game, and each game's lucky-number format.
-// Payout: a stake on the drawn seat, or on a group holding the drawn seat, wins stake x Multiplier (9),
-// in every game. TC1/TC2/DC1/AB1 seats match the end of the drawn digits (single = last digit,
+// Payout: a stake on the drawn seat, or on a group holding the drawn seat, wins stake x Multiplier (9)
+// x the round's power-spin value (psv), in every game. TC1/TC2/DC1/AB1 seats match the end of the drawn digits (single = last digit,
 // double = last two, triple = all three); every other game matches the seat exactly (RT1 "37" is "00").
 // The win is reported as single/double/triple by the length (1/2/3+) of the seat that matched.
 using System;
@@ -13,15 +13,15 @@ namespace GameServer
         public const int SingleLimit = 5000;
         public const int DoubleLimit = 5000;
         public const int TripleLimit = 5000;
-        public const string Rules = "Stand-in rules: a stake on the drawn seat, or on a group holding it, wins 9 times the stake.";
+        public const string Rules = "Stand-in rules: a stake on the drawn seat, or on a group holding it, wins 9 times the stake, twice that on a power spin.";
 
         public static readonly string[] Codes =
             { "TC1", "TC2", "STW1", "STW2", "DC1", "JJ1", "JJ2", "JJ3", "SC1", "FC1", "RT1", "ABC1", "TFC1", "HR1", "AB1" };
 
-        /// <summary>Draws a lucky number in the game's format; psv is the power-spin value (STW1/STW2 only, else 1).</summary>
-        public static string Draw(string game, Random rnd, out int psv)
+        /// <summary>Draws a lucky number in the game's format; psv is the power-spin value (2 one draw in powerSpinOdds, else 1).</summary>
+        public static string Draw(string game, Random rnd, int powerSpinOdds, out int psv)
         {
-            psv = 1;
+            psv = powerSpinOdds > 0 && rnd.Next(powerSpinOdds) == 0 ? 2 : 1;
             switch (game)
             {
                 case "TC1":
@@ -32,7 +32,6 @@ namespace GameServer
                     return rnd.Next(100).ToString("D2");
                 case "STW1":
                 case "STW2":
-                    psv = rnd.Next(5) == 0 ? 2 : 1;
                     return rnd.Next(10).ToString();
                 case "JJ1":
                 case "JJ2":

@@ -1,4 +1,4 @@
-// Part of the stand-in game server: the console entry, [tcpPort=9933] [httpPort=9097] [roundSeconds=60].
+// Part of the stand-in game server: the console entry, [tcpPort=9933] [httpPort=9097] [roundSeconds=60] [powerSpinOdds=5].
 using System;
 using System.Threading;
 
@@ -12,6 +12,10 @@ namespace GameServer
             int httpPort = args.Length > 1 ? int.Parse(args[1]) : 9097;
             int roundSeconds = args.Length > 2 ? int.Parse(args[2]) : 60;
             Server server = new Server(tcpPort, httpPort, roundSeconds);
+            if (args.Length > 3)
+            {
+                server.PowerSpinOdds = int.Parse(args[3]);
+            }
             server.Start();
             Thread.Sleep(Timeout.Infinite);
             return 0;

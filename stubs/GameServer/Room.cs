@@ -81,7 +81,7 @@ namespace GameServer
             d.GameId = GameId;
             d.Time = DateTime.Now;
             d.TimeText = NextSpin;
-            d.Lucky = GameRules.Draw(Name, server.Rnd, out psv);
+            d.Lucky = GameRules.Draw(Name, server.Rnd, server.PowerSpinOdds, out psv);
             d.Psv = psv;
             Draws.Insert(0, d);
             Log.Line("draw " + Name + " game " + GameId + " lucky " + d.Lucky + " psv " + psv);

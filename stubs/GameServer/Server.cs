@@ -17,6 +17,8 @@ namespace GameServer
         internal readonly int PauseSeconds;
         internal readonly int StopSec;
         internal readonly Random Rnd = new Random();
+        // One draw in PowerSpinOdds is a power spin (psv 2); 0 makes none.
+        public int PowerSpinOdds = 5;
         internal Dictionary<string, UserAccount> Users;
         internal readonly List<Room> Rooms = new List<Room>();
         internal readonly List<Ticket> Tickets = new List<Ticket>();

@@ -58,7 +58,7 @@ namespace GameServer
             Drawn = true;
             foreach (TicketBet b in Bets)
             {
-                b.Settle(Game, lucky);
+                b.Settle(Game, lucky, psv);
             }
         }
     }

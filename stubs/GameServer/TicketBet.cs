@@ -17,7 +17,7 @@ namespace GameServer
             get { return string.Join(",", Seats); }
         }
 
-        public void Settle(string game, string lucky)
+        public void Settle(string game, string lucky, int psv)
         {
             Win = 0;
             WinSeatLength = 0;
@@ -25,7 +25,7 @@ namespace GameServer
             {
                 if (GameRules.Matches(game, seat, lucky))
                 {
-                    Win = (long)Stake * GameRules.Multiplier;
+                    Win = (long)Stake * GameRules.Multiplier * psv;
                     WinSeatLength = seat.Length;
                     return;
                 }

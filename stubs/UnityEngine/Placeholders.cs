@@ -123,13 +123,13 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in SerializedFields(type))
                 {
-                    if (f.GetValue(c) != null) continue;
                     object given;
                     if (values.TryGetValue(f.DeclaringType.FullName + "." + f.Name, out given))
                     {
                         f.SetValue(c, given);
                         continue;
                     }
+                    if (f.GetValue(c) != null) continue;
                     Type ft = f.FieldType;
                     if (typeof(Object).IsAssignableFrom(ft))
                     {
