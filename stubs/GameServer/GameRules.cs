@@ -1,7 +1,8 @@
 // Part of the stand-in game server: the plain rule shared by every game, and each game's lucky-number format.
 // Payout: a stake on the drawn seat, or on a group holding the drawn seat, wins stake x Multiplier (9)
-// x the round's power-spin value (psv), in every game. TC1/TC2/DC1/AB1 seats match the end of the drawn digits (single = last digit,
-// double = last two, triple = all three); every other game matches the seat exactly (RT1 "37" is "00").
+// x the round's power-spin value (psv), in every game. TC1/TC2/DC1/AB1 seats match the end of the
+// drawn digits (single = last digit, double = last two, triple = all three); every other game matches
+// the seat exactly (RT1 "37" is "00").
 // The win is reported as single/double/triple by the length (1/2/3+) of the seat that matched.
 using System;
 
