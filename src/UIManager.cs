@@ -4,6 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -268,7 +270,8 @@ public class UIManager : MonoBehaviour
     public void SaveUser()
     {
         Galnevio.LoginController loginController = GameObject.Find("Main Camera").GetComponent<Galnevio.LoginController>();
-        var jsonData = loginController.nameInput.text + "," + loginController.passInput.text + "," + (rememberMe == true ? ("1") : ("0"));
+        // The password is kept protected for the current user, never in plain text.
+        var jsonData = loginController.nameInput.text + "," + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(loginController.passInput.text), null, DataProtectionScope.CurrentUser)) + "," + (rememberMe == true ? ("1") : ("0"));
         Debug.Log("Saving Data : " + loginController.nameInput.text);
         PlayerPrefs.SetString(Application.identifier + string.Empty + Application.version, jsonData);
     }
@@ -284,7 +287,15 @@ public class UIManager : MonoBehaviour
             if (isRememberedMe)
             {
                 loginController.nameInput.text = dtS[0];
-                loginController.passInput.text = dtS[1];
+                try
+                {
+                    loginController.passInput.text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(dtS[1]), null, DataProtectionScope.CurrentUser));
+                }
+                catch (Exception e) when (e is FormatException || e is CryptographicException)
+                {
+                    // A value saved in plain text or by another user reads as no password.
+                    loginController.passInput.text = string.Empty;
+                }
                 rememberMeT.isOn = true;
             }
             else

@@ -60,7 +60,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RememberMeFillsTheFieldsAtTheNextStartOnlyWhenToggled()
+        public void RememberMeFillsTheFieldsAtTheNextStartOnlyWhenToggledAndKeepsNoPlainPassword()
         {
             PlayerPrefs.DeleteAll();
             TestClient.Start();
@@ -75,6 +75,8 @@ namespace Tests
             Assert.Contains("nameInput: player1", fields);
             Assert.Contains("passInput: 1234", fields);
             Assert.True(UIManager.Instance.rememberMeT.isOn);
+            // The password is restored, yet the prefs file does not hold it in plain text.
+            Assert.DoesNotContain(",1234,", File.ReadAllText(Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS")));
         }
 
         [Fact]
