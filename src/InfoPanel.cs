@@ -130,14 +130,14 @@ public class InfoPanel : MonoBehaviour
 
 				if (increase) {
 						if (currentpageNumber < totalPages && currentpageNumber > 0) {
-								currentOffset = currentOffset + 100;
+								currentOffset = currentOffset + 200;
 								currentpageNumber = currentpageNumber + 1;
 						}
 
 				} else {
 						if (currentpageNumber > 0 && currentpageNumber <= totalPages) {
 								Debug.Log (currentpageNumber + " page no " + totalCurrentEntry);
-								currentOffset = currentOffset - 100;
+								currentOffset = currentOffset - 200;
 								currentpageNumber = currentpageNumber - 1;
 						}
 				}
@@ -256,13 +256,22 @@ public class InfoPanel : MonoBehaviour
 						yield return null;
 				}
 				data = jsonData (url);
-				JsonData temp = JsonMapper.ToObject (data);
+				JsonData temp;
+				int totalEntrys;
+				try {
+						temp = JsonMapper.ToObject (data);
+						totalEntrys = (int)temp ["totalCount"];
+				} catch (Exception) {
+						// A failed request or an error page leaves the list as it was.
+						blocker.SetActive (false);
+						gameHistoryloadingPanel.SetActive (false);
+						yield break;
+				}
 
 				GameController.Instance.gameHistory.Clear ();
 
 				totalCurrentEntry = 0;
 				JsonData jsonTemps = temp ["data"];
-				int totalEntrys = (int)temp ["totalCount"];
 				totalPages = 0;
 
 				while (totalEntrys > 200) {
@@ -312,7 +321,7 @@ public class InfoPanel : MonoBehaviour
 						switch (UIManager.Instance.gameType) {
 						case GameUtils.GameType.DC_AB1:
 								singleBets.Sort ((Bets x, Bets y) => {
-										return x.seatNo.Substring (1, 1).CompareTo (y.seatNo.Substring (1, 1));
+										return x.seatNo.Substring (0, 1).CompareTo (y.seatNo.Substring (0, 1));
 								});
 
 								doubleBets.Sort ((Bets x, Bets y) => {
@@ -746,9 +755,18 @@ public class InfoPanel : MonoBehaviour
 				resulthistory.Clear ();
 				data = jsonData (url);
 
-				JsonData temp = JsonMapper.ToObject (data);
+				JsonData temp;
+				int resultCount;
+				try {
+						temp = JsonMapper.ToObject (data);
+						resultCount = temp.Count;
+				} catch (Exception) {
+						// A failed request or an error page leaves the results as they were.
+						resultLoadingPanel.SetActive (false);
+						yield break;
+				}
 
-				for (int i = 0; i < temp.Count; i++) {
+				for (int i = 0; i < resultCount; i++) {
 						string drawTime = (string)temp [i] ["spinTime"];
 						string LN = (string)temp [i] ["luckyNo"];
 						int PSV = (int)temp [i] ["bonusSpinVal"];
@@ -811,6 +829,15 @@ public class InfoPanel : MonoBehaviour
 						break;
 				case GameUtils.GameType.RT1:
 						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&time=" + timeObject;
+						break;
+				case GameUtils.GameType.ABC1:
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=ABC1" + "&time=" + timeObject;
+						break;
+				case GameUtils.GameType.HR1:
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=HR1" + "&time=" + timeObject;
+						break;
+				case GameUtils.GameType.DC_AB1:
+						url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/valdario/listTodayGames?username=" + GameController.Instance.userName + "&game=AB1" + "&time=" + timeObject;
 						break;
 				}
 
@@ -936,9 +963,12 @@ public class InfoPanel : MonoBehaviour
 
 				GameHistory selectedGame = null;
 				foreach (GameHistory g in GameController.Instance.gameHistory) {
-						if (g.ticketId == int.Parse (selectedTicket)) {
+						if (g.ticketId.ToString () == selectedTicket) {
 								selectedGame = g;
 						}
+				}
+				if (selectedGame == null) {
+						return;
 				}
 
 				int podition = 0;
@@ -1911,7 +1941,7 @@ public class InfoPanel : MonoBehaviour
 						num = "K";
 						break;
 				default:
-						num = five;
+						num = (int.Parse (five) + 1).ToString ();
 						break;
 				}
 				return afterBefore + " " + suit + string.Empty + num;
@@ -2041,6 +2071,30 @@ public class InfoPanel : MonoBehaviour
 
 						case "3":
 								num = "K";
+								break;
+						}
+						break;
+				case GameUtils.GameType.TFC1:
+						switch (data.Substring (0, 1)) {
+						case "0":
+								num = "A";
+								break;
+						case "1":
+								num = "K";
+								break;
+
+						case "2":
+								num = "Q";
+								break;
+
+						case "3":
+								num = "J";
+								break;
+						case "4":
+								num = "10";
+								break;
+						case "5":
+								num = "9";
 								break;
 						}
 						break;

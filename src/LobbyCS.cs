@@ -149,9 +149,9 @@ public class LobbyCS : MonoBehaviour
 
 			}
 		}
-		catch (Exception)
+		catch (Exception e)
 		{
-
+			Debug.Log("Exception handling " + cmd + ": " + e.Message + " >>> " + e.StackTrace);
 		}
 	}
 }

@@ -536,14 +536,14 @@ public class UIManager : MonoBehaviour
                     lobbyTab.SetActive(true);
                     header.ToggleLoobyFontOpacity(false);
                     header.logo.SetActive(false);
-                    lobbyText.color = new Color(73, 29, 1, 255);
+                    lobbyText.color = new Color32(73, 29, 1, 255);
                     EnablePasswordButton(true);
                 }
                 else
                 {
                     bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
                     lobbyTab.GetComponent<Button>().interactable = false;
-                    lobbyText.color = new Color(68, 48, 11, 255);
+                    lobbyText.color = new Color32(68, 48, 11, 255);
                     SwapLobbyTabSprite(false);
                     SwapTCTabSprite(true);
                     lobbyTab.SetActive(true);
@@ -1106,7 +1106,10 @@ public class UIManager : MonoBehaviour
         alertDialog.GetComponent<AlertDialog>().SetText("Unable to connect server...");
         alertDialog.GetComponent<AlertDialog>().ButtonEnable(true);
         alertDialog.SetActive(true);
-        gc.UpdateStopResponse();
+        if (gc != null)
+        {
+            gc.UpdateStopResponse();
+        }
     }
 
     public void UpdateBonusResponse(bool powerMode, int powerValue)

@@ -929,12 +929,12 @@ namespace PrinterComponents {
                     switch (UIManager.Instance.gameType)
                     {
                         case GameUtils.GameType.DC_AB1:
-                            // DC_AB1 seats sort by their second character only, so seat numbers
-                            // must be at least two characters long. Every other game parses the
-                            // seat as an int, which throws on non-numeric seats.
+                            // DC_AB1 seats sort by their second character, a single seat by its
+                            // only one. Every other game parses the seat as an int, which throws
+                            // on non-numeric seats.
                             bets.Sort(delegate (Bets x, Bets y)
                             {
-                                return x.seatNo.Substring(1, 1).CompareTo(y.seatNo.Substring(1, 1));
+                                return x.seatNo.Substring(x.seatNo.Length > 1 ? 1 : 0, 1).CompareTo(y.seatNo.Substring(y.seatNo.Length > 1 ? 1 : 0, 1));
                             });
                             break;
                         default:
@@ -1025,7 +1025,7 @@ namespace PrinterComponents {
                     bets.Sort(delegate (Bets x, Bets y)
                     {
                         
-                        return int.Parse(x.seatNo).CompareTo(int.Parse(y.seatNo));
+                        return parseInt(x.seatNo).CompareTo(parseInt(y.seatNo));
                         
                     });
                     for (int i = 0; i < gameHistory.GroupBs.Count; i++)
