@@ -84,7 +84,7 @@ namespace Tests
             Assert.Equal(Constants.MAX_LIMIT_REACHED, game.txtMsg.text);
             Assert.True(TestClient.AlertShows(Constants.MAX_LIMIT_REACHED));
 
-            // Doubling a stake over the limit aborts the whole double.
+            // Doubling a stake over the limit leaves it as it is.
             TestClient.Cmd("click " + JJ1 + "doubleUpBtn");
             Assert.Equal(10000, game.seatBetDict["00"]);
             Assert.Equal(Constants.MAX_LIMIT_REACHED, game.txtMsg.text);
@@ -116,6 +116,44 @@ namespace Tests
             Assert.Equal(balance, game.balance);
             Assert.Equal("0", game.txtInPlay.text);
             Assert.Empty(game.seatBetDict);
+        }
+
+        [Fact]
+        public void JJ1GroupLimitDoubleAndRepeatKeepToTheStakes()
+        {
+            TestClient.Start();
+            JJ1.GameJoker game = TestClient.OpenGame<JJ1.GameJoker>("JJ1");
+            TestClient.WaitForBetting(() => game.gameTime);
+            int balance = game.balance;
+
+            // A group's own chips count toward its limit.
+            TestClient.Cmd("call " + JJ1 + "chip5000 OnClick");
+            TestClient.Cmd("click " + JJ1 + "rowButtonPanel/AH");
+            TestClient.Cmd("click " + JJ1 + "rowButtonPanel/AH");
+            TestClient.Cmd("click " + JJ1 + "rowButtonPanel/AH");
+            Assert.Equal(10000, game.groupBetDict["AH"]);
+            Assert.Equal(Constants.MAX_LIMIT_REACHED, game.txtMsg.text);
+
+            // Double doubles and charges the stakes that stay within the limit.
+            TestClient.Cmd("call " + JJ1 + "chip100 OnClick");
+            TestClient.Cmd("click " + JJ1 + "betButtonContainer/01");
+            TestClient.Cmd("click " + JJ1 + "doubleUpBtn");
+            Assert.Equal(200, game.seatBetDict["01"]);
+            Assert.Equal(10000, game.groupBetDict["AH"]);
+            Assert.Equal("10200", game.txtInPlay.text);
+            Assert.Equal((balance - 10200).ToString(), game.Balance.text);
+
+            // Repeat lays the last ticket's stakes: its group alone, not the earlier ticket's card.
+            TestClient.Cmd("click " + JJ1 + "betBtn");
+            Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
+            string first = game.txtMsg.text;
+            TestClient.Cmd("click " + JJ1 + "rowButtonPanel/AS");
+            TestClient.Cmd("click " + JJ1 + "betBtn");
+            Assert.True(TestClient.RunUntil(() => game.txtMsg.text != first && game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
+            TestClient.Cmd("click " + JJ1 + "rebetBtn");
+            Assert.Empty(game.seatBetDict);
+            Assert.Equal(100, game.groupBetDict["AS"]);
+            Assert.Equal("100", game.txtInPlay.text);
         }
 
         [Fact]
@@ -155,6 +193,41 @@ namespace Tests
             // Esc closes the game and goes back to the lobby.
             TestClient.Cmd("key Escape");
             Assert.True(TestClient.RunUntil(() => UnityEngine.Object.FindObjectOfType<JJ3.GameJoker>() == null, 5));
+        }
+
+        [Fact]
+        public void JJ3DoubleAndRepeatKeepToTheStakes()
+        {
+            TestClient.Start();
+            JJ3.GameJoker game = TestClient.OpenGame<JJ3.GameJoker>("JJ3");
+            TestClient.WaitForBetting(() => game.gameTime);
+            int balance = game.balance;
+
+            // Double doubles and charges the stakes that stay within the limit.
+            TestClient.Cmd("call " + JJ3 + "chip100 OnClick");
+            TestClient.Cmd("click " + JJ3 + "betButtonContainer/01");
+            TestClient.Cmd("call " + JJ3 + "chip5000 OnClick");
+            TestClient.Cmd("click " + JJ3 + "betButtonContainer/00");
+            TestClient.Cmd("click " + JJ3 + "betButtonContainer/00");
+            TestClient.Cmd("key D");
+            TestClient.RunFor(0.1);
+            Assert.Equal(200, game.seatBetDict["01"]);
+            Assert.Equal(10000, game.seatBetDict["00"]);
+            Assert.Equal("10200", game.txtInPlay.text);
+            Assert.Equal((balance - 10200).ToString(), game.Balance.text);
+
+            // Repeat lays the last ticket's stakes: its group alone, not the earlier ticket's cards.
+            TestClient.Cmd("click " + JJ3 + "betButton");
+            Assert.True(TestClient.RunUntil(() => game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
+            string first = game.txtMsg.text;
+            TestClient.Cmd("call " + JJ3 + "chip100 OnClick");
+            TestClient.Cmd("click " + JJ3 + "columnButtonPanel/AQ");
+            TestClient.Cmd("click " + JJ3 + "betButton");
+            Assert.True(TestClient.RunUntil(() => game.txtMsg.text != first && game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
+            TestClient.Cmd("click " + JJ3 + "rebetBtn");
+            Assert.Empty(game.seatBetDict);
+            Assert.Equal(100, game.groupBetDict["AQ"]);
+            Assert.Equal("100", game.txtInPlay.text);
         }
     }
 }

@@ -213,6 +213,7 @@ namespace JJ1
                 printT.isOn = false;
             }
 
+            printT.onValueChanged.RemoveAllListeners();
             printT.onValueChanged.AddListener(delegate (bool changed)
             {
                 PrintToggle();
@@ -236,30 +237,35 @@ namespace JJ1
 
             infoPanel.EnablePanel(false);
 
+            clearBtn.onClick.RemoveAllListeners();
             clearBtn.onClick.AddListener(delegate ()
             {
                 AudioManager.Instance.PlayMusic(Music.UNDO);
                 ClearBtnPressed();
             });
 
+            rebetBtn.onClick.RemoveAllListeners();
             rebetBtn.onClick.AddListener(delegate ()
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
                 RepeatBtnPressed();
             });
 
+            doubleUpBtn.onClick.RemoveAllListeners();
             doubleUpBtn.onClick.AddListener(delegate ()
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
                 DoubleBtnPressed();
             });
 
+            infoBtn.onClick.RemoveAllListeners();
             infoBtn.onClick.AddListener(delegate ()
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
                 InfoBtnPressed();
             });
 
+            betBtn.onClick.RemoveAllListeners();
             betBtn.onClick.AddListener(delegate ()
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
@@ -391,6 +397,7 @@ namespace JJ1
             for (int index = 0; index < randButtons.Length; index++)
             {
                 int randomChip = secRandBetChips[index];
+                randButtons[index].onClick.RemoveAllListeners();
                 randButtons[index].onClick.AddListener(delegate ()
                 {
                     RandBet(section, randomChip);

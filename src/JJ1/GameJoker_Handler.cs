@@ -21,7 +21,8 @@ namespace JJ1
             TimeSpan diff = bb.Instance.responceTime.Subtract(bb.Instance.requesTime);
             if (gameTime > 0)
             {
-                gameTime = gameTime - diff.Seconds;
+                gameTime = gameTime - (int)diff.TotalSeconds;
+                this.gameTime = gameTime;
             }
             Debug.Log(gameTime + " game Timer init");
             string luckyNo = string.Empty;
@@ -86,6 +87,7 @@ namespace JJ1
             else
             {
                 powerSpinValue = 1;
+                this.powerSpinValue = powerSpinValue;
             }
             Debug.Log("powerSpinMode: " + powerSpinMode);
             Debug.Log("powerSpinValue: " + powerSpinValue);

@@ -142,8 +142,7 @@ namespace JJ1
 
                         if (finalDoubleBet > 10000)
                         {
-                            throw new MaxLimitReachedException();
-                            
+                            limitExceeds = true;
                         }
                         if (!limitExceeds)
                         {
@@ -333,11 +332,15 @@ namespace JJ1
 
         public void SendAllBetRequest()
         {
+            if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
+            {
+                previousBet.Clear();
+                previousGroupBet.Clear();
+            }
             if (seatBetDict.Count > 0)
             {
                 EnablePlayButton(ButtonType.REPEAT, true);
                 EnablePlayButton(ButtonType.BET, false);
-                previousBet.Clear();
                 foreach (KeyValuePair<string, int> entry in seatBetDict)
                 {
                     previousBet.Add(entry.Key, entry.Value);
@@ -347,7 +350,6 @@ namespace JJ1
             {
                 EnablePlayButton(ButtonType.REPEAT, true);
                 EnablePlayButton(ButtonType.BET, false);
-                previousGroupBet.Clear();
                 foreach (KeyValuePair<string, int> entry in groupBetDict)
                 {
                     previousGroupBet.Add(entry.Key, entry.Value);
@@ -560,6 +562,10 @@ namespace JJ1
             if (seatBetDict.ContainsKey(seat))
             {
                 totalBet += seatBetDict[seat];
+            }
+            if (groupB && groupBetDict.ContainsKey(seat))
+            {
+                totalBet += groupBetDict[seat];
             }
 
             switch ((int)UIManager.Instance.gameType)
@@ -938,7 +944,7 @@ namespace JJ1
             {
                 prevBet += grpSeat.Value;
             }
-            if (prevBet > balance)
+            if (prevBet > balance + totBetSize)
             {
                 throw new NotEnoughCoinsException();
             }

@@ -2196,7 +2196,7 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
 
                     if (chips > 10000)
                     {
-                        throw new MaxLimitReachedException();
+                        isMaxed = true;
                     }
 
                     if (!isMaxed)
@@ -2383,7 +2383,7 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         {
             try
             {
-                ValidateSingleBet(currentBet, seat, false);
+                ValidateSingleBet(seatBetDict.ContainsKey(seat) ? currentBet - seatBetDict[seat] : currentBet, seat, false);
                 if (seatBetDict.ContainsKey(seat))
                 {
                     this.inPlay -= seatBetDict[seat];
@@ -2538,12 +2538,16 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         switch (deviceType)
         {
             case GameUtils.GameDeviceType.PRINT:
+                if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
+                {
+                    previousBet.Clear();
+                    previousGroupBet.Clear();
+                }
                 if (seatBetDict.Count > 0)
                 {
                     EnablePlayButton(GameUtils.ButtonType.REPEAT, true);
                     SwitchDoubleBtn(false);
                     EnablePlayButton(GameUtils.ButtonType.BET, false);
-                    previousBet.Clear();
                     foreach (var item in seatBetDict)
                     {
                         previousBet.Add(item.Key, item.Value);
@@ -2554,7 +2558,6 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
                     EnablePlayButton(GameUtils.ButtonType.REPEAT, true);
                     SwitchDoubleBtn(false);
                     EnablePlayButton(GameUtils.ButtonType.BET, false);
-                    previousGroupBet.Clear();
                     foreach (var item in groupBetDict)
                     {
                         previousGroupBet.Add(item.Key, item.Value);
@@ -2685,6 +2688,10 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         if (seatBetDict.ContainsKey(seat))
         {
             chips += seatBetDict[seat];
+        }
+        if (groupB && groupBetDict.ContainsKey(seat))
+        {
+            chips += groupBetDict[seat];
         }
 
         if (chips > 10000)
@@ -2908,8 +2915,8 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
             prevBet += item.Value;
         }
 
-        //check if we have exceeded the balance
-        if (prevBet > balance)
+        //check if we have exceeded the balance, the current bets being refunded first
+        if (prevBet > balance + currentBet)
         {
             throw new NotEnoughCoinsException();
         }
