@@ -115,6 +115,9 @@ namespace Tests
             Assert.True(info.rulesTab.activeSelf);
             Assert.False(info.reportPanel.activeSelf);
             Assert.Same(info.normalSprite, info.reportBtn.GetComponent<Image>().sprite);
+            // Details with no ticket picked list nothing.
+            info.DetailsPressed();
+            Assert.DoesNotContain("D/GameObject", TestClient.Cmd("show Canvas/GameDC/infoPanel/betDetailsConstant"));
             info.OnCloseInfoDialog();
             Assert.False(info.gameObject.activeSelf);
         }
@@ -205,6 +208,48 @@ namespace Tests
 
             info.OnResultPressed();
             Assert.True(TestClient.RunUntil(() => Shows("Canvas/Game90/infoPanel/resultCont", "0R/Result: " + lucky), 5));
+        }
+
+        [Fact]
+        public void AB1HistoryListsATicketOfSingleSeats()
+        {
+            TestClient.Start();
+            AB1.GameAB game = TestClient.OpenGame<AB1.GameAB>("AB1");
+            TestClient.WaitForBetting(() => game.gameTime);
+            string before = GameController.Instance.ticketID;
+            game.seatBetDict["3"] = 10;
+            game.seatBetDict["7"] = 10;
+            Assert.True(TestClient.RunUntil(() => GameController.Instance.ticketID != before, 25));
+            string ticket = GameController.Instance.ticketID;
+
+            game.infoPanel.OnHistoryPressed();
+            Assert.True(TestClient.RunUntil(() => Shows(Row("Canvas/GameAB", ticket), "TicketID: " + ticket), 5));
+        }
+
+        [Fact]
+        public void ABC1HistoryNamesTheDrawnCardAndTheResultTabListsTheDraws()
+        {
+            TestClient.Start();
+            ABC1.GameAB game = TestClient.OpenGame<ABC1.GameAB>("ABC1");
+            TestClient.WaitForBetting(() => game.gameTime);
+            string before = GameController.Instance.ticketID;
+            game.seatBetDict["0012"] = 10;
+            Assert.True(TestClient.RunUntil(() => GameController.Instance.ticketID != before, 25));
+            string ticket = GameController.Instance.ticketID;
+            string round = GameController.Instance.spinID;
+            Assert.True(TestClient.RunUntil(() => game.Result.text != "", 25));
+            string lucky = game.Result.text;
+            Assert.True(TestClient.RunUntil(() => GameController.Instance.spinID != round, 25));
+            int rank = int.Parse(lucky.Substring(2));
+            string card = (lucky[0] == '0' ? "ANDAR " : "BAHAR ") + "HSDC"[lucky[1] - '0']
+                + (rank == 0 ? "A" : rank < 10 ? (rank + 1).ToString() : "JQK"[rank - 10].ToString());
+            InfoPanel info = game.infoPanel;
+
+            info.OnHistoryPressed();
+            Assert.True(TestClient.RunUntil(() => Shows(Row("Canvas/GameABC", ticket), "ResultTxt: " + card + " -N"), 5));
+            info.OnResultPressed();
+            Assert.True(TestClient.RunUntil(() => Shows("Canvas/GameABC/infoPanel/resultCont", "0R/Result: " + lucky), 5));
+            Assert.False(info.resultLoadingPanel.activeSelf);
         }
 
         [Fact]

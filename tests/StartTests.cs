@@ -116,8 +116,10 @@ namespace Tests
             Assert.True(TestClient.LogInToLobby("demo", "demo"));
 
             server.Stop();
-            Assert.True(TestClient.RunUntil(() => AlertSays("Unable to connect server..."), 10));
+            string printed = TestClient.Printed(() => Assert.True(TestClient.RunUntil(() => AlertSays("Unable to connect server..."), 10)));
             AssertBackToLogin();
+            // In the lobby no game is open to be told, and nothing throws.
+            Assert.DoesNotContain("Exception", printed);
         }
 
         [Fact]
