@@ -150,8 +150,11 @@ namespace Tests
             TestClient.Cmd("click " + JJ1 + "rowButtonPanel/AS");
             TestClient.Cmd("click " + JJ1 + "betBtn");
             Assert.True(TestClient.RunUntil(() => game.txtMsg.text != first && game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
+            // A stake laid before Repeat is taken off, not kept at 0 for the next ticket.
+            TestClient.Cmd("click " + JJ1 + "rowButtonPanel/AD");
             TestClient.Cmd("click " + JJ1 + "rebetBtn");
             Assert.Empty(game.seatBetDict);
+            Assert.Equal("AS", Assert.Single(game.groupBetDict).Key);
             Assert.Equal(100, game.groupBetDict["AS"]);
             Assert.Equal("100", game.txtInPlay.text);
         }
@@ -224,8 +227,10 @@ namespace Tests
             TestClient.Cmd("click " + JJ3 + "columnButtonPanel/AQ");
             TestClient.Cmd("click " + JJ3 + "betButton");
             Assert.True(TestClient.RunUntil(() => game.txtMsg.text != first && game.txtMsg.text.StartsWith(Constants.TICKET_SAVED), 5));
+            TestClient.Cmd("click " + JJ3 + "columnButtonPanel/AK");
             TestClient.Cmd("click " + JJ3 + "rebetBtn");
             Assert.Empty(game.seatBetDict);
+            Assert.Equal("AQ", Assert.Single(game.groupBetDict).Key);
             Assert.Equal(100, game.groupBetDict["AQ"]);
             Assert.Equal("100", game.txtInPlay.text);
         }

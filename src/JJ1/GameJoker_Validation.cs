@@ -519,6 +519,7 @@ namespace JJ1
                     balance += prevBet;
                     inPlay -= prevBet;
                     seatBetDict.Clear();
+                    groupBetDict.Clear();
                     foreach (KeyValuePair<string, int> chipSeat in previousBet)
                     {
                         int amount = chipSeat.Value;

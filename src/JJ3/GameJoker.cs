@@ -2319,6 +2319,7 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
 
             //creating the repeat bet
             seatBetDict.Clear();
+            groupBetDict.Clear();
             foreach (KeyValuePair<string, int> item in previousBet)
             {
                 int chips = item.Value;
