@@ -211,7 +211,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AB1HistoryListsATicketOfSingleSeats()
+        public void AB1TicketOfSingleSeatsPrintsAndShowsInTheHistory()
         {
             TestClient.Start();
             AB1.GameAB game = TestClient.OpenGame<AB1.GameAB>("AB1");
@@ -221,6 +221,7 @@ namespace Tests
             game.seatBetDict["7"] = 10;
             Assert.True(TestClient.RunUntil(() => GameController.Instance.ticketID != before, 25));
             string ticket = GameController.Instance.ticketID;
+            Assert.True(TestClient.RunUntil(() => log.ToString().Contains("Ticket ID: " + ticket + "\n"), 5));
 
             game.infoPanel.OnHistoryPressed();
             Assert.True(TestClient.RunUntil(() => Shows(Row("Canvas/GameAB", ticket), "TicketID: " + ticket), 5));
