@@ -55,6 +55,10 @@ namespace JJ1
                 yield return null;
             }
 
+            if (www.error != null)
+            {
+                yield break;
+            }
             data = jsonData(www);
             JsonData item = JsonMapper.ToObject(data);
             JsonData o2 = item["data"];

@@ -2968,6 +2968,10 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         }
 
 
+        if (wwwImgUrl.error != null)
+        {
+            yield break;
+        }
         data = jsonData(wwwImgUrl);
 
         JsonData jsonD = LitJson.JsonMapper.ToObject(data);

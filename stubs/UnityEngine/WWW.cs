@@ -11,6 +11,7 @@ namespace UnityEngine
         private readonly string address;
         private volatile bool done;
         private string body = "";
+        private string failure;
 
         public WWW(string url)
         {
@@ -27,11 +28,16 @@ namespace UnityEngine
                 using (HttpResponseMessage response = client.GetAsync(address).Result)
                 {
                     body = response.Content.ReadAsStringAsync().Result;
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 body = "";
+                failure = e.GetBaseException().Message;
             }
             done = true;
         }
@@ -44,6 +50,12 @@ namespace UnityEngine
         public bool isDone
         {
             get { return done; }
+        }
+
+        /// <summary>Null when the request succeeded, else what went wrong.</summary>
+        public string error
+        {
+            get { return done ? failure : null; }
         }
 
         public string text
