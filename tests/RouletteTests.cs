@@ -144,6 +144,48 @@ namespace Tests
         }
 
         [Fact]
+        public void GroupLimitRandomBetDoubleAndASecondInit()
+        {
+            TestClient.Start();
+            GameR game = TestClient.OpenGame<GameR>("RT1");
+            TestClient.WaitForBetting(() => game.gameTime);
+            int start = game.balance;
+
+            // A group's own stake counts toward its 5000 limit.
+            Click("chip5000");
+            Click("rightButtonContainer/RED");
+            Click("rightButtonContainer/RED");
+            Assert.Equal(Constants.MAX_LIMIT_REACHED, game.txtMsg.text);
+            Assert.Equal(5000, game.groupBetDict["RED"]);
+            Click("clearBtn");
+
+            // Eight random seats of 10 on a balance of 100 all fit; Double doubles them in place.
+            Click("chip10");
+            game.balance = 100;
+            Assert.Equal(GameUtils.RandomBet.FULL, game.GenRandomBet(2, 8, e => { }));
+            Assert.Equal(8, game.seatBetDict.Count);
+            game.balance = start - 80;
+            Click("doubleBtn");
+            Assert.All(game.seatBetDict.Values, v => Assert.Equal(20, v));
+            Assert.Empty(game.groupBetDict);
+            Click("clearBtn");
+            Assert.Equal(start, game.balance);
+
+            // Init for a new session wires each button once.
+            game.Init("RT1");
+            bool print = UIManager.Instance.printTicket;
+            Click("printT");
+            Assert.Equal(!print, UIManager.Instance.printTicket);
+            Click("printT");
+
+            // A stake left on the table goes out at stop_betting and is not refunded at 5 s.
+            Click("17");
+            Assert.True(TestClient.RunUntil(() => game.gameTime <= 4, 25));
+            Assert.Equal(0, game.inPlay);
+            Assert.Equal(start - 10, game.balance);
+        }
+
+        [Fact]
         public void NotEnoughPoints()
         {
             TestClient.Start();

@@ -283,6 +283,25 @@ namespace Tests
         }
 
         [Fact]
+        public void TripleChanceInitForANewSessionWiresEachButtonOnce()
+        {
+            TestClient.Start();
+            TC1.GameModelTC game = TestClient.OpenGame<TC1.GameModelTC>("TC1");
+            TestClient.WaitForBetting(() => game.gameTime);
+            game.Init("TC1");
+            TestClient.RunFor(0.2);
+            bool print = UIManager.Instance.printTicket;
+            TestClient.Cmd("click " + TC + "printT");
+            Assert.Equal(!print, UIManager.Instance.printTicket);
+            TestClient.Cmd("click " + TC + "printT");
+            TestClient.Cmd("click " + TC + "chip10");
+            TestClient.Cmd("click " + TC + "singleBetContainer/7");
+            TestClient.Cmd("click " + TC + "doubleUpBtn");
+            Assert.Equal(20, game.seatBetDict["7"]);
+            TestClient.Cmd("click " + TC + "clearBtn");
+        }
+
+        [Fact]
         public void TripleChanceClosesBackToTheLobbyAndOpensTC2()
         {
             TestClient.Start();

@@ -227,6 +227,7 @@ namespace DC1
                 printT.isOn = false;
             }
 
+            printT.onValueChanged.RemoveAllListeners();
             printT.onValueChanged.AddListener((changed) =>
             {
                 PrintToggle();
@@ -257,26 +258,31 @@ namespace DC1
             infoPanel.EnablePanel(false);
 
             //Buttons Listeners
+            clearBtn.onClick.RemoveAllListeners();
             clearBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.UNDO);
                 ClearBtnPressed();
             });
+            rebetBtn.onClick.RemoveAllListeners();
             rebetBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
                 RepeatBtnPressed();
             });
+            doubleUpBtn.onClick.RemoveAllListeners();
             doubleUpBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
                 DoubleBtnPressed();
             });
+            infoBtn.onClick.RemoveAllListeners();
             infoBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
                 InfoBtnPressed();
             });
+            betBtn.onClick.RemoveAllListeners();
             betBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
@@ -914,7 +920,8 @@ namespace DC1
 
             if (gameTime > 0)
             {
-                gameTime = gameTime - time.Seconds;
+                gameTime = gameTime - (int)time.TotalSeconds;
+                this.gameTime = gameTime;
             }
             Debug.Log(gameTime + " game Timer init");
 
@@ -1501,7 +1508,7 @@ namespace DC1
                 onError(e);
             }
 
-            if (totalReqChips <= balance + prevBet)
+            if (betArray.Count == chip)
                 return RandomBet.FULL;
             else if (betArray.Count > 0)
                 return RandomBet.PARTIAL;
@@ -2527,7 +2534,7 @@ namespace DC1
                 chipsNeeded += entry.Value;
             }
 
-            if (chipsNeeded > balance)
+            if (chipsNeeded > balance + chipsEarlier)
             {
                 throw new NotEnoughCoinsException();
             }

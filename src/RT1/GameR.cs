@@ -272,6 +272,7 @@ namespace RT1
             }
 
  
+            printT.onValueChanged.RemoveAllListeners();
             printT.onValueChanged.AddListener((bool changed) =>
             {
                 PrintToggle();
@@ -303,12 +304,19 @@ namespace RT1
 
             version.text = "V " + Application.version;
 
+            clearBtn.onClick.RemoveAllListeners();
             clearBtn.onClick.AddListener(ClearBtnPressed);
+            repeatBtn.onClick.RemoveAllListeners();
             repeatBtn.onClick.AddListener(RepeatBtnpressed);
+            doubleBtn.onClick.RemoveAllListeners();
             doubleBtn.onClick.AddListener(DoubleBtnPressed);
+            infoBtn.onClick.RemoveAllListeners();
             infoBtn.onClick.AddListener(InfoBtnPressed);
+            refreshBtn.onClick.RemoveAllListeners();
             refreshBtn.onClick.AddListener(RefreshBtnPressed);
+            muteBtn.onClick.RemoveAllListeners();
             muteBtn.onClick.AddListener(MutebtnPressed);
+            betButton.onClick.RemoveAllListeners();
             betButton.onClick.AddListener(OnBetBtnClick);
             
             selectedChip[0].SelectChip(selectedChip[0].chips);
@@ -593,7 +601,8 @@ namespace RT1
            
             if (gameTime > 0)
             {
-                gameTime = gameTime - dt.Seconds;
+                gameTime = gameTime - (int)dt.TotalSeconds;
+                this.gameTime = gameTime;
             }
 
             Debug.Log(gameTime + " game Timer init");
@@ -1198,9 +1207,8 @@ namespace RT1
             }
 
             // FULL when every drawn seat fit the budget, PARTIAL when only some did, NONE when
-            // none did. totalBetAmt still counts the seats that were left out, which is why it
-            // decides between FULL and the other two.
-            if (totalBetAmt <= (balance + prevBetInSeats)) return RandomBet.FULL;
+            // none did or a caught exception stopped the bet before any seat went in.
+            if (betArray.Count == chip) return RandomBet.FULL;
             else
             {
                 if (betArray.Count > 0) return RandomBet.PARTIAL;
@@ -1682,7 +1690,7 @@ namespace RT1
                         {
                             UpdateChipsOnSeat(seat, chipsBeingPlaced);
 
-                            if (isGroupKey(seat))
+                            if (!seatBetDict.ContainsKey(seat))
                             {
                                 groupBetDict[seat] = chipsBeingPlaced;
                             }
@@ -2092,7 +2100,8 @@ namespace RT1
         #region Requestvalidations
         /// <summary>
         /// The balance check uses only the new chip, because earlier chips on the seat are already
-        /// deducted. The 5000 cap counts the seat's existing stake plus the new chip.
+        /// deducted. The 5000 cap counts the seat's (or, with groupB, the group's) existing stake
+        /// plus the new chip.
         /// </summary>
         public void ValidateSingleBet(int bet, string seat , bool groupB = false )
         {
@@ -2105,8 +2114,9 @@ namespace RT1
                 throw new NotEnoughCoinsException();
             }
 
-            if (seatBetDict.ContainsKey(seat))
-                totalChipsToBet += seatBetDict[seat];
+            Dictionary<string, int> stakes = groupB ? groupBetDict : seatBetDict;
+            if (stakes.ContainsKey(seat))
+                totalChipsToBet += stakes[seat];
 
              if (totalChipsToBet > 5000)
              {

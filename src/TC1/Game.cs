@@ -276,6 +276,7 @@ namespace TC1
 
             if (UIManager.Instance.printTicket) { this.printT.isOn = true; }
             else { this.printT.isOn = false; }
+            this.printT.onValueChanged.RemoveAllListeners();
             this.printT.onValueChanged.AddListener((bool changed) =>
             {
                 this.PrintToggle();
@@ -307,29 +308,34 @@ namespace TC1
             ResetHighlight();
             this.infoPanel.EnablePanel(false);
 
+            this.clearBtn.onClick.RemoveAllListeners();
             this.clearBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.UNDO);
                 this.ClearBtnPressed();
             });
 
+            this.rebetBtn.onClick.RemoveAllListeners();
             this.rebetBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
                 this.RepeatBtnPressed();
             });
 
+            this.doubleUpBtn.onClick.RemoveAllListeners();
             this.doubleUpBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
                 this.DoubleBtnPressed();
             });
 
+            this.infoBtn.onClick.RemoveAllListeners();
             this.infoBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
                 this.InfoBtnPressed();
             });
+            this.betBtn.onClick.RemoveAllListeners();
             this.betBtn.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayMusic(Music.BUTTON);
@@ -1185,11 +1191,10 @@ namespace TC1
             GameController.Instance.responceTime = DateTime.Now;
             TimeSpan diff = GameController.Instance.responceTime.Subtract(GameController.Instance.requesTime);
 
-            // Only the seconds part of the span is used (0–59), so a wait of a minute or more is
-            // undercounted. Example: 70 s of lag counts as 10.
             if (gameTime > 0)
             {
-                gameTime = gameTime - diff.Seconds;
+                gameTime = gameTime - (int)diff.TotalSeconds;
+                this.gameTime = gameTime;
             }
 
             Debug.Log(gameTime + " game Timer init");
@@ -1795,10 +1800,9 @@ namespace TC1
             {
                 onError(e);
             }
-            // This check uses the total of all picks. PARTIAL means some picks were dropped; NONE
-            // means none fit. After a caught exception both totals stay 0, so this still returns
-            // FULL.
-            if (selectedChipsTotal <= balance + prevRandBets)
+            // FULL when every pick went into betArray. PARTIAL means some picks were dropped; NONE
+            // means none fit, or a caught exception stopped the bet before any went in.
+            if (betArray.Count == chip)
             {
                 return RandomBet.FULL;
             }
@@ -2013,11 +2017,11 @@ namespace TC1
         }
 
         /// <summary>
-        /// Blanks the first 15 history rows with bonus 1, which hides their badges.
+        /// Blanks the 18 history rows with bonus 1, which hides their badges.
         /// </summary>
         public void ClearHistory()
         {
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < 18; i++)
             {
                 UpdateGamePlayHistory(i, "", 1);
             }
@@ -3003,7 +3007,7 @@ namespace TC1
             {
                 prevBet = prevBet + ev.Value;
             }
-            if (prevBet > balance)
+            if (prevBet > balance + curBet)
             {
                 throw new NotEnoughCoinsException();
             }
