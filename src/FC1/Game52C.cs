@@ -744,7 +744,8 @@ namespace FC1
 			TimeSpan dif = GameController.Instance.responceTime.Subtract(GameController.Instance.requesTime);
 			if (gameTime > 0)
 			{
-				gameTime -= dif.Seconds;
+				gameTime -= (int)dif.TotalSeconds;
+				this.gameTime = gameTime;
 			}
 			Debug.Log(gameTime + " game Timer init");
 			
@@ -803,6 +804,7 @@ namespace FC1
             else
             {
                 powerSpinValue = 1;
+                this.powerSpinValue = powerSpinValue;
             }
             Debug.Log("powerSpinMode: " + powerSpinMode);
             Debug.Log("powerSpinValue: " + powerSpinValue);
@@ -871,30 +873,13 @@ namespace FC1
             UIManager.Instance.header.EnableCloseGameBtn(true);
             UpdateMsg(playstatus);
 			inPlay = 0;
-			previousBet.Clear();
-            previousGroupBet.Clear();
 			if (FirstGame)
 			{
 				FirstGame = false;
 				
 			}
-			
-			if (seatBetDict.Count > 0)
-			{
-				EnablePlayButton(ButtonType.REPEAT, true);
-				foreach (var bet in seatBetDict)
-				{
-					previousBet.Add(bet.Key, bet.Value);
-				}
-			}
-            if (groupBetDict.Count > 0)
-            {
-                EnablePlayButton(ButtonType.REPEAT, true);
-                foreach (var bet in groupBetDict)
-                {
-                    previousGroupBet.Add(bet.Key, bet.Value);
-                }
-            }
+			// previousBet keeps the stakes SendAllBetRequest sent last round; clrAction below
+			// enables Repeat when it holds any.
 
 			playstatus = true;
             
@@ -1222,6 +1207,7 @@ namespace FC1
             int betChips = 0;
 			ISFSArray seatArray = new SFSArray();
             int netChips = 0;
+            int budget = 0;
             try
             {
 				ValidateRandBet(section, chip);
@@ -1298,13 +1284,14 @@ namespace FC1
                         seatArray.AddSFSObject(s1);
                     }
                 }
+				budget = balance + netChips;
 				SendRandomBetRequest(section,seatArray, tripleBetTabIndex,netChips ,prevBetSeatList,betChips,netChips);
             }
             catch(Exception e)
             {
                 onError(e);
             }
-			if (betChips <= balance + netChips)
+			if (betChips <= budget)
             {
                 return RandomBet.FULL;
             }
@@ -1648,6 +1635,10 @@ namespace FC1
 					}
                     int prevBet = 0;
 					bool limitReached = false;
+					if (seatList.Exists(seat => (seatBetDict.ContainsKey(seat) ? seatBetDict[seat] : groupBetDict[seat]) * 2 > 10000))
+					{
+						throw new MaxLimitReachedException();
+					}
 					foreach (string seat in seatList)
 					{
 						bool lt = false;
@@ -1824,8 +1815,13 @@ namespace FC1
 		{
 			ISFSArray betArray = new SFSArray();
             Debug.Log(string.Format("{0} g s {1}",groupBetDict.Count,seatBetDict.Count));
+			if (seatBetDict.Count > 0)
+			{
+				previousBet.Clear();
+			}
 			foreach (KeyValuePair<string, int> seatBet in seatBetDict)
 			{
+				previousBet.Add(seatBet.Key, seatBet.Value);
 				ISFSObject s1 = new SFSObject();
 				ISFSObject b = new SFSObject();
                 ISFSArray seats = new SFSArray();
@@ -1992,6 +1988,10 @@ namespace FC1
 			if (seatBetDict.ContainsKey(seat))
 			{
 				seatChip += seatBetDict[seat];
+			}
+			if (groupB && groupBetDict.ContainsKey(seat))
+			{
+				seatChip += groupBetDict[seat];
 			}
 			if (seatChip > 10000)
 			{
@@ -2217,7 +2217,7 @@ namespace FC1
 				prevTotal += seatBet.Value;
 			}
             
-            if(prevTotal > balance)
+            if(prevTotal > balance + currPrevTotal)
 			{
                 throw new NotEnoughCoinsException();
 			}

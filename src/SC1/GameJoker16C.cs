@@ -706,13 +706,13 @@ namespace SC1
             this.gameStarted = gameStarted;
             this.gameTime = gameTime;
             GameController.Instance.responceTime = DateTime.Now;
-            // Network lag correction. The seconds between the request and this response are taken
-            // off the server's game time before the countdown starts. TimeSpan.Seconds is only the
-            // seconds part (0 to 59), so a 65 second delay subtracts 5.
+            // Network lag correction. The whole seconds between the request and this response are
+            // taken off the server's game time before the countdown starts.
             TimeSpan elapsedTime = GameController.Instance.responceTime.Subtract(GameController.Instance.requesTime);
             if (gameTime > 0)
             {
-                gameTime -= elapsedTime.Seconds;
+                gameTime -= (int)elapsedTime.TotalSeconds;
+                this.gameTime = gameTime;
             }
             Debug.Log(gameTime + " game Timer init");
             string JJ = string.Empty;
@@ -759,12 +759,12 @@ namespace SC1
             this.doubleBetLimit = doubleBetLimit;
             this.tripleBetLimit = tripleBetLimit;
             this.powerSpinMode = powerSpinMode;
-            // Outside power mode only the parameter is set to 1. The field keeps its earlier
-            // value, and the later calls in this method read the parameter.
+            // Outside power mode the value is 1.
             if (powerSpinMode) this.powerSpinValue = powerSpinValue;
             else
             {
                 powerSpinValue = 1;
+                this.powerSpinValue = powerSpinValue;
             }
 
             Debug.Log("powerSpinMode: " + powerSpinMode);
@@ -1210,6 +1210,7 @@ namespace SC1
             int totalPlayed = 0;
             ISFSArray betArr = new SFSArray();
             int randPreviousBets = 0;
+            int budget = 0;
             try
             {
                 ValidateRandBet(section, chip);
@@ -1295,6 +1296,7 @@ namespace SC1
                         betArr.AddSFSObject(item);
                     }
                 }
+                budget = balance + randPreviousBets;
                 SendRandomBetRequest(section, betArr, tripleBetTabIndex, randPreviousBets, prevBetSeatList, totalPlayed, randPreviousBets);
             }
             catch (Exception e)
@@ -1302,9 +1304,9 @@ namespace SC1
                 onError(e);
             }
 
-            // The return value is computed even after onError ran. If the exception was thrown
-            // early, totalPlayed is 0 and the result is FULL.
-            if (totalPlayed <= (balance + randPreviousBets))
+            // The return value is computed even after onError ran, against the budget from before
+            // the send. If the exception was thrown early, totalPlayed is 0 and the result is FULL.
+            if (totalPlayed <= budget)
             {
                 return RandomBet.FULL;
             }
@@ -1798,6 +1800,12 @@ namespace SC1
                 // exactly its current stake. For example, 50 becomes 100 and costs 50.
                 int otp = 0;
                 bool maxReached = false;
+                // Any single seat that would exceed 10000 aborts the whole double before any seat
+                // is doubled or charged.
+                if (seats.Exists(s => (seatBetDict.ContainsKey(s) ? seatBetDict[s] : groupBetDict[s]) * 2 > 10000))
+                {
+                    throw new MaxLimitReachedException();
+                }
                 foreach (string s in seats)
                 {
                     bool shouldBet = false;
@@ -1811,8 +1819,6 @@ namespace SC1
                         curBet = groupBetDict[s];
                     }
                     int nbalance = curBet * 2;
-                    // Any single seat that would exceed 10000 aborts the whole double before
-                    // anything more is charged. Seats already doubled in this loop stay doubled.
                     if (nbalance > 10000)
                     {
                         throw new MaxLimitReachedException();
@@ -2253,7 +2259,7 @@ namespace SC1
             int chips = bet;
 
             // The chip alone is checked against the balance. The 10000 cap applies to the seat's
-            // running total including this chip.
+            // (or with groupB the group's) running total including this chip.
             if (chips > balance)
             {
                 throw new NotEnoughCoinsException();
@@ -2262,6 +2268,10 @@ namespace SC1
             if (seatBetDict.ContainsKey(seat))
             {
                 chips += seatBetDict[seat];
+            }
+            if (groupB && groupBetDict.ContainsKey(seat))
+            {
+                chips += groupBetDict[seat];
             }
             if (chips > 10000)
             {
@@ -2500,10 +2510,9 @@ namespace SC1
                 prevBet += item.Value;
             }
 
-            // Only the previous total is checked against the balance, without adding the current
-            // stake that will be refunded. So a Rebet that would fit after the refund can still be
-            // refused.
-            if ((prevBet) > balance)
+            // The previous total is checked against the balance plus the current stake that
+            // SendRebetRequest refunds first.
+            if ((prevBet) > balance + currentBet)
             {
                 throw new NotEnoughCoinsException();
             }

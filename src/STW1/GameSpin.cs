@@ -542,11 +542,11 @@ namespace STW1
                         gamePlayHis[index].GetComponent<Image>().sprite = yellowHisSprite;
                     }
                 }
-                foreach (var _string in blackButtons)
+                foreach (var _string in whiteButtons)
                 {
                     if (_string == data)
                     {
-                        gamePlayHis[index].GetComponent<Image>().sprite = blackHisSprite;
+                        gamePlayHis[index].GetComponent<Image>().sprite = whiteHisSprite;
                     }
                 }
                 var gameController = Galnevio.GameController.Instance;
@@ -762,7 +762,10 @@ namespace STW1
             TimeSpan span = Galnevio.GameController.Instance.responceTime.Subtract(Galnevio.GameController.Instance.requesTime);
 
             if (gameTime > 0)
-                gameTime = gameTime - span.Seconds;
+            {
+                gameTime = gameTime - (int)span.TotalSeconds;
+                this.gameTime = gameTime;
+            }
             Debug.Log(gameTime + " game Timer init");
 
             string luckyNumber = string.Empty;
@@ -834,6 +837,7 @@ namespace STW1
             else
             {
                 powerSpinValue = 1;
+                this.powerSpinValue = powerSpinValue;
             }
 
             Debug.Log("powerSpinMode: " + powerSpinMode);
@@ -1217,6 +1221,7 @@ namespace STW1
             var reqChips = 0;
             var betArray = new SFSArray();
             var prevBet = 0;
+            var budget = 0;
             try
             {
                 ValidateRandBet(section, chip);
@@ -1298,13 +1303,14 @@ namespace STW1
                     }
                 }
 
+                budget = balance + prevBet;
                 SendRandomBetRequest(section, betArray, tripleBetTabIndex, prevBet, prevBetSeatList, reqChips, prevBet);
             }
             catch (Exception e)
             {
                 onError(e);
             }
-            if (reqChips <= balance + prevBet)
+            if (reqChips <= budget)
             {
                 return RandomBet.FULL;
             }
@@ -2113,6 +2119,10 @@ namespace STW1
             {
                 req += seatBetDict[seat];
             }
+            if (groupB && groupBetDict.ContainsKey(seat))
+            {
+                req += groupBetDict[seat];
+            }
 
             switch (UIManager.Instance.gameType)
             {
@@ -2176,13 +2186,19 @@ namespace STW1
                 var seat = null as string;
                 if (name == "E")
                 {
-                    seat = cell.ToString();
-                    seatList.Add(seat);
+                    if (cell % 2 == 0)
+                    {
+                        seat = cell.ToString();
+                        seatList.Add(seat);
+                    }
                 }
                 else
                 {
-                    seat = cell.ToString();
-                    seatList.Add(seat);
+                    if (cell % 2 != 0)
+                    {
+                        seat = cell.ToString();
+                        seatList.Add(seat);
+                    }
                 }
             }
             foreach (var seat in seatList)
@@ -2472,7 +2488,7 @@ namespace STW1
             {
                 prevBet += pair.Value;
             }
-            if (prevBet > balance)
+            if (prevBet > balance + totalBet)
             {
                 throw new NotEnoughCoinsException();
             }

@@ -810,7 +810,8 @@ namespace STW2
             TimeSpan diffTime = GameController.Instance.responceTime.Subtract(GameController.Instance.requesTime);
             if (gameTime > 0)
             {
-                gameTime = gameTime - diffTime.Seconds;
+                gameTime = gameTime - (int)diffTime.TotalSeconds;
+                this.gameTime = gameTime;
             }
             Debug.Log(gameTime + " game Timer init");
             string prevResult = string.Empty;
@@ -863,6 +864,7 @@ namespace STW2
             else
             {
                 powerSpinValue = 1;
+                this.powerSpinValue = powerSpinValue;
             }
             Debug.Log("powerSpinMode: " + powerSpinMode);
             Debug.Log("powerSpinValue: " + powerSpinValue);
@@ -1282,6 +1284,7 @@ namespace STW2
             var dict = new SFSArray();
 
             var toPrevRandBet = 0;
+            int budget = 0;
 
             try
             {
@@ -1366,6 +1369,7 @@ namespace STW2
                     }
                 }
 
+                budget = balance + toPrevRandBet;
                 SendRandomBetRequest(section, dict, tripleBetTabIndex, toPrevRandBet, prevRandBetSeats, totalBet, toPrevRandBet);
             }
             catch (System.Exception e)
@@ -1373,7 +1377,7 @@ namespace STW2
                 onError.Invoke(e);
             }
 
-            if (totalBet <= (balance + toPrevRandBet))
+            if (totalBet <= budget)
             {
                 return RandomBet.FULL; //generate all bets
             }
@@ -2235,6 +2239,10 @@ namespace STW2
             {
                 chipsReq += seatBetDict[seat];
             }
+            if (groupB && groupBetDict.ContainsKey(seat))
+            {
+                chipsReq += groupBetDict[seat];
+            }
 
             switch (UIManager.Instance.gameType)
             {
@@ -2299,13 +2307,19 @@ namespace STW2
                 string seat = null;
                 if (name == "E")
                 {
-                    seat = col.ToString();
-                    slots.Add(seat);
+                    if (col % 2 == 0)
+                    {
+                        seat = col.ToString();
+                        slots.Add(seat);
+                    }
                 }
                 else
                 {
-                    seat = col.ToString();
-                    slots.Add(seat);
+                    if (col % 2 != 0)
+                    {
+                        seat = col.ToString();
+                        slots.Add(seat);
+                    }
                 }
             }
 
@@ -2617,7 +2631,7 @@ namespace STW2
                 totalChipReq += item.Value;
             }
 
-            if (totalChipReq > balance)
+            if (totalChipReq > balance + prevChipReq)
             {
                 throw new NotEnoughCoinsException();
             }
