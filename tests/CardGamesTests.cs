@@ -93,6 +93,11 @@ namespace Tests
             Assert.True(TestClient.RunUntil(() => game.gameTime >= 15, 15));
             Assert.Equal(Constants.PLACE_YOUR_CHIPS, game.txtMsg.text);
             Assert.Equal("0", game.txtInPlay.text);
+
+            // Repeat lays the last round's stakes, both tickets', again.
+            TestClient.Cmd("click " + SC + "rebetBtn");
+            Assert.Equal(5, game.groupBetDict["AH"]);
+            Assert.Equal("85", game.txtInPlay.text);
         }
 
         [Fact]
@@ -125,6 +130,21 @@ namespace Tests
             // Every status message shows the instruction panel for 3 s.
             Assert.True(game.instructionPanel.gameObject.activeSelf);
             Assert.True(TestClient.RunUntil(() => !game.instructionPanel.gameObject.activeSelf, 4));
+
+            // The next round offers Repeat, which lays the sent stakes again.
+            Assert.True(TestClient.RunUntil(() => game.txtMsg.text == Constants.PLACE_YOUR_CHIPS, 30));
+            Assert.True(game.rebetBtn.interactable);
+            TestClient.Cmd("click " + FC + "rebetBtn");
+            Assert.Equal(52, game.seatBetDict.Count);
+            Assert.Equal("260", game.txtInPlay.text);
+
+            // A double that would take one stake past 10000 doubles none.
+            TestClient.Cmd("call " + FC + "selectedChip5 SelectChip 6000");
+            TestClient.Cmd("click " + FC + "betButtonContainer/312");
+            TestClient.Cmd("click " + FC + "doubleUpBtn");
+            Assert.Equal(Constants.MAX_LIMIT_REACHED, game.txtMsg.text);
+            Assert.Equal(5, game.seatBetDict["00"]);
+            Assert.Equal("6260", game.txtInPlay.text);
         }
 
         [Fact]
@@ -193,6 +213,10 @@ namespace Tests
             TestClient.Cmd("click " + SC + "doubleUpBtn");
             Assert.Equal(Constants.MAX_LIMIT_REACHED, game.txtMsg.text);
             Assert.Equal(6000, game.seatBetDict["01"]);
+            Assert.Equal(10, game.seatBetDict["00"]);
+            Assert.Equal(10, game.groupBetDict["AH"]);
+            Assert.Equal("6020", game.txtInPlay.text);
+            Assert.Equal((start - 6020).ToString(), game.Balance.text);
 
             // Clear gives every stake back.
             TestClient.Cmd("click " + SC + "clearBtn");
@@ -217,6 +241,14 @@ namespace Tests
             Assert.Equal(sent, game.seatBetDict);
             Assert.Equal("30", game.txtInPlay.text);
             Assert.False(game.rebetBtn.interactable);
+            TestClient.Cmd("click " + SC + "clearBtn");
+
+            // A random bet that takes more than half of the points is whole, with no alert.
+            UIManager.Instance.alertDialog.SetActive(false);
+            TestClient.Cmd("call " + SC + "selectedChip10 SelectChip " + GameController.Instance.balance / 8);
+            TestClient.Cmd("click " + SC + "secLeftRandom1");
+            Assert.Equal(6, game.seatBetDict.Count);
+            Assert.False(UIManager.Instance.alertDialog.activeSelf);
             TestClient.Cmd("click " + SC + "clearBtn");
         }
 

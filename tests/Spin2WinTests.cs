@@ -162,7 +162,7 @@ namespace Tests
             Assert.Equal("20", game.txtInPlay.text);
 
             // Over the server's seat limit of 5000: a seat's chip gives the limit status; odds
-            // (which check every number) also the alert. No stake is added.
+            // (which check every odd number) also the alert. No stake is added.
             TestClient.Cmd("click " + G2 + "clearBtn");
             TestClient.Cmd("click " + G2 + "chip5000");
             TestClient.Cmd("click " + G2 + "BetContainer/7");
@@ -173,6 +173,13 @@ namespace Tests
             Assert.True(AlertSays(Constants.MAX_LIMIT_REACHED));
             Assert.Single(game.seatBetDict);
             Assert.Equal(5000, game.seatBetDict["7"]);
+
+            // A group's own stake counts against the limit.
+            System.Exception error = null;
+            game.SendGroupBetRequest("AH", "AH", e => error = e);
+            game.SendGroupBetRequest("AH", "AH", e => error = e);
+            Assert.IsType<MaxLimitReachedException>(error);
+            Assert.Equal(5000, game.groupBetDict["AH"]);
 
             // Mute silences the sounds; the print and auto-claim toggles change their settings.
             TestClient.Cmd("click " + G2 + "muteBtn");
@@ -220,6 +227,25 @@ namespace Tests
             Assert.Equal("0", game.balanceTxt.text);
             Assert.True(AlertSays("NOT ENOUGH POINTS AND TOP UP YOUR ACCOUNT OR CONTACT ADMINISTATOR"));
 
+        }
+
+        [Fact]
+        public void Stw2RandomBetUsingMostOfThePointsIsWhole()
+        {
+            TestClient.Start();
+            Assert.True(TestClient.LogInToLobby("player1", "1234"));
+            TestClient.Cmd("call Canvas/lobby gamePlayBtnPressed STW2");
+            STW2.GameSpin game = null;
+            Assert.True(TestClient.RunUntil(() => (game = Object.FindObjectOfType<STW2.GameSpin>()) != null
+                && !string.IsNullOrEmpty(GameController.Instance.spinID), 10));
+            TestClient.WaitForBetting(() => game.gameTime);
+
+            // 5000 points: four numbers at 1000 are a whole random bet, with no alert.
+            CloseAlert();
+            TestClient.Cmd("click " + G2 + "chip1000");
+            TestClient.Cmd("click " + G2 + "secLeftRandom1");
+            Assert.Equal(4, game.seatBetDict.Count);
+            Assert.False(UIManager.Instance.alertDialog.activeSelf);
         }
     }
 }
