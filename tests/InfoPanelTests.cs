@@ -123,6 +123,35 @@ namespace Tests
         }
 
         [Fact]
+        public void HistoryPagesStepByTheTwoHundredRowsAPageHolds()
+        {
+            TestClient.Start();
+            Assert.True(TestClient.LogInToLobby("pages", "pages"));
+            TestClient.Cmd("call Canvas/lobby gamePlayBtnPressed DC1");
+            DC1.GameDC game = null;
+            Assert.True(TestClient.RunUntil(() => (game = UnityEngine.Object.FindObjectOfType<DC1.GameDC>()) != null
+                && !string.IsNullOrEmpty(GameController.Instance.spinID), 10));
+            TestClient.Cmd("click Canvas/GameDC/chip10");
+            string[] tickets = new string[201];
+            for (int n = 0; n < tickets.Length;)
+            {
+                TestClient.WaitForBetting(() => game.gameTime);
+                for (; n < tickets.Length && game.gameTime > 7; n++)
+                {
+                    tickets[n] = Bet(game.SendBetRequest, game.BetBtnPressed, "42");
+                }
+            }
+            InfoPanel info = game.infoPanel;
+            game.InfoBtnPressed();
+            Assert.True(TestClient.RunUntil(() => Shows(Row("Canvas/GameDC", tickets[200]), "TicketID: "), 5));
+
+            // Page 2 holds what is left after the newest 200: the first ticket alone.
+            info.ChangeReportPage(true);
+            Assert.True(TestClient.RunUntil(() => !info.blocker.activeSelf && Shows(Row("Canvas/GameDC", tickets[0]), "TicketID: "), 5));
+            Assert.False(Shows(Row("Canvas/GameDC", tickets[1]), "TicketID: "));
+        }
+
+        [Fact]
         public void TicketOfTheRunningGamePickedInHistoryIsCancelledAndPrinted()
         {
             TestClient.Start();
