@@ -65,6 +65,12 @@ namespace Tests
             TestClient.Cmd("type " + JJ1 + "ticketIDF " + ticket);
             TestClient.Cmd("click " + JJ1 + "claimBtn");
             Assert.True(TestClient.RunUntil(() => game.txtMsg.text == Constants.INVALID_CLAIM, 5));
+
+            // The next round offers Repeat, which lays the last ticket's stakes again.
+            TestClient.WaitForBetting(() => game.gameTime);
+            TestClient.Cmd("click " + JJ1 + "rebetBtn");
+            Assert.Equal("400", game.txtInPlay.text);
+            TestClient.Cmd("click " + JJ1 + "clearBtn");
         }
 
         [Fact]

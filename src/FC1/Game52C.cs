@@ -873,13 +873,35 @@ namespace FC1
             UIManager.Instance.header.EnableCloseGameBtn(true);
             UpdateMsg(playstatus);
 			inPlay = 0;
+			// The stakes sent last round stay in previousBet (SendAllBetRequest keeps them) until
+			// the board holds new ones.
+			if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
+			{
+				previousBet.Clear();
+				previousGroupBet.Clear();
+			}
 			if (FirstGame)
 			{
 				FirstGame = false;
 				
 			}
-			// previousBet keeps the stakes SendAllBetRequest sent last round; clrAction below
-			// enables Repeat when it holds any.
+			
+			if (seatBetDict.Count > 0)
+			{
+				EnablePlayButton(ButtonType.REPEAT, true);
+				foreach (var bet in seatBetDict)
+				{
+					previousBet.Add(bet.Key, bet.Value);
+				}
+			}
+            if (groupBetDict.Count > 0)
+            {
+                EnablePlayButton(ButtonType.REPEAT, true);
+                foreach (var bet in groupBetDict)
+                {
+                    previousGroupBet.Add(bet.Key, bet.Value);
+                }
+            }
 
 			playstatus = true;
             

@@ -156,8 +156,13 @@ namespace JJ1
             UIManager.Instance.header.EnableCloseGameBtn(true);
             UpdateMsg(playstatus);
             inPlay = 0;
-            previousBet.Clear();
-            previousGroupBet.Clear();
+            // The stakes of the last ticket stay in previousBet (SendAllBetRequest keeps them)
+            // until the board holds new ones.
+            if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
+            {
+                previousBet.Clear();
+                previousGroupBet.Clear();
+            }
             if (FirstGame)
             {
                 FirstGame = false;
