@@ -255,23 +255,20 @@ public class InfoPanel : MonoBehaviour
 				while (!url.isDone) {
 						yield return null;
 				}
-				data = jsonData (url);
-				JsonData temp;
-				int totalEntrys;
-				try {
-						temp = JsonMapper.ToObject (data);
-						totalEntrys = (int)temp ["totalCount"];
-				} catch (Exception) {
-						// A failed request or an error page leaves the list as it was.
+				if (url.error != null) {
+						// A failed request leaves the list as it was.
 						blocker.SetActive (false);
 						gameHistoryloadingPanel.SetActive (false);
 						yield break;
 				}
+				data = jsonData (url);
+				JsonData temp = JsonMapper.ToObject (data);
 
 				GameController.Instance.gameHistory.Clear ();
 
 				totalCurrentEntry = 0;
 				JsonData jsonTemps = temp ["data"];
+				int totalEntrys = (int)temp ["totalCount"];
 				totalPages = 0;
 
 				while (totalEntrys > 200) {
@@ -753,20 +750,16 @@ public class InfoPanel : MonoBehaviour
 				}
 				Debug.Log (url.url);
 				resulthistory.Clear ();
-				data = jsonData (url);
-
-				JsonData temp;
-				int resultCount;
-				try {
-						temp = JsonMapper.ToObject (data);
-						resultCount = temp.Count;
-				} catch (Exception) {
-						// A failed request or an error page leaves the results as they were.
+				if (url.error != null) {
+						// A failed request leaves the results as they were.
 						resultLoadingPanel.SetActive (false);
 						yield break;
 				}
+				data = jsonData (url);
 
-				for (int i = 0; i < resultCount; i++) {
+				JsonData temp = JsonMapper.ToObject (data);
+
+				for (int i = 0; i < temp.Count; i++) {
 						string drawTime = (string)temp [i] ["spinTime"];
 						string LN = (string)temp [i] ["luckyNo"];
 						int PSV = (int)temp [i] ["bonusSpinVal"];
