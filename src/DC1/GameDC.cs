@@ -1446,7 +1446,7 @@ namespace DC1
                     seatLeft = new List<string>();
                     for (int i = startIndex; i < endIndex; i++)
                     {
-                        seatLeft.Add(((string)section3Slots[i]).ToString());
+                        seatLeft.Add(section3Slots[i]);
                     }
                 }
                 else if (section == 4)
@@ -1557,12 +1557,12 @@ namespace DC1
                 string luckyVal = entry.Value.luckyNo;
                 int bonusVal = entry.Value.bonusSpin;
                 string firstVal = luckyVal.Substring(0, 2);
-                string temp = luckyVal.Substring(1, 1);
+                string lastVal = luckyVal.Substring(1, 1);
                 int index = entry.Key + 6;
                 if (index < 12)
                 {
                     UpdateGamePlayHistory(entry.Key, firstVal, bonusVal);
-                    UpdateGamePlayHistory(index, temp, bonusVal);
+                    UpdateGamePlayHistory(index, lastVal, bonusVal);
                 }   
             }
         }
@@ -1572,24 +1572,24 @@ namespace DC1
             wheel.CancelTweens();
 
 
-            string temp1 = luckyNo.Substring(0, 1);
-            int outerNum = Int32.Parse(temp1.ToString());
+            string digit = luckyNo.Substring(0, 1);
+            int outerNum = Int32.Parse(digit);
 
-            temp1 = luckyNo.Substring(0, 1);
-            int temp = Int32.Parse(temp1.ToString());
+            digit = luckyNo.Substring(0, 1);
+            int midNum = Int32.Parse(digit);
 
-            temp1 = luckyNo.Substring(1, 1);
-            int temp2 = Int32.Parse(temp1.ToString());
+            digit = luckyNo.Substring(1, 1);
+            int innerNum = Int32.Parse(digit);
 
             GameController.Instance.wheelSpinSound.Play();
             Result.text = " ";
 
-            spinScriptCS2.temp = temp;
-            spinScriptCS3.temp = temp2;
-            ShowResultTxt(luckyNo.ToString(), totalWon);
+            spinScriptCS2.temp = midNum;
+            spinScriptCS3.temp = innerNum;
+            ShowResultTxt(luckyNo, totalWon);
 
-            spinScriptCS2.startRotation(temp.ToString(), 2);
-            spinScriptCS3.startRotation(temp2.ToString(), 3);
+            spinScriptCS2.startRotation(midNum.ToString(), 2);
+            spinScriptCS3.startRotation(innerNum.ToString(), 3);
             if (GameController.Instance.playerBonus)
             {
                 wheel.StartCenterWheelRotation("2xAnim");
@@ -1599,7 +1599,7 @@ namespace DC1
                 wheel.StartCenterWheelRotation("centreWheelAnim");
             }
 
-            StartCoroutine(Highlight(outerNum.ToString(), temp.ToString(), temp2.ToString(), totalWon, single, doubleW, triple));
+            StartCoroutine(Highlight(outerNum.ToString(), midNum.ToString(), innerNum.ToString(), totalWon, single, doubleW, triple));
         }
         
         private IEnumerator Highlight(string outer, string mid, string inner, int totalWon, int single, int doubleW, int triple)
@@ -1632,7 +1632,7 @@ namespace DC1
         private void ShowResultTxt(string number, int totalWin)
         {
             Result.gameObject.SetActive(false);
-            Result.text = number.ToString();
+            Result.text = number;
 
             EnableWinLabel(false);
 
@@ -1804,7 +1804,7 @@ namespace DC1
             int netChip = 0;
             sendData.PutSFSArray("undobets", betArray);
             sendData.PutUtfString("cmd", "clrmb");
-            int tempChip = 0;
+            int undoneChips = 0;
             netChip = 0;
             if (betArray != null && betArray.Count > 0)
             {
@@ -1812,15 +1812,15 @@ namespace DC1
                 {
                     int chip = obj.GetInt("bet");
                     string seat = obj.GetText("seat");
-                    tempChip += chip;
+                    undoneChips += chip;
                     netChip = seatBetDict[seat];
                     netChip = netChip - chip;
                     seatBetDict[seat] = netChip;
                     OnUndo(seat, netChip);
                 }
             }
-            balance += tempChip;
-            inPlay -= tempChip;
+            balance += undoneChips;
+            inPlay -= undoneChips;
             UpdateBalance(balance);
             UpdatePlayForChips(inPlay);
             if (seatBetDict.Count <= 0)
@@ -2337,12 +2337,12 @@ namespace DC1
                 string seat = null;
                 if (name == "E")
                 {
-                    seat = ((int)i).ToString("D1");
+                    seat = i.ToString("D1");
                     oeNumbers.Add(seat);
                 }
                 else
                 {
-                    seat = ((int)i).ToString("D1");
+                    seat = i.ToString("D1");
                     oeNumbers.Add(seat);
                 }
             }
@@ -2433,7 +2433,7 @@ namespace DC1
                 seatLeft = new List<string>();
                 for (int i = startIndex; i < endIndex; i++)
                 {
-                    seatLeft.Add(((string)section3Slots[i]).ToString());
+                    seatLeft.Add(section3Slots[i]);
                 }
             }
             else if (section == 4)
@@ -2591,8 +2591,8 @@ namespace DC1
                 int tId = (int)rows[i]["ticketId"];
                 int pCs = (int)rows[i]["playedChips"];
                 int wCs = (int)(double)rows[i]["winChips"];
-                bool claimedd = (bool)rows[i]["claimed"];
-                int gameIdd = (int)rows[i]["gameId"];
+                bool claimed = (bool)rows[i]["claimed"];
+                int gameId = (int)rows[i]["gameId"];
                 double comm = (double)rows[i]["stokezPoints"];
                 string LN = (string)rows[i]["luckyNo"];
                 int PSV = (int)rows[i]["bonusSpinVal"];
@@ -2608,7 +2608,7 @@ namespace DC1
                 List<Bets> tempTripleBets = new List<Bets>();
                 List<GroupBets> tempGroupBets = new List<GroupBets>();
 
-                string s = gameIdd.ToString();
+                string s = gameId.ToString();
                 int halfLength = s.Length / 2;
                 string firstHalf = s.Substring(0, halfLength);
                 string lastHalf = s.Substring(halfLength, s.Length - halfLength);
@@ -2640,16 +2640,16 @@ namespace DC1
                 tempTripleBets.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
                 for (int k = 0; k < rows[i]["groupBets"].Count; k++)
                 {
-                    string gropStr = (string)rows[i]["groupBets"][k]["group"];
-                    string seatNstr = (string)rows[i]["groupBets"][k]["seatNo"];
-                    int chStr = (int)rows[i]["groupBets"][k]["chips"];
-                    double prStr = (double)rows[i]["groupBets"][k]["prize"];
-                    GroupBets gb = new GroupBets(gropStr, seatNstr, chStr, prStr);
+                    string group = (string)rows[i]["groupBets"][k]["group"];
+                    string seatNo = (string)rows[i]["groupBets"][k]["seatNo"];
+                    int chips = (int)rows[i]["groupBets"][k]["chips"];
+                    double prize = (double)rows[i]["groupBets"][k]["prize"];
+                    GroupBets gb = new GroupBets(group, seatNo, chips, prize);
                     tempGroupBets.Add(gb);
                 }
 
 
-                GameHistory tempData = new GameHistory(s, pCs, wCs, claimedd, tId,  tempSingleBets, tempDoubleBets, tempTripleBets, LN, PSV, drawTime, ticketTime,canceled, comm, tempGroupBets, hasBonus);
+                GameHistory tempData = new GameHistory(s, pCs, wCs, claimed, tId,  tempSingleBets, tempDoubleBets, tempTripleBets, LN, PSV, drawTime, ticketTime,canceled, comm, tempGroupBets, hasBonus);
 
                 GameController.Instance.gameHistory.Add(tempData);
 
