@@ -2410,8 +2410,8 @@ namespace RT1
                 // These fields arrive as JSON doubles, so they are read as double first and then
                 // truncated to int.
                 int wCs = (int)(double)jsonData1[i]["winChips"];
-                bool claimedd = (bool)jsonData1[i]["claimed"];
-                int gameIdd = (int)jsonData1[i]["gameId"];
+                bool claimed = (bool)jsonData1[i]["claimed"];
+                int gameId = (int)jsonData1[i]["gameId"];
                 double comm = (double)jsonData1[i]["stokezPoints"];
 
                 string LN = (string)jsonData1[i]["luckyNo"];
@@ -2427,7 +2427,7 @@ namespace RT1
                 List<Bets> tripleBets = new List<Bets>();
                 List<GroupBets> multiBets = new List<GroupBets>();
 
-                string gameIdsDD = gameIdd.ToString();
+                string gameIdsDD = gameId.ToString();
                 // Uses the same middle split as UpdateRoomID, so ticket game IDs match the room
                 // label. For example, "1234" becomes "12RT34".
                 int idx = gameIdsDD.Length / 2;
@@ -2478,7 +2478,7 @@ namespace RT1
                     GroupBets chips = new GroupBets(group, sNo, chsS, prz);
                     multiBets.Add(chips);
                 }
-                GameHistory gameHistory = new GameHistory(gameIdsDD, pCs, wCs, claimedd, tId, bets, doubleBets, tripleBets, LN, PSV, drawTime, ticketTime, canceled, comm, multiBets, hasBonus);
+                GameHistory gameHistory = new GameHistory(gameIdsDD, pCs, wCs, claimed, tId, bets, doubleBets, tripleBets, LN, PSV, drawTime, ticketTime, canceled, comm, multiBets, hasBonus);
                 Galnevio.GameController.Instance.gameHistory.Add(gameHistory);
               
             }

@@ -3075,8 +3075,8 @@ namespace TC1
                 // The win and point fields are read as double before int, which truncates
                 // fractions.
                 var wCs = (int)(double)jd[i]["winChips"];
-                var claimedd = (bool)jd[i]["claimed"];
-                var gameIdd = (int)jd[i]["gameId"];
+                var claimed = (bool)jd[i]["claimed"];
+                var gameId = (int)jd[i]["gameId"];
                 var comm = (double)jd[i]["stokezPoints"];
                 var LN = (String)jd[i]["luckyNo"];
                 var PSV = (int)jd[i]["bonusSpinVal"];
@@ -3090,7 +3090,7 @@ namespace TC1
                 List<Bets> bets1 = new List<Bets>();
                 List<Bets> bets2 = new List<Bets>();
                 List<GroupBets> groupBets = new List<GroupBets>(); ;
-                string gId = gameIdd.ToString();
+                string gId = gameId.ToString();
                 // Game ids are shown with "TC" inserted mid-way, as in UpdateRoomID.
                 var length = gId.Length / 2;
                 var p1 = gId.Substring(0, length);
@@ -3135,7 +3135,7 @@ namespace TC1
                         groupBets.Add(g);
                     }
                 }
-                GameHistory gh = new GameHistory(gId, pCs, wCs, claimedd, tId, bets, bets1, bets2, LN, PSV, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
+                GameHistory gh = new GameHistory(gId, pCs, wCs, claimed, tId, bets, bets1, bets2, LN, PSV, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
                 GameController.Instance.gameHistory.Add(gh);
             }
 
