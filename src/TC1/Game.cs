@@ -8,7 +8,6 @@ using Sfs2X.Entities.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
-using GameUtils;
 using System.Globalization;
 
 namespace TC1
@@ -381,37 +380,37 @@ namespace TC1
 
         public void InitSlotInfo()
         {
-            betSlotInfoUI = Instantiate(betSlotInfoPrefab) as GameObject;
+            betSlotInfoUI = Instantiate(betSlotInfoPrefab);
             betSlotInfoUI.SetActive(false);
             this.betSlotInfoUI.transform.SetParent(this.betSlotInfoLayer.transform);
             this.betSlotInfoUI.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
-            winSingleBetSlotInfoUI = Instantiate(betSlotInfoPrefab) as GameObject;
+            winSingleBetSlotInfoUI = Instantiate(betSlotInfoPrefab);
             winSingleBetSlotInfoUI.SetActive(false);
             this.winSingleBetSlotInfoUI.transform.SetParent(this.betSlotInfoLayer.transform);
             this.winSingleBetSlotInfoUI.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
-            winDoubleBetSlotInfoUI = Instantiate(betSlotInfoPrefab) as GameObject;
+            winDoubleBetSlotInfoUI = Instantiate(betSlotInfoPrefab);
             winDoubleBetSlotInfoUI.SetActive(false);
             this.winDoubleBetSlotInfoUI.transform.SetParent(this.betSlotInfoLayer.transform);
             this.winDoubleBetSlotInfoUI.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
-            winTripleBetSlotInfoRUI = Instantiate(betSlotInfoRPrefab) as GameObject;
+            winTripleBetSlotInfoRUI = Instantiate(betSlotInfoRPrefab);
             winTripleBetSlotInfoRUI.SetActive(false);
             this.winTripleBetSlotInfoRUI.transform.SetParent(this.betSlotInfoLayer.transform);
             this.winTripleBetSlotInfoRUI.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
-            totalPlayInfoUI = Instantiate(totalPlayInfoPrefab) as GameObject;
+            totalPlayInfoUI = Instantiate(totalPlayInfoPrefab);
             totalPlayInfoUI.SetActive(false);
             this.totalPlayInfoUI.transform.SetParent(this.betSlotInfoLayer.transform);
             this.totalPlayInfoUI.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
-            betSlotInfoRUI = Instantiate(betSlotInfoRPrefab) as GameObject;
+            betSlotInfoRUI = Instantiate(betSlotInfoRPrefab);
             betSlotInfoRUI.SetActive(false);
             this.betSlotInfoRUI.transform.SetParent(this.betSlotInfoLayer.transform);
             this.betSlotInfoRUI.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
-            totalPlayInfoRUI = Instantiate(totalPlayInfoRPrefab) as GameObject;
+            totalPlayInfoRUI = Instantiate(totalPlayInfoRPrefab);
             totalPlayInfoRUI.SetActive(false);
             this.totalPlayInfoRUI.transform.SetParent(this.betSlotInfoLayer.transform);
             this.totalPlayInfoRUI.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
@@ -753,11 +752,10 @@ namespace TC1
             tripleBetWinChips = 0;
             totalBetWinChips = 0;
 
-            var numberTriple = number;
-            var num = number.Substring(1, 2);
-            var n = number.Substring(2, 1);
-            var dBtn = doubleBetContainer.transform.Find(num).gameObject;
-            var sBtn = singleBetContainer.transform.Find(n).gameObject;
+            var doubleVal = number.Substring(1, 2);
+            var singleVal = number.Substring(2, 1);
+            var dBtn = doubleBetContainer.transform.Find(doubleVal).gameObject;
+            var sBtn = singleBetContainer.transform.Find(singleVal).gameObject;
             var gameController = GameController.Instance;
 
             singleBetWinChips = s;
@@ -815,7 +813,7 @@ namespace TC1
 
             // The first digit picks the triple tab, which is switched to before the delayed
             // highlight finds the seat.
-            int rightTabIndex = Convert.ToInt32(numberTriple.Substring(0, 1));
+            int rightTabIndex = Convert.ToInt32(number.Substring(0, 1));
 
             var panelSwitcher = this.tripleBetContainer.transform.parent.GetComponent<tripleNumberPanelSwitch>();
 
@@ -823,7 +821,7 @@ namespace TC1
             var panelTab = panelSwitcher.GetTabById(rightTabIndex);
 
             // Delayed by 0.5 s so the tab switch can finish before its seat is looked up.
-            StartCoroutine(test(panelTab, number, (tripleBetWinChips > 0)));
+            StartCoroutine(HighlightTripleSeat(panelTab, number, (tripleBetWinChips > 0)));
 
             if (totalBetWinChips > 0)
             {
@@ -865,7 +863,7 @@ namespace TC1
         /// Highlights the three-digit seat after the tab switch. `number` is the full three digits,
         /// which match the triple slot names ("D3").
         /// </summary>
-        IEnumerator test(GameObject panelTab, string number, bool tripleBetWon)
+        IEnumerator HighlightTripleSeat(GameObject panelTab, string number, bool tripleBetWon)
         {
             yield return new WaitForSeconds(0.5f);
             GameObject seatObj = panelTab.transform.Find("InnerFrame").Find(number).gameObject;
@@ -1089,10 +1087,10 @@ namespace TC1
         {
             if (roomid.Length >= 2)
             {
-                var length = roomid.Length / 2;
-                var p1 = roomid.Substring(0, length);
-                var p2 = roomid.Substring(length, roomid.Length - length);
-                roomid = p1 + "TC" + p2;
+                var half = roomid.Length / 2;
+                var firstHalf = roomid.Substring(0, half);
+                var lastHalf = roomid.Substring(half, roomid.Length - half);
+                roomid = firstHalf + "TC" + lastHalf;
             }
             else
             {
@@ -1203,19 +1201,19 @@ namespace TC1
             spinHistoryDict.Clear();
             // Entry 0 is taken as the latest draw. Its three digits are the outer, middle and
             // inner wheel positions, so every `luckyNo` must have at least three digits.
-            foreach (var obj in spinHistory)
+            foreach (var spinHis in spinHistory)
             {
-                spinHistoryDict.Add(index, obj);
-                luckyNumber = obj.luckyNo;
+                spinHistoryDict.Add(index, spinHis);
+                luckyNumber = spinHis.luckyNo;
                 if (index == 0)
                 {
-                    var out1 = Convert.ToInt32(luckyNumber.Substring(0, 1));
-                    var out2 = Convert.ToInt32(luckyNumber.Substring(1, 1));
-                    var out3 = Convert.ToInt32(luckyNumber.Substring(2, 1));
+                    var outerNum = Convert.ToInt32(luckyNumber.Substring(0, 1));
+                    var midNum = Convert.ToInt32(luckyNumber.Substring(1, 1));
+                    var innerNum = Convert.ToInt32(luckyNumber.Substring(2, 1));
 
-                    spinScriptCS.temp = out1;
-                    spinScriptCS2.temp = out2;
-                    spinScriptCS3.temp = out3;
+                    spinScriptCS.temp = outerNum;
+                    spinScriptCS2.temp = midNum;
+                    spinScriptCS3.temp = innerNum;
 
                     spinScriptCS.startRotationImmediate(luckyNumber.Substring(0, 1), 1);
                     spinScriptCS2.startRotationImmediate(luckyNumber.Substring(1, 1), 2);
@@ -1397,11 +1395,11 @@ namespace TC1
                 UpdateStatusMsg(Constants.TICKET_CLAIMED);
                 if (UIManager.Instance.printTicket)
                 {
-                    foreach (var ev in GameController.Instance.gameHistory)
+                    foreach (var history in GameController.Instance.gameHistory)
                     {
-                        if (ev.ticketId.ToString() == ticketID)
+                        if (history.ticketId.ToString() == ticketID)
                         {
-                            UIManager.Instance.printJob.CreateData(ev, PrintType.CLAIM);
+                            UIManager.Instance.printJob.CreateData(history, PrintType.CLAIM);
                         }
                     }
                 }
@@ -1462,11 +1460,11 @@ namespace TC1
 
                 if (UIManager.Instance.printTicket)
                 {
-                    foreach (var ev in GameController.Instance.gameHistory)
+                    foreach (var history in GameController.Instance.gameHistory)
                     {
-                        if (ev.ticketId.ToString() == tid)
+                        if (history.ticketId.ToString() == tid)
                         {
-                            UIManager.Instance.printJob.CreateData(ev, PrintType.CANCEL);
+                            UIManager.Instance.printJob.CreateData(history, PrintType.CANCEL);
                         }
                     }
                 }
@@ -1475,11 +1473,11 @@ namespace TC1
             Debug.Log(tid + " delete ticket");
 
             MultiBet mTicket = null;
-            foreach (var ev in GameController.Instance.multiBetHistory)
+            foreach (var multiBet in GameController.Instance.multiBetHistory)
             {
-                if (ev.ticketID == tid)
+                if (multiBet.ticketID == tid)
                 {
-                    mTicket = ev;
+                    mTicket = multiBet;
                 }
             }
             GameController.Instance.multiBetHistory.Remove(mTicket);
@@ -1590,12 +1588,12 @@ namespace TC1
         public void clrAction()
         {
             var points = 0;
-            foreach (var obj in clearbtn)
+            foreach (var seatBtn in clearbtn)
             {
-                obj.clear();
-                if (seatBetDict.ContainsKey(obj.seat))
+                seatBtn.clear();
+                if (seatBetDict.ContainsKey(seatBtn.seat))
                 {
-                    points += seatBetDict[obj.seat];
+                    points += seatBetDict[seatBtn.seat];
                 }
             }
             OnClearLeftRandom();
@@ -1735,7 +1733,7 @@ namespace TC1
                     slotList = new List<string>();
                     for (int i = start; i < end; i++)
                     {
-                        slotList.Add(section3Slots[i] + "");
+                        slotList.Add(section3Slots[i]);
                     }
                 }
                 else if (section == 4)
@@ -1831,15 +1829,15 @@ namespace TC1
                 var panelSwitcher = GameObject.Find("RightPanel").GetComponent<tripleNumberPanelSwitch>();
                 var panelTab = panelSwitcher.GetTabById(rightTabIndex);
 
-                UISetup temp = panelTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
-                temp.OnUndo(chip);
+                UISetup seatBtn = panelTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
+                seatBtn.OnUndo(chip);
                 return;
             }
 
             if (GameObject.Find(seatNo).GetComponent<UISetup>())
             {
-                UISetup temp = GameObject.Find(seatNo).GetComponent<UISetup>();
-                temp.OnUndo(chip);
+                UISetup seatBtn = GameObject.Find(seatNo).GetComponent<UISetup>();
+                seatBtn.OnUndo(chip);
             }
         }
         /// <summary>
@@ -1849,7 +1847,7 @@ namespace TC1
         private void UpdateChipsOnSeat(string seatNo, int chip)
         {
             this.EnableWinLabel(false);
-            UISetup temp = new UISetup();
+            UISetup seatBtn = new UISetup();
             int length = seatNo.Length;
             if (length == 3)
             {
@@ -1858,15 +1856,15 @@ namespace TC1
                 var panelSwitcher = GameObject.Find("RightPanel").GetComponent<tripleNumberPanelSwitch>();
                 var panelTab = panelSwitcher.GetTabById(rightTabIndex);
 
-                UISetup temp1 = panelTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
-                temp1.valueUpdates(chip);
+                UISetup tabSeatBtn = panelTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
+                tabSeatBtn.valueUpdates(chip);
                 return;
             }
 
             if (GameObject.Find(seatNo).GetComponent<UISetup>())
             {
-                temp = GameObject.Find(seatNo).GetComponent<UISetup>();
-                temp.valueUpdates(chip);
+                seatBtn = GameObject.Find(seatNo).GetComponent<UISetup>();
+                seatBtn.valueUpdates(chip);
             }
         }
 
@@ -1874,9 +1872,9 @@ namespace TC1
         {
             spinHistoryDict.Clear();
             int index = 0;
-            foreach (var obj in dt)
+            foreach (var spinHis in dt)
             {
-                spinHistoryDict.Add(index, obj);
+                spinHistoryDict.Add(index, spinHis);
                 index++;
             }
         }
@@ -1891,11 +1889,11 @@ namespace TC1
             {
                 var luckyNo = item.Value.luckyNo;
                 var bonusSpin = item.Value.bonusSpin;
-                var num = luckyNo.Substring(1, 2);
-                var n = luckyNo.Substring(2, 1);
+                var doubleVal = luckyNo.Substring(1, 2);
+                var singleVal = luckyNo.Substring(2, 1);
                 UpdateGamePlayHistory(item.Key, luckyNo, bonusSpin);
-                UpdateGamePlayHistory(item.Key + 6, num, bonusSpin);
-                UpdateGamePlayHistory(item.Key + 12, n, bonusSpin);
+                UpdateGamePlayHistory(item.Key + 6, doubleVal, bonusSpin);
+                UpdateGamePlayHistory(item.Key + 12, singleVal, bonusSpin);
             }
         }
 
@@ -1906,25 +1904,25 @@ namespace TC1
         public void StartWheelRotation(String luckyNo, int totalWon, int single, int doubleW, int triple)
         {
             wheel.CancelTweens(); //canceling old tweens
-            String temp = luckyNo.Substring(0, 1);
-            int out1 = int.Parse(temp);
-            temp = luckyNo.Substring(1, 1);
-            int out2 = int.Parse(temp);
-            temp = luckyNo.Substring(2, 1);
-            int out3 = int.Parse(temp);
+            String digit = luckyNo.Substring(0, 1);
+            int outerNum = int.Parse(digit);
+            digit = luckyNo.Substring(1, 1);
+            int midNum = int.Parse(digit);
+            digit = luckyNo.Substring(2, 1);
+            int innerNum = int.Parse(digit);
 
             GameController.Instance.wheelSpinSound.Play();
             this.Result.text = string.Empty;
 
-            spinScriptCS.temp = out1;
-            spinScriptCS2.temp = out2;
-            spinScriptCS3.temp = out3;
+            spinScriptCS.temp = outerNum;
+            spinScriptCS2.temp = midNum;
+            spinScriptCS3.temp = innerNum;
 
-            ShowResultTxt(luckyNo + "", totalWon);
+            ShowResultTxt(luckyNo, totalWon);
 
-            spinScriptCS.startRotation(out1 + "", 1);
-            spinScriptCS2.startRotation(out2 + "", 2);
-            spinScriptCS3.startRotation(out3 + "", 3);
+            spinScriptCS.startRotation(outerNum + "", 1);
+            spinScriptCS2.startRotation(midNum + "", 2);
+            spinScriptCS3.startRotation(innerNum + "", 3);
             if (GameController.Instance.playerBonus)
             {
                 wheel.StartCenterWheelRotation("twoxthreexanim_g2");
@@ -1934,7 +1932,7 @@ namespace TC1
                 wheel.StopCenterWheelRotation("wheelinneranimationidle");
             }
 
-            StartCoroutine(Highlight(out1 + "", out2 + "", out3 + "", totalWon, single, doubleW, triple));
+            StartCoroutine(Highlight(outerNum + "", midNum + "", innerNum + "", totalWon, single, doubleW, triple));
         }
 
         public void ResetHighlight()
@@ -1991,7 +1989,7 @@ namespace TC1
         private void ShowResultTxt(String number, int totalWin)
         {
             this.Result.gameObject.SetActive(false);
-            this.Result.text = number + "";
+            this.Result.text = number;
             EnableWinLabel(false);
 
             StartCoroutine(Res(number, totalWin));
@@ -2197,22 +2195,22 @@ namespace TC1
             int netChip = 0;
             dt.PutSFSArray("undobets", betArray);
             dt.PutUtfString("cmd", "clrmb");
-            int cRemove = 0;
+            int undoneChips = 0;
             if (betArray != null && betArray.Count > 0)
             {
                 foreach (SFSObject data in betArray)
                 {
                     int bet = data.GetInt("bet");
                     string seat = data.GetText("seat");
-                    cRemove = cRemove + bet;
+                    undoneChips = undoneChips + bet;
                     netChip = seatBetDict[seat];
                     netChip = netChip - bet;
                     seatBetDict[seat] = netChip;
                     OnUndo(seat, netChip);
                 }
             }
-            balance = balance + cRemove;
-            inPlay = inPlay - cRemove;
+            balance = balance + undoneChips;
+            inPlay = inPlay - undoneChips;
             UpdateBalance(balance);
             UpdatePlayForChips(inPlay);
             GroupBtnScript.RefreshInfoUI();
@@ -2283,22 +2281,22 @@ namespace TC1
                     }
 
                     var netChip = 0;
-                    var flag = false;
+                    var anyLimitReached = false;
                     foreach (String seat in seatsToDouble)
                     {
                         var maxLimitReached = false;
-                        int preCip = 0;
+                        int prevChip = 0;
                         if (seatBetDict.ContainsKey(seat))
                         {
-                            preCip = seatBetDict[seat];
+                            prevChip = seatBetDict[seat];
                         }
                         else
                         {
-                            preCip = groupBetDict[seat];
+                            prevChip = groupBetDict[seat];
                         }
-                        // The new stake is twice the old one, but only the old amount (`preCip`)
+                        // The new stake is twice the old one, but only the old amount (`prevChip`)
                         // is charged, because it is the added part.
-                        int chip = preCip * 2;
+                        int chip = prevChip * 2;
 
                         //CHECKING FOR SINGLE LIMIT
                         switch (seat.Length)
@@ -2338,12 +2336,12 @@ namespace TC1
                             {
                                 seatBetDict[seat] = chip;
                             }
-                            netChip = netChip + preCip;
+                            netChip = netChip + prevChip;
 
                         }
                         else
                         {
-                            flag = maxLimitReached;
+                            anyLimitReached = maxLimitReached;
                         }
 
                     }
@@ -2354,7 +2352,7 @@ namespace TC1
                         UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
                     }
 
-                    if (flag)
+                    if (anyLimitReached)
                     {
                         UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
                     }
@@ -2613,7 +2611,7 @@ namespace TC1
                 {
                     foreach (SFSObject data in betArray)
                     {
-                        var MaxLimit = false;
+                        var limitReached = false;
                         int bet = data.GetInt("bet");
                         string seat = data.GetText("seat");
 
@@ -2626,24 +2624,24 @@ namespace TC1
                             case 1:
                                 if (bet > singleBetLimit)
                                 {
-                                    MaxLimit = true;
+                                    limitReached = true;
                                 }
                                 break;
                             case 2:
                                 if (bet > doubleBetLimit)
                                 {
-                                    MaxLimit = true;
+                                    limitReached = true;
                                 }
                                 break;
                             case 3:
                                 if (bet > tripleBetLimit)
                                 {
-                                    MaxLimit = true;
+                                    limitReached = true;
                                 }
                                 break;
                         }
 
-                        if (!MaxLimit)
+                        if (!limitReached)
                         {
                             seatBetDict[seat] = bet;
                             UpdateChipsOnSeat(seat, bet);
@@ -2651,7 +2649,7 @@ namespace TC1
                         }
                         else
                         {
-                            maxLimitReached = MaxLimit;
+                            maxLimitReached = limitReached;
                         }
                     }
                 }
@@ -2800,10 +2798,10 @@ namespace TC1
 
             foreach (String slot in slots)
             {
-                int curBalance = curChip;
+                int seatChip = curChip;
                 try
                 {
-                    ValidateSingleBet(curBalance, slot);
+                    ValidateSingleBet(seatChip, slot);
                 }
                 catch (Exception e)
                 {
@@ -2828,7 +2826,7 @@ namespace TC1
             }
             for (int i = 0; i < 10; i++)
             {
-                int curBalance = curChip;
+                int seatChip = curChip;
                 seat = null;
 
                 if (row)
@@ -2858,7 +2856,7 @@ namespace TC1
 
                 try
                 {
-                    ValidateSingleBet(curBalance, seat);
+                    ValidateSingleBet(seatChip, seat);
                 }
                 catch (Exception e)
                 {
@@ -2898,7 +2896,7 @@ namespace TC1
                 slotList = new List<string>();
                 for (int i = start; i < end; i++)
                 {
-                    slotList.Add(section3Slots[i] + "");
+                    slotList.Add(section3Slots[i]);
                 }
             }
             else if (section == 4)
@@ -3065,77 +3063,77 @@ namespace TC1
             }
 
             data = jsonData(www);
-            JsonData j = JsonMapper.ToObject(data);
-            JsonData jd = j["data"];
+            JsonData json = JsonMapper.ToObject(data);
+            JsonData rows = json["data"];
             GameController.Instance.gameHistory.Clear();
-            for (int i = 0; i < jd.Count; i++)
+            for (int i = 0; i < rows.Count; i++)
             {
-                var tId = (int)jd[i]["ticketId"];
-                var pCs = (int)jd[i]["playedChips"];
+                var tId = (int)rows[i]["ticketId"];
+                var pCs = (int)rows[i]["playedChips"];
                 // The win and point fields are read as double before int, which truncates
                 // fractions.
-                var wCs = (int)(double)jd[i]["winChips"];
-                var claimed = (bool)jd[i]["claimed"];
-                var gameId = (int)jd[i]["gameId"];
-                var comm = (double)jd[i]["stokezPoints"];
-                var LN = (String)jd[i]["luckyNo"];
-                var PSV = (int)jd[i]["bonusSpinVal"];
+                var wCs = (int)(double)rows[i]["winChips"];
+                var claimed = (bool)rows[i]["claimed"];
+                var gameId = (int)rows[i]["gameId"];
+                var comm = (double)rows[i]["stokezPoints"];
+                var LN = (String)rows[i]["luckyNo"];
+                var PSV = (int)rows[i]["bonusSpinVal"];
                 var drawTime = GameController.Instance.nextSpinHis;
-                var ticketTime = (String)jd[i]["ticketTime"];
-                var canceled = (bool)jd[i]["cancelled"];
-                var hasBonus = (bool)jd[i]["bonusSpin"];
-                var sPoint = (int)(double)jd[i]["startChips"];
-                var ePoint = (int)(double)jd[i]["endChips"];
-                List<Bets> bets = new List<Bets>();
-                List<Bets> bets1 = new List<Bets>();
-                List<Bets> bets2 = new List<Bets>();
-                List<GroupBets> groupBets = new List<GroupBets>(); ;
+                var ticketTime = (String)rows[i]["ticketTime"];
+                var canceled = (bool)rows[i]["cancelled"];
+                var hasBonus = (bool)rows[i]["bonusSpin"];
+                var sPoint = (int)(double)rows[i]["startChips"];
+                var ePoint = (int)(double)rows[i]["endChips"];
+                List<Bets> singleBets = new List<Bets>();
+                List<Bets> doubleBets = new List<Bets>();
+                List<Bets> tripleBets = new List<Bets>();
+                List<GroupBets> groupBets = new List<GroupBets>();
                 string gId = gameId.ToString();
                 // Game ids are shown with "TC" inserted mid-way, as in UpdateRoomID.
-                var length = gId.Length / 2;
-                var p1 = gId.Substring(0, length);
-                var p2 = gId.Substring(length, gId.Length - length);
-                gId = p1 + "TC" + p2;
+                var half = gId.Length / 2;
+                var firstHalf = gId.Substring(0, half);
+                var lastHalf = gId.Substring(half, gId.Length - half);
+                gId = firstHalf + "TC" + lastHalf;
                 {
-                    for (int j1 = 0; j1 < jd[i]["bets"].Count; j1++)
+                    for (int j1 = 0; j1 < rows[i]["bets"].Count; j1++)
                     {
-                        var seatNo = (String)jd[i]["bets"][j1]["seatNo"];
-                        var chips = (int)jd[i]["bets"][j1]["chips"];
-                        Debug.Log(jd[i]["bets"][j1]);
-                        var prize = (double)jd[i]["bets"][j1]["prize"];
+                        var seatNo = (String)rows[i]["bets"][j1]["seatNo"];
+                        var chips = (int)rows[i]["bets"][j1]["chips"];
+                        Debug.Log(rows[i]["bets"][j1]);
+                        var prize = (double)rows[i]["bets"][j1]["prize"];
                         Bets b = new Bets(seatNo, chips, prize);
                         if (seatNo.Length == 1)
                         {
-                            bets.Add(b);
+                            singleBets.Add(b);
                         }
                         else if (seatNo.Length == 2)
                         {
-                            bets1.Add(b);
+                            doubleBets.Add(b);
                         }
                         else if (seatNo.Length == 3)
                         {
-                            bets2.Add(b);
+                            tripleBets.Add(b);
                         }
                     }
                 }
 
                 // Bets are sorted by seat as strings within each digit length, which matches
                 // numeric order because lengths are equal.
-                bets.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
-                bets1.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
-                bets2.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
+                singleBets.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
+                doubleBets.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
+                tripleBets.Sort(delegate (Bets x, Bets y) { return x.seatNo.CompareTo(y.seatNo); });
                 {
-                    for (int j1 = 0; j1 < jd[i]["groupBets"].Count; j1++)
+                    for (int j1 = 0; j1 < rows[i]["groupBets"].Count; j1++)
                     {
-                        string grpn = (String)jd[i]["groupBets"][j1]["group"];
-                        string sid = (String)jd[i]["groupBets"][j1]["seatNo"];
-                        var chip = (int)jd[i]["groupBets"][j1]["chips"];
-                        var prize = (double)jd[i]["groupBets"][j1]["prize"];
-                        GroupBets g = new GroupBets(grpn, sid, chip, prize);
+                        string group = (String)rows[i]["groupBets"][j1]["group"];
+                        string seatNo = (String)rows[i]["groupBets"][j1]["seatNo"];
+                        var chip = (int)rows[i]["groupBets"][j1]["chips"];
+                        var prize = (double)rows[i]["groupBets"][j1]["prize"];
+                        GroupBets g = new GroupBets(group, seatNo, chip, prize);
                         groupBets.Add(g);
                     }
                 }
-                GameHistory gh = new GameHistory(gId, pCs, wCs, claimed, tId, bets, bets1, bets2, LN, PSV, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
+                GameHistory gh = new GameHistory(gId, pCs, wCs, claimed, tId, singleBets, doubleBets, tripleBets, LN, PSV, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
                 GameController.Instance.gameHistory.Add(gh);
             }
 
@@ -3143,11 +3141,11 @@ namespace TC1
             {
                 if (printType == PrintType.BETSAVED)
                 {
-                    foreach (var ev in GameController.Instance.gameHistory)
+                    foreach (var history in GameController.Instance.gameHistory)
                     {
-                        if (ev.ticketId.ToString() == GameController.Instance.ticketID)
+                        if (history.ticketId.ToString() == GameController.Instance.ticketID)
                         {
-                            UIManager.Instance.printJob.CreateData(ev, printType);
+                            UIManager.Instance.printJob.CreateData(history, printType);
                         }
                     }
                 }
@@ -3168,11 +3166,11 @@ namespace TC1
         private void PrintTickets(PrintType printType)
         {
             int index = 0;
-            foreach (var ev in GameController.Instance.gameHistory)
+            foreach (var history in GameController.Instance.gameHistory)
             {
-                if (ev.gameId == GameController.Instance.spinID)
+                if (history.gameId == GameController.Instance.spinID)
                 {
-                    UIManager.Instance.printJob.CreateData(ev, printType, index);
+                    UIManager.Instance.printJob.CreateData(history, printType, index);
                     index++;
                 }
             }
@@ -3186,11 +3184,11 @@ namespace TC1
         {
             for (int i = 0; i < GameController.Instance.allClaimTickets.Count; i++)
             {
-                foreach (var ev in GameController.Instance.gameHistory)
+                foreach (var history in GameController.Instance.gameHistory)
                 {
-                    if (ev.ticketId == GameController.Instance.allClaimTickets[i])
+                    if (history.ticketId == GameController.Instance.allClaimTickets[i])
                     {
-                        UIManager.Instance.printJob.CreateData(ev, printType, i);
+                        UIManager.Instance.printJob.CreateData(history, printType, i);
                     }
                 }
             }
