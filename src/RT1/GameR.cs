@@ -460,7 +460,7 @@ namespace RT1
             }
         }
 
-        private void OnError(Exception obj)
+        private void OnError(Exception e)
         {
             UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
         }
@@ -869,11 +869,11 @@ namespace RT1
             Debug.Log(balance);
             Debug.Log(tid + " delete ticket");
             MultiBet multi = null;
-            foreach (var dt in Galnevio.GameController.Instance.multiBetHistory)
+            foreach (var multiBet in Galnevio.GameController.Instance.multiBetHistory)
             {
-                if (dt.ticketID == tid)
+                if (multiBet.ticketID == tid)
                 {
-                    multi = dt;
+                    multi = multiBet;
                 }
             }
             // If no entry matches, multi stays null and nothing is removed.
@@ -1022,11 +1022,7 @@ namespace RT1
         {
             get 
             {
-                GameObject result = null;
-
-                result = winNumberI.transform.parent.gameObject;
-
-                return result;
+                return winNumberI.transform.parent.gameObject;
             }
         }
 
@@ -1041,10 +1037,10 @@ namespace RT1
 
             // Group buttons are found across the scene, so every ButtonConnecter is cleared, not
             // only those listed in BetButtons.
-            ButtonConnecter[] GroupObj = FindObjectsOfType<ButtonConnecter>();
-            for (int i = 0; i < GroupObj.Length; i++)
+            ButtonConnecter[] groupButtons = FindObjectsOfType<ButtonConnecter>();
+            for (int i = 0; i < groupButtons.Length; i++)
             {
-                GroupObj[i].clear();
+                groupButtons[i].clear();
             }
 
             seatBetDict.Clear();
@@ -1109,7 +1105,7 @@ namespace RT1
                 ValidateRandBet(section, chip);
 
                 List<string> slots = null;
-                List<string> tempSlot = new List<string>();
+                List<string> pickedSeats = new List<string>();
                 
                 int start = 0;
                 int end = 0;
@@ -1136,7 +1132,7 @@ namespace RT1
 
                     for (int i = start; i < end; i++)
                     {
-                        slots.Add(section3Slots[i].ToString());
+                        slots.Add(section3Slots[i]);
                     }
                 }
                 else if (section == 4)
@@ -1175,14 +1171,14 @@ namespace RT1
                 // exception.
                 for (int i = 0; i < chip; i++)
                 {
-                    int k = UnityEngine.Random.Range(0, slots.Count);
-                    string seat = slots[k];
+                    int randomIndex = UnityEngine.Random.Range(0, slots.Count);
+                    string seat = slots[randomIndex];
 
-                    tempSlot.Add(seat);
+                    pickedSeats.Add(seat);
                     slots.Remove(seat);
                 }
 
-                foreach (var seat in tempSlot)
+                foreach (var seat in pickedSeats)
                 {
                     totalBetAmt += curChip;
 
@@ -1519,15 +1515,15 @@ namespace RT1
         {
             for (int i = 0; i < 4; i++)
             {
-                section4Slots.Add("" + i.ToString("D2"));
+                section4Slots.Add(i.ToString("D2"));
             }
             for (int i = 10; i < 14; i++)
             {
-                section4Slots.Add("" + i.ToString("D2"));
+                section4Slots.Add(i.ToString("D2"));
             }
             for (int i = 20; i < 24; i++)
             {
-                section4Slots.Add("" + i.ToString("D2"));
+                section4Slots.Add(i.ToString("D2"));
             }
         }
 
@@ -1538,19 +1534,19 @@ namespace RT1
         {
             for (int i = 0; i < 4; i++)
             {
-                section5Slots.Add("" + i.ToString("D2"));
+                section5Slots.Add(i.ToString("D2"));
             }
             for (int i = 10; i < 14; i++)
             {
-                section5Slots.Add("" + i.ToString("D2"));
+                section5Slots.Add(i.ToString("D2"));
             }
             for (int i = 20; i < 24; i++)
             {
-                section5Slots.Add("" + i.ToString("D2"));
+                section5Slots.Add(i.ToString("D2"));
             }
             for (int i = 30; i < 34; i++)
             {
-                section5Slots.Add("" + i.ToString("D2"));
+                section5Slots.Add(i.ToString("D2"));
             }
         }
 
@@ -1651,7 +1647,7 @@ namespace RT1
                     SFSObject para = new SFSObject();
                     para.PutUtfString("cmd", "double");
                     int chipsRequired = 0;
-                    List<string> seatFlap = new List<string>();
+                    List<string> seatsToDouble = new List<string>();
 
                     foreach (KeyValuePair<string, int> kv in seatBetDict)
                     {
@@ -1661,22 +1657,22 @@ namespace RT1
                         // the balance. For example, with balance 100 and stakes 60, 30 and 20, the
                         // first two are doubled and the third is not, because the total would
                         // reach 110.
-                        if (chipsRequired <= balance) seatFlap.Add(kv.Key);
+                        if (chipsRequired <= balance) seatsToDouble.Add(kv.Key);
                     }
 
                     foreach (KeyValuePair<string, int> kv in groupBetDict)
                     {
                         chipsRequired += kv.Value;
 
-                        if (chipsRequired <= balance) seatFlap.Add(kv.Key);
+                        if (chipsRequired <= balance) seatsToDouble.Add(kv.Key);
                     }
 
-                    int OGNetWin = 0;
-                    bool MaxLimitWorked = false;
+                    int addedChips = 0;
+                    bool maxLimitReached = false;
 
-                    foreach (string seat in seatFlap)
+                    foreach (string seat in seatsToDouble)
                     {
-                        bool MaxWorked = false;
+                        bool limitReached = false;
                         int chips = 0;
                         if (seatBetDict.ContainsKey(seat)) chips = seatBetDict[seat];
                         else chips = groupBetDict[seat];
@@ -1684,9 +1680,9 @@ namespace RT1
 
                         // The cap is checked on the doubled amount. For example, 3000 doubles to
                         // 6000, which is over 5000, so that seat keeps 3000.
-                        if (chipsBeingPlaced > 5000) MaxWorked = true;
+                        if (chipsBeingPlaced > 5000) limitReached = true;
 
-                        if (!MaxWorked)
+                        if (!limitReached)
                         {
                             UpdateChipsOnSeat(seat, chipsBeingPlaced);
 
@@ -1701,9 +1697,9 @@ namespace RT1
 
                             // Doubling costs the original stake once more, so only that amount
                             // moves from balance to inPlay.
-                            OGNetWin += chips;
+                            addedChips += chips;
                         }
-                        else MaxLimitWorked = MaxWorked;
+                        else maxLimitReached = limitReached;
                     }
 
                     Debug.Log("chipsRequired: " + chipsRequired + ", balance: " + balance);
@@ -1711,9 +1707,9 @@ namespace RT1
                     // Both messages may be shown; the later call overwrites txtMsg, so the
                     // max-limit text wins.
                     if (chipsRequired > balance) UpdateStatusMsg(Constants.NOT_ENOUGH_POINTS);
-                    if (MaxLimitWorked) UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
-                    balance = balance - OGNetWin;
-                    inPlay = inPlay + OGNetWin;
+                    if (maxLimitReached) UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
+                    balance = balance - addedChips;
+                    inPlay = inPlay + addedChips;
 
                     UpdateBalance(balance);
                     UpdatePlayForChips(inPlay);
@@ -1727,7 +1723,7 @@ namespace RT1
 
         bool isGroupKey(string key)
         {
-            bool groupC = false;
+            bool group = false;
 
             // Keys "0" to "36" and "37" (which stands for "00") are single-number seats. Every
             // other key is a group bet key.
@@ -1738,13 +1734,13 @@ namespace RT1
                      key == "27" || key == "28" || key == "29" || key == "30" || key == "31" || key == "32" || key == "33" ||
                      key == "34" || key == "35" || key == "36")
             {
-                groupC = false;
+                group = false;
             }
             else
             {
-                groupC = true;
+                group = true;
             }
-            return groupC;
+            return group;
         }
 
         public void SendBetRequest(string seat, Action<Exception> onError)
@@ -1761,16 +1757,16 @@ namespace RT1
                     UpdateBalance(balance);
                     UpdatePlayForChips(inPlay);
 
-                    int chipsss = 0;
+                    int newChips = 0;
 
                     if (seatBetDict.ContainsKey(seat))
                     {
-                        chipsss = seatBetDict[seat];
+                        newChips = seatBetDict[seat];
                     }
 
-                    chipsss += betchip;
-                    seatBetDict[seat] = chipsss;
-                    UpdateChipsOnSeat(seat, chipsss);
+                    newChips += betchip;
+                    seatBetDict[seat] = newChips;
+                    UpdateChipsOnSeat(seat, newChips);
                 }
                 catch (Exception e)
                 {
@@ -1798,16 +1794,16 @@ namespace RT1
                     UpdatePlayForChips(inPlay);
 
 
-                    int chipsss = 0;
+                    int newChips = 0;
 
                     if (groupBetDict.ContainsKey(seat))
                     {
-                        chipsss = groupBetDict[seat];
+                        newChips = groupBetDict[seat];
                     }
 
-                    chipsss += betchip;
-                    groupBetDict[seat] = chipsss;
-                    UpdateChipsOnSeat(GroupName, chipsss);
+                    newChips += betchip;
+                    groupBetDict[seat] = newChips;
+                    UpdateChipsOnSeat(GroupName, newChips);
                 }
                 catch (Exception e)
                 {
@@ -1981,14 +1977,14 @@ namespace RT1
                 inPlay -= prevRandBets;
 
                 int reqNewChips = 0;
-                bool MaxLimitWorked = false;
+                bool maxLimitReached = false;
 
                 if (betArray != null && betArray.Count > 0)
                 {
                     
                     foreach (SFSObject dt in betArray)
                     {
-                        bool MaxWorked = false;
+                        bool limitReached = false;
 
                         int bet = dt.GetInt("bet");
                         string seat = dt.GetText("seat");
@@ -2002,7 +1998,7 @@ namespace RT1
 
                                 if (bet > singleBetLimit)
                                 {
-                                    MaxWorked = true;
+                                    limitReached = true;
                                 }
                                 break;
 
@@ -2011,7 +2007,7 @@ namespace RT1
                                 if (bet > doubleBetLimit)
                                 {
 
-                                    MaxWorked = true;
+                                    limitReached = true;
                                 }
                                 break;
 
@@ -2019,7 +2015,7 @@ namespace RT1
 
                                 if (bet > tripleBetLimit)
                                 {
-                                    MaxWorked = true;
+                                    limitReached = true;
                                 }
                                 break;
 
@@ -2027,13 +2023,13 @@ namespace RT1
                                 break;
                         }
 
-                        if (!MaxWorked)
+                        if (!limitReached)
                         {
                             seatBetDict[seat] = bet;
                             UpdateChipsOnSeat(seat, bet);
                             reqNewChips = reqNewChips + bet;
                         }
-                        else MaxLimitWorked = MaxWorked;
+                        else maxLimitReached = limitReached;
                     }
                 }
 
@@ -2045,7 +2041,7 @@ namespace RT1
                 UpdateBalance(balance);
                 UpdatePlayForChips(inPlay);
 
-                if (MaxLimitWorked) UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
+                if (maxLimitReached) UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
             }
         }
         
@@ -2065,22 +2061,22 @@ namespace RT1
                     SendClearRequest();
                     foreach (KeyValuePair<string, int> kv in previousBet)
                     {
-                        int valc = kv.Value;
-                        string keyc = kv.Key;
-                        UpdateChipsOnSeat(keyc, valc);
+                        int chips = kv.Value;
+                        string key = kv.Key;
+                        UpdateChipsOnSeat(key, chips);
 
-                        seatBetDict[keyc] = valc;
+                        seatBetDict[key] = chips;
 
-                        totalBetToService += valc;
+                        totalBetToService += chips;
                     }
                     foreach (KeyValuePair<string, int> kv in previousGroupBet)
                     {
-                        int valc = kv.Value;
-                        string keyc = kv.Key;
+                        int chips = kv.Value;
+                        string key = kv.Key;
 
-                        UpdateChipsOnSeat(keyc,valc);
-                        groupBetDict[keyc] = valc;
-                        totalBetToService += valc;
+                        UpdateChipsOnSeat(key,chips);
+                        groupBetDict[key] = chips;
+                        totalBetToService += chips;
                     }
                     balance -= totalBetToService;
                     inPlay = inPlay + totalBetToService;
@@ -2223,7 +2219,7 @@ namespace RT1
             int prevBetInSeats = 0;
 
             List<string> slots = null;
-            List<string> tempSlot = new List<string>();
+            List<string> pickedSeats = new List<string>();
 
             int start = 0;
             int end = 0;
@@ -2248,7 +2244,7 @@ namespace RT1
 
                 for (int i = start; i < end; i++)
                 {
-                    slots.Add(section3Slots[i].ToString());
+                    slots.Add(section3Slots[i]);
                 }
             }
             else if (section == 4)
@@ -2282,17 +2278,17 @@ namespace RT1
 
             for (int i = 0; i < randBetChip; i++)
             {
-                int k = UnityEngine.Random.Range(0, slots.Count);
-                string seat = slots[k];
+                int randomIndex = UnityEngine.Random.Range(0, slots.Count);
+                string seat = slots[randomIndex];
 
-                tempSlot.Add(seat);
+                pickedSeats.Add(seat);
                 slots.Remove(seat);
             }
 
             int totalBetAmt = 0;
             int partialBetLength = 0;
 
-            foreach (var seat in tempSlot)
+            foreach (var seat in pickedSeats)
             {
                 totalBetAmt += curChip;
 
@@ -2309,22 +2305,22 @@ namespace RT1
         public void ValidateDoubleBet()
         {
             int chipsRequired = 0;
-            List<string> seatFlap = new List<string>();
+            List<string> seatsToDouble = new List<string>();
 
             foreach (KeyValuePair<string, int> kv in seatBetDict)
             {
                 chipsRequired = chipsRequired + kv.Value;
 
-                if (chipsRequired <= balance) seatFlap.Add(kv.Key);
+                if (chipsRequired <= balance) seatsToDouble.Add(kv.Key);
             }
             foreach (KeyValuePair<string, int> kv in groupBetDict)
             {
                 chipsRequired = chipsRequired + kv.Value;
 
-                if (chipsRequired <= balance) seatFlap.Add(kv.Key);
+                if (chipsRequired <= balance) seatsToDouble.Add(kv.Key);
             }
 
-            if (seatFlap.Count <= 0) throw new NotEnoughCoinsException();
+            if (seatsToDouble.Count <= 0) throw new NotEnoughCoinsException();
         }
 
         /// <summary>
@@ -2393,58 +2389,58 @@ namespace RT1
         IEnumerator LoadData(string url, PrintType printType)
         {
             string data = string.Empty;
-            WWW Request = new WWW(url);
-            while (!Request.isDone)
+            WWW www = new WWW(url);
+            while (!www.isDone)
             {
                 yield return null;
             }
-            data = jsonData(Request);
-            JsonData jdData = JsonMapper.ToObject(data);
-            JsonData jsonData1 = jdData["data"];
+            data = jsonData(www);
+            JsonData json = JsonMapper.ToObject(data);
+            JsonData rows = json["data"];
             // History is replaced, not merged, each time it loads.
             Galnevio.GameController.Instance.gameHistory.Clear();
-            for (int i = 0; i < jsonData1.Count; i++)
+            for (int i = 0; i < rows.Count; i++)
             {
-                int tId = (int)jsonData1[i]["ticketId"];
-                int pCs = (int)jsonData1[i]["playedChips"];
+                int tId = (int)rows[i]["ticketId"];
+                int pCs = (int)rows[i]["playedChips"];
                 // These fields arrive as JSON doubles, so they are read as double first and then
                 // truncated to int.
-                int wCs = (int)(double)jsonData1[i]["winChips"];
-                bool claimed = (bool)jsonData1[i]["claimed"];
-                int gameId = (int)jsonData1[i]["gameId"];
-                double comm = (double)jsonData1[i]["stokezPoints"];
+                int wCs = (int)(double)rows[i]["winChips"];
+                bool claimed = (bool)rows[i]["claimed"];
+                int gameId = (int)rows[i]["gameId"];
+                double comm = (double)rows[i]["stokezPoints"];
 
-                string LN = (string)jsonData1[i]["luckyNo"];
-                int PSV = (int)jsonData1[i]["bonusSpinVal"];
+                string LN = (string)rows[i]["luckyNo"];
+                int PSV = (int)rows[i]["bonusSpinVal"];
                 string drawTime = Galnevio.GameController.Instance.nextSpinHis;
-                string ticketTime = (string)jsonData1[i]["ticketTime"];
-                bool canceled = (bool)jsonData1[i]["cancelled"];
-                bool hasBonus = (bool)jsonData1[i]["bonusSpin"];
-                int sPoint = (int)(double)jsonData1[i]["startChips"];
-                int ePoint = (int)(double)jsonData1[i]["endChips"];
-                List<Bets> bets = new List<Bets>();
+                string ticketTime = (string)rows[i]["ticketTime"];
+                bool canceled = (bool)rows[i]["cancelled"];
+                bool hasBonus = (bool)rows[i]["bonusSpin"];
+                int sPoint = (int)(double)rows[i]["startChips"];
+                int ePoint = (int)(double)rows[i]["endChips"];
+                List<Bets> singleBets = new List<Bets>();
                 List<Bets> doubleBets = new List<Bets>();
                 List<Bets> tripleBets = new List<Bets>();
-                List<GroupBets> multiBets = new List<GroupBets>();
+                List<GroupBets> groupBets = new List<GroupBets>();
 
-                string gameIdsDD = gameId.ToString();
+                string gId = gameId.ToString();
                 // Uses the same middle split as UpdateRoomID, so ticket game IDs match the room
                 // label. For example, "1234" becomes "12RT34".
-                int idx = gameIdsDD.Length / 2;
-                string firstPart = gameIdsDD.Substring(0, idx);
-                string lastPart = gameIdsDD.Substring(idx, gameIdsDD.Length - idx);
-                gameIdsDD = firstPart + "RT" + lastPart;
+                int idx = gId.Length / 2;
+                string firstPart = gId.Substring(0, idx);
+                string lastPart = gId.Substring(idx, gId.Length - idx);
+                gId = firstPart + "RT" + lastPart;
 
-                for (int j = 0; j < jsonData1[i]["bets"].Count; j++)
+                for (int j = 0; j < rows[i]["bets"].Count; j++)
                 {
-                    string sNo = (string)jsonData1[i]["bets"][j]["seatNo"];
-                    int chsS = (int)jsonData1[i]["bets"][j]["chips"];
-                    Debug.Log(jsonData1[i]["bets"][j]);
-                    double prz = (double)jsonData1[i]["bets"][j]["prize"];
-                    Bets bet = new Bets(sNo, chsS, prz);
+                    string sNo = (string)rows[i]["bets"][j]["seatNo"];
+                    int chips = (int)rows[i]["bets"][j]["chips"];
+                    Debug.Log(rows[i]["bets"][j]);
+                    double prize = (double)rows[i]["bets"][j]["prize"];
+                    Bets bet = new Bets(sNo, chips, prize);
                     if (sNo.Length == 1)
                     {
-                        bets.Add(bet);
+                        singleBets.Add(bet);
                     }
                     else if (sNo.Length == 2)
                     {
@@ -2456,7 +2452,7 @@ namespace RT1
                     }
                 }
                 // Seats are sorted as strings, so "10" comes before "9" within the same length.
-                bets.Sort(delegate (Bets x, Bets y)
+                singleBets.Sort(delegate (Bets x, Bets y)
                 {
                     return x.seatNo.CompareTo(y.seatNo);
                 });
@@ -2469,16 +2465,16 @@ namespace RT1
                     return x.seatNo.CompareTo(y.seatNo);
                 });
 
-                for (int k = 0; k < jsonData1[i]["groupBets"].Count; k++)
+                for (int k = 0; k < rows[i]["groupBets"].Count; k++)
                 {
-                    string group = (string)jsonData1[i]["groupBets"][k]["group"];
-                    string sNo = (string)jsonData1[i]["groupBets"][k]["seatNo"];
-                    int chsS = (int)jsonData1[i]["groupBets"][k]["chips"];
-                    double prz = (double)jsonData1[i]["groupBets"][k]["prize"];
-                    GroupBets chips = new GroupBets(group, sNo, chsS, prz);
-                    multiBets.Add(chips);
+                    string group = (string)rows[i]["groupBets"][k]["group"];
+                    string sNo = (string)rows[i]["groupBets"][k]["seatNo"];
+                    int chips = (int)rows[i]["groupBets"][k]["chips"];
+                    double prize = (double)rows[i]["groupBets"][k]["prize"];
+                    GroupBets groupBet = new GroupBets(group, sNo, chips, prize);
+                    groupBets.Add(groupBet);
                 }
-                GameHistory gameHistory = new GameHistory(gameIdsDD, pCs, wCs, claimed, tId, bets, doubleBets, tripleBets, LN, PSV, drawTime, ticketTime, canceled, comm, multiBets, hasBonus);
+                GameHistory gameHistory = new GameHistory(gId, pCs, wCs, claimed, tId, singleBets, doubleBets, tripleBets, LN, PSV, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
                 Galnevio.GameController.Instance.gameHistory.Add(gameHistory);
               
             }
@@ -2514,14 +2510,14 @@ namespace RT1
 
         void PrintTickets(PrintType printType)
         {
-            int led = 0;
+            int index = 0;
             foreach (var gh in Galnevio.GameController.Instance.gameHistory)
             {
-                // Only tickets of the current spin are printed, and led numbers them in order.
+                // Only tickets of the current spin are printed, and index numbers them in order.
                 if (gh.gameId == Galnevio.GameController.Instance.spinID)
                 {
-                    UIManager.Instance.printJob.CreateData(gh, printType, led);
-                    led++;
+                    UIManager.Instance.printJob.CreateData(gh, printType, index);
+                    index++;
                 }
 
             }
