@@ -1855,16 +1855,16 @@ namespace RT1
                 foreach (var kv in seatBetDict)
                 {
                     ISFSObject data = new SFSObject();
-                    ISFSObject singleBetch = new SFSObject();
-                    ISFSArray singleBetchArray = new SFSArray();
-                    singleBetch.PutText("group_id", "R_GRP1");
+                    ISFSObject singleBet = new SFSObject();
+                    ISFSArray singleSeats = new SFSArray();
+                    singleBet.PutText("group_id", "R_GRP1");
 
                     data.PutText("seat", kv.Key);
-                    singleBetchArray.AddSFSObject(data);
-                    singleBetch.PutSFSArray("seats", singleBetchArray);
+                    singleSeats.AddSFSObject(data);
+                    singleBet.PutSFSArray("seats", singleSeats);
 
-                    singleBetch.PutInt("bet", kv.Value);
-                    betArray.AddSFSObject(singleBetch);
+                    singleBet.PutInt("bet", kv.Value);
+                    betArray.AddSFSObject(singleBet);
                 }
                 if(groupBetDict.Count>0) foreach (var kv in groupBetDict)
                 {
@@ -1873,7 +1873,7 @@ namespace RT1
                         ButtonConnecter btn = GameObject.Find(kv.Key).GetComponent<ButtonConnecter>();
                         ISFSObject data = new SFSObject();
 
-                        ISFSArray grpBetchArray = new SFSArray();
+                        ISFSArray groupSeats = new SFSArray();
 
                         if (btn.ConnectButtons.Length == 12)
                         {
@@ -1927,12 +1927,12 @@ namespace RT1
                         foreach (var item in btn.ConnectButtons)
                         {
                             
-                            ISFSObject fData = new SFSObject();
-                            fData.PutText("seat", item);
-                            grpBetchArray.AddSFSObject(fData);
+                            ISFSObject seatData = new SFSObject();
+                            seatData.PutText("seat", item);
+                            groupSeats.AddSFSObject(seatData);
                       
                         }
-                        data.PutSFSArray("seats", grpBetchArray);
+                        data.PutSFSArray("seats", groupSeats);
 
                         data.PutInt("bet", kv.Value);
                         betArray.AddSFSObject(data);
