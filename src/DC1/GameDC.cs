@@ -375,10 +375,10 @@ namespace DC1
         public void RandBet(int section, int randomChip, Button button)
         {
             AudioManager.Instance.PlayMusic(Music.BUTTON);
-            RandomBet randBetReset = GenRandomBet(section, randomChip, OnError);
+            RandomBet randomBet = GenRandomBet(section, randomChip, OnError);
             bool isDisableLeftBet = false, showWarning = false;
 
-            switch (randBetReset)
+            switch (randomBet)
             {
                 case RandomBet.FULL:
                     isDisableLeftBet = true;
@@ -1218,11 +1218,11 @@ namespace DC1
             Debug.Log(balance);
             Debug.Log(tid + " delete ticket");
             MultiBet deleteKey = null;
-            foreach (MultiBet Bet in GameController.Instance.multiBetHistory)
+            foreach (MultiBet multiBet in GameController.Instance.multiBetHistory)
             {
-                if (Bet.ticketID == tid)
+                if (multiBet.ticketID == tid)
                 {
-                    deleteKey = Bet;
+                    deleteKey = multiBet;
                 }
             }
             GameController.Instance.multiBetHistory.Remove(deleteKey);
@@ -2543,8 +2543,8 @@ namespace DC1
         public void LoadHistory(PrintType printType)
         {
             DateTime unixTimestamp = new DateTime(1970, 1, 1); // local dt
-            DateTime dtDateTime2 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day); //local dt
-            TimeSpan t = dtDateTime2 - unixTimestamp;
+            DateTime today = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day); //local dt
+            TimeSpan t = today - unixTimestamp;
             var secondsSinceEpoch = t.TotalMilliseconds.ToString("####");
             string dateTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
             string URL = string.Concat(new string[] {
@@ -2582,8 +2582,8 @@ namespace DC1
 
             data = jsonData(www);
 
-            JsonData jsonD = JsonMapper.ToObject(data);
-            JsonData rows = jsonD["data"];
+            JsonData json = JsonMapper.ToObject(data);
+            JsonData rows = json["data"];
             GameController.Instance.gameHistory.Clear();
 
             for (int i = 0; i < rows.Count; i++)
@@ -2603,17 +2603,17 @@ namespace DC1
                 int sPoint = (int)(double)rows[i]["startChips"];
                 int ePoint = (int)(double)rows[i]["endChips"];
 
-                List<Bets> tempSingleBets = new List<Bets>();
-                List<Bets> tempDoubleBets = new List<Bets>();
-                List<Bets> tempTripleBets = new List<Bets>();
-                List<GroupBets> tempGroupBets = new List<GroupBets>();
+                List<Bets> singleBets = new List<Bets>();
+                List<Bets> doubleBets = new List<Bets>();
+                List<Bets> tripleBets = new List<Bets>();
+                List<GroupBets> groupBets = new List<GroupBets>();
 
-                string s = gameId.ToString();
-                int halfLength = s.Length / 2;
-                string firstHalf = s.Substring(0, halfLength);
-                string lastHalf = s.Substring(halfLength, s.Length - halfLength);
+                string gId = gameId.ToString();
+                int halfLength = gId.Length / 2;
+                string firstHalf = gId.Substring(0, halfLength);
+                string lastHalf = gId.Substring(halfLength, gId.Length - halfLength);
 
-                s = firstHalf + "DC" + lastHalf;
+                gId = firstHalf + "DC" + lastHalf;
                 for (int j = 0; j < rows[i]["bets"].Count; j++)
                 {
                     string sNo = (string)rows[i]["bets"][j]["seatNo"];
@@ -2623,21 +2623,21 @@ namespace DC1
                     Bets bet = new Bets(sNo, ch, pr);
                     if (sNo.Length == 1)
                     {
-                        tempSingleBets.Add(bet);
+                        singleBets.Add(bet);
                     }
                     else if (sNo.Length == 2)
                     {
-                        tempDoubleBets.Add(bet);
+                        doubleBets.Add(bet);
                     }
                     else if (sNo.Length == 3)
                     {
-                        tempTripleBets.Add(bet);
+                        tripleBets.Add(bet);
                     }
                 }
 
-                tempSingleBets.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
-                tempDoubleBets.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
-                tempTripleBets.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
+                singleBets.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
+                doubleBets.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
+                tripleBets.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
                 for (int k = 0; k < rows[i]["groupBets"].Count; k++)
                 {
                     string group = (string)rows[i]["groupBets"][k]["group"];
@@ -2645,13 +2645,13 @@ namespace DC1
                     int chips = (int)rows[i]["groupBets"][k]["chips"];
                     double prize = (double)rows[i]["groupBets"][k]["prize"];
                     GroupBets gb = new GroupBets(group, seatNo, chips, prize);
-                    tempGroupBets.Add(gb);
+                    groupBets.Add(gb);
                 }
 
 
-                GameHistory tempData = new GameHistory(s, pCs, wCs, claimed, tId,  tempSingleBets, tempDoubleBets, tempTripleBets, LN, PSV, drawTime, ticketTime,canceled, comm, tempGroupBets, hasBonus);
+                GameHistory history = new GameHistory(gId, pCs, wCs, claimed, tId,  singleBets, doubleBets, tripleBets, LN, PSV, drawTime, ticketTime,canceled, comm, groupBets, hasBonus);
 
-                GameController.Instance.gameHistory.Add(tempData);
+                GameController.Instance.gameHistory.Add(history);
 
             }
             if (UIManager.Instance.printTicket)
