@@ -2562,11 +2562,11 @@ namespace TC1
             ISFSArray betArray = new SFSArray();
             Debug.Log(groupBetDict.Count + " g s " + seatBetDict.Count);
 
-            foreach (var ev in seatBetDict)
+            foreach (var entry in seatBetDict)
             {
                 ISFSObject tData = new SFSObject();
-                tData.PutText("seat", ev.Key);
-                tData.PutInt("bet", ev.Value);
+                tData.PutText("seat", entry.Key);
+                tData.PutInt("bet", entry.Value);
                 betArray.AddSFSObject(tData);
             }
 
@@ -2681,10 +2681,10 @@ namespace TC1
                     int prevBet = 0;
                     int repeatBet = 0;
                     List<String> slots = new List<String>();
-                    foreach (KeyValuePair<string, int> ev in seatBetDict)
+                    foreach (KeyValuePair<string, int> entry in seatBetDict)
                     {
-                        prevBet = prevBet + ev.Value;
-                        slots.Add(ev.Key);
+                        prevBet = prevBet + entry.Value;
+                        slots.Add(entry.Key);
                     }
                     // Seats are zeroed on screen before the dictionary is cleared. Otherwise seats
                     // missing from `previousBet` would keep showing old chips.
@@ -2697,10 +2697,10 @@ namespace TC1
                     balance = balance + prevBet;
                     inPlay = inPlay - prevBet;
                     seatBetDict.Clear();
-                    foreach (KeyValuePair<string, int> ev in previousBet)
+                    foreach (KeyValuePair<string, int> entry in previousBet)
                     {
-                        int val = ev.Value;
-                        string key = ev.Key;
+                        int val = entry.Value;
+                        string key = entry.Key;
 
                         UpdateChipsOnSeat(key, val);
                         seatBetDict[key] = val;
@@ -2987,23 +2987,23 @@ namespace TC1
         public void ValidateRebet()
         {
             int curBet = 0;
-            foreach (KeyValuePair<string, int> ev in seatBetDict)
+            foreach (KeyValuePair<string, int> entry in seatBetDict)
             {
-                curBet = curBet + ev.Value;
+                curBet = curBet + entry.Value;
             }
             int prevBet = 0;
-            foreach (KeyValuePair<string, int> ev in previousBet)
+            foreach (KeyValuePair<string, int> entry in previousBet)
             {
-                prevBet = prevBet + ev.Value;
+                prevBet = prevBet + entry.Value;
             }
 
-            foreach (KeyValuePair<string, int> ev in groupBetDict)
+            foreach (KeyValuePair<string, int> entry in groupBetDict)
             {
-                curBet = curBet + ev.Value;
+                curBet = curBet + entry.Value;
             }
-            foreach (KeyValuePair<string, int> ev in previousGroupBet)
+            foreach (KeyValuePair<string, int> entry in previousGroupBet)
             {
-                prevBet = prevBet + ev.Value;
+                prevBet = prevBet + entry.Value;
             }
             if (prevBet > balance + curBet)
             {
