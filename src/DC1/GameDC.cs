@@ -542,7 +542,7 @@ namespace DC1
             return GameObject.Find(seatNo);
         }
 
-        public void HighlightWonNumber(string number, int totaWin, int s, int d, int t)
+        public void HighlightWonNumber(string number, int totalWin, int s, int d, int t)
         {
             singleBetWinChips = 0;
             doubleBetWinChips = 0;
@@ -556,7 +556,7 @@ namespace DC1
 
             singleBetWinChips = s;
             doubleBetWinChips = d;
-            totalBetWinChips = totaWin;
+            totalBetWinChips = totalWin;
 
             Vector3 offset = new Vector3(0.5f, 0.7f, 0f);
 
@@ -650,9 +650,9 @@ namespace DC1
                 windialog2X.GetComponent<Windialog2X>().EnableDialog(false);
         }
 
-        public void EnablePlayButton(ButtonType bttonType, bool enable)
+        public void EnablePlayButton(ButtonType buttonType, bool enable)
         {
-            switch (bttonType)
+            switch (buttonType)
             {
                 case ButtonType.CLEAR:
                     if (enable)

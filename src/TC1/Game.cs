@@ -922,9 +922,9 @@ namespace TC1
         /// The bet button reuses the repeat button's enabled sprite. Disabling only changes
         /// `interactable`, not the sprite.
         /// </summary>
-        public void EnablePlayButton(ButtonType bttonType, bool enable)
+        public void EnablePlayButton(ButtonType buttonType, bool enable)
         {
-            switch (bttonType)
+            switch (buttonType)
             {
                 case ButtonType.CLEAR:
                     if (enable)
