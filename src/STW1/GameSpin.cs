@@ -361,23 +361,23 @@ namespace STW1
                 go.transform.SetParent(singleBetContainer.transform);
                 go.GetComponent<RectTransform>().localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
-                foreach (string _string in redButtons)
+                foreach (string button in redButtons)
                 {
-                    if (_string == i.ToString())
+                    if (button == i.ToString())
                     {
                         go.transform.GetChild(0).GetComponent<Image>().sprite = redSprite;
                     }
                 }
-                foreach (string _string in yellowButtons)
+                foreach (string button in yellowButtons)
                 {
-                    if (_string == i.ToString())
+                    if (button == i.ToString())
                     {
                         go.transform.GetChild(0).GetComponent<Image>().sprite = yellowSprite;
                     }
                 }
-                foreach (string _string in whiteButtons)
+                foreach (string button in whiteButtons)
                 {
-                    if (_string == i.ToString())
+                    if (button == i.ToString())
                     {
                         go.transform.GetChild(0).GetComponent<Image>().sprite = whiteSprite;
                     }
@@ -401,7 +401,7 @@ namespace STW1
             return GameObject.Find(seatNo);
         }
 
-        public void HighlightWonNumber(string number, int totalWin,int s,int d,int t)
+        public void HighlightWonNumber(string number, int totalWin,int singleWin,int doubleWin,int tripleWin)
         {
             singleBetWinChips = 0;
 
@@ -413,7 +413,7 @@ namespace STW1
 
             var gameController = Galnevio.GameController.Instance;
 
-            singleBetWinChips = s;
+            singleBetWinChips = singleWin;
 
             if (totalWin > 0)
             {
@@ -474,9 +474,9 @@ namespace STW1
             winDialog.GetComponent<Animator>().Play("WindialogClose");
         }
 
-        public void EnablePlayButton(ButtonType bttonType, bool enable)
+        public void EnablePlayButton(ButtonType buttonType, bool enable)
         {
-            switch (bttonType)
+            switch (buttonType)
             {
                 case ButtonType.CLEAR:
                     if (enable)
@@ -519,32 +519,32 @@ namespace STW1
             if (gamePlayHis.Length > 0)
             {
                 gamePlayHis[index].transform.GetChild(0).GetComponent<Text>().text = data;
-                int num = 0;
-                int.TryParse(data, out num);
-                foreach (var _string in redButtons)
+                int number = 0;
+                int.TryParse(data, out number);
+                foreach (var button in redButtons)
                 {
-                    if (_string == data)
+                    if (button == data)
                     {
                         gamePlayHis[index].GetComponent<Image>().sprite = redHisSprite;
                     }
                 }
-                foreach (var _string in blackButtons)
+                foreach (var button in blackButtons)
                 {
-                    if (_string == data)
+                    if (button == data)
                     {
                         gamePlayHis[index].GetComponent<Image>().sprite = blackHisSprite;
                     }
                 }
-                foreach (var _string in yellowButtons)
+                foreach (var button in yellowButtons)
                 {
-                    if (_string == data)
+                    if (button == data)
                     {
                         gamePlayHis[index].GetComponent<Image>().sprite = yellowHisSprite;
                     }
                 }
-                foreach (var _string in whiteButtons)
+                foreach (var button in whiteButtons)
                 {
-                    if (_string == data)
+                    if (button == data)
                     {
                         gamePlayHis[index].GetComponent<Image>().sprite = whiteHisSprite;
                     }
@@ -567,8 +567,8 @@ namespace STW1
             if (gamePlayHis.Length > 0)
             {
                 gamePlayHis[index].transform.GetChild(0).GetComponent<Text>().text = data;
-                int num = 0;
-                int.TryParse(data, out num);
+                int number = 0;
+                int.TryParse(data, out number);
             }
         }
 
@@ -950,7 +950,7 @@ namespace STW1
                     UIManager.Instance.printJob.CreateData(ticketData, PrintType.BETSAVED, 0);
                 }
             }
-            var createdTeim = DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
+            var createdTime = DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
 
             this.balance = balance;
             UpdateBalance(balance);
@@ -1038,15 +1038,15 @@ namespace STW1
 
             Debug.Log(balance);
             Debug.Log(tid + " delete ticket");
-            MultiBet t1 = null;
-            foreach (var t in Galnevio.GameController.Instance.multiBetHistory)
+            MultiBet multibet = null;
+            foreach (var item in Galnevio.GameController.Instance.multiBetHistory)
             {
-                if (t.ticketID == tid)
+                if (item.ticketID == tid)
                 {
-                    t1 = t;
+                    multibet = item;
                 }
             }
-            Galnevio.GameController.Instance.multiBetHistory.Remove(t1);
+            Galnevio.GameController.Instance.multiBetHistory.Remove(multibet);
         }
 
         public void UpdateBetResponse(int bal, int betInplay)
@@ -1135,11 +1135,11 @@ namespace STW1
         public void clrAction()
         {
             var totalInPlay = 0;
-            foreach (var n in clearbtnSTW)
+            foreach (var button in clearbtnSTW)
             {
-                n.clear();
-                if (seatBetDict.ContainsKey(n.seat))
-                    totalInPlay += seatBetDict[n.seat];
+                button.clear();
+                if (seatBetDict.ContainsKey(button.seat))
+                    totalInPlay += seatBetDict[button.seat];
             }
 
             OnClearLeftRandom();
@@ -1345,12 +1345,12 @@ namespace STW1
 
         }
 
-        void UpdateSpinHistory(List<SpinHistory> dt)
+        void UpdateSpinHistory(List<SpinHistory> spinHistory)
         {
             spinHistoryDict.Clear();
             SFSArray array = new SFSArray();
             var i = 0;
-            foreach (var pair in dt)
+            foreach (var pair in spinHistory)
             {
                 spinHistoryDict.Add(i, pair);
                 i++;
@@ -1373,15 +1373,15 @@ namespace STW1
             wheel.GetComponent<WheelSTW>().CancelTweens();
 
             string luck = luckyNo;
-            int lucky = int.Parse(luck.ToString());
-            int lucky2 = int.Parse(luck.ToString());
-            int lucky3 = int.Parse(luck.ToString());
+            int outer = int.Parse(luck);
+            int mid = int.Parse(luck);
+            int inner = int.Parse(luck);
 
             Galnevio.GameController.Instance.wheelSpinSound.Play();
             Result.text = " ";
-            spinScriptCS3.temp = lucky3;
-            ShowResultTxt(luck.ToString(), totalWon);
-            spinScriptCS3.startRotation(lucky3.ToString(), 3);
+            spinScriptCS3.temp = inner;
+            ShowResultTxt(luck, totalWon);
+            spinScriptCS3.startRotation(inner.ToString(), 3);
 
             if (Galnevio.GameController.Instance.playerBonus)
             {
@@ -1391,7 +1391,7 @@ namespace STW1
             {
                 wheel.GetComponent<WheelSTW>().StartCenterWheelRotation("Idle");
             }
-            StartCoroutine(Highlight(lucky.ToString(), lucky2.ToString(), lucky3.ToString(), totalWon,single,doubleW,triple));
+            StartCoroutine(Highlight(outer.ToString(), mid.ToString(), inner.ToString(), totalWon,single,doubleW,triple));
         }
 
         private IEnumerator Highlight(string outer, string mid, string inner, int totalWon,int single,int doubleW,int triple)
@@ -1571,18 +1571,18 @@ namespace STW1
             {
                 if (Group)
                 {
-                    int UndoBalance = groupBetDict[seat];
-                    Debug.Log(UndoBalance + " netCHip" + seat + " " + groupBetDict[seat]);
-                    UndoBalance -= lastBet;
-                    groupBetDict[seat] = UndoBalance;
-                    OnUndo(seat, UndoBalance);
+                    int chip = groupBetDict[seat];
+                    Debug.Log(chip + " netCHip" + seat + " " + groupBetDict[seat]);
+                    chip -= lastBet;
+                    groupBetDict[seat] = chip;
+                    OnUndo(seat, chip);
                 }
                 else
                 {
-                    int UndoBalance = seatBetDict[seat];
-                    UndoBalance -= lastBet;
-                    seatBetDict[seat] = UndoBalance;
-                    OnUndo(seat, UndoBalance);
+                    int chip = seatBetDict[seat];
+                    chip -= lastBet;
+                    seatBetDict[seat] = chip;
+                    OnUndo(seat, chip);
                 }
             }
         }
@@ -1590,7 +1590,7 @@ namespace STW1
         public void SendUndoGroupBetRequest(ISFSArray betArray)
         {
             SFSObject dt = new SFSObject();
-            int UndoBalance = 0;
+            int chip = 0;
             dt.PutSFSArray("undobets", betArray);
             dt.PutUtfString("cmd", "clrmb");
             var revertChips = 0;
@@ -1601,10 +1601,10 @@ namespace STW1
                     var bet = obj.GetInt("bet");
                     var seat = obj.GetText("seat");
                     revertChips += bet;
-                    UndoBalance = seatBetDict[seat];
-                    UndoBalance -= bet;
-                    seatBetDict[seat] = UndoBalance;
-                    OnUndo(seat, UndoBalance);
+                    chip = seatBetDict[seat];
+                    chip -= bet;
+                    seatBetDict[seat] = chip;
+                    OnUndo(seat, chip);
                 }
             }
             balance += revertChips;
@@ -1650,13 +1650,13 @@ namespace STW1
                     dt.PutUtfString("cmd", "double");
 
                     var totalReqChips = 0;
-                    List<string> dblBetSSGMList = new List<string>();
+                    List<string> validSeats = new List<string>();
                     foreach (var pair in seatBetDict)
                     {
                         totalReqChips += pair.Value;
                         if (totalReqChips <= balance)
                         {
-                            dblBetSSGMList.Add(pair.Key);
+                            validSeats.Add(pair.Key);
                         }
                     }
                     foreach (var pair in groupBetDict)
@@ -1664,13 +1664,13 @@ namespace STW1
                         totalReqChips += pair.Value;
                         if (totalReqChips <= balance)
                         {
-                            dblBetSSGMList.Add(pair.Key);
+                            validSeats.Add(pair.Key);
                         }
                     }
 
                     var chipsPut = 0;
                     var maxLimit = false;
-                    foreach (var seat in dblBetSSGMList)
+                    foreach (var seat in validSeats)
                     {
                         var limitReached = false;
                         var curChips = 0;
@@ -2239,8 +2239,8 @@ namespace STW1
                             }
                             else if (section == 3)
                             {
-                                var y = tab == 0 ? 0 : tab * 100;
-                                seat = (y + ((cell + Convert.ToInt32(name) * 10))).ToString("D3");
+                                var tabStart = tab == 0 ? 0 : tab * 100;
+                                seat = (tabStart + ((cell + Convert.ToInt32(name) * 10))).ToString("D3");
                             }
                         }
                         else
@@ -2251,8 +2251,8 @@ namespace STW1
                             }
                             else if (section == 3)
                             {
-                                var y = tab == 0 ? 0 : tab * 100;
-                                seat = (y + (cell * 10 + Convert.ToInt32(name))).ToString("D3");
+                                var tabStart = tab == 0 ? 0 : tab * 100;
+                                seat = (tabStart + (cell * 10 + Convert.ToInt32(name))).ToString("D3");
                             }
                         }
                         try
@@ -2444,13 +2444,13 @@ namespace STW1
         public void ValidateDoubleBet()
         {
             var totalReqChips = 0;
-            List<string> dblBetSSGMList = new List<string>();
+            List<string> validSeats = new List<string>();
             foreach (var pair in seatBetDict)
             {
                 totalReqChips += pair.Value;
                 if (totalReqChips <= balance)
                 {
-                    dblBetSSGMList.Add(pair.Key);
+                    validSeats.Add(pair.Key);
                 }
             }
             foreach (var pair in groupBetDict)
@@ -2458,10 +2458,10 @@ namespace STW1
                 totalReqChips += pair.Value;
                 if (totalReqChips <= balance)
                 {
-                    dblBetSSGMList.Add(pair.Key);
+                    validSeats.Add(pair.Key);
                 }
             }
-            if (dblBetSSGMList.Count <= 0)
+            if (validSeats.Count <= 0)
             {
                 throw new NotEnoughCoinsException();
             }
@@ -2508,11 +2508,11 @@ namespace STW1
             StartCoroutine(LoadData(url, printType));
         }
 
-        private string jsonData(WWW url)
+        private string jsonData(WWW www)
         {
-            if (url.isDone)
+            if (www.isDone)
             {
-                return url.text;
+                return www.text;
             }
             return "not loaded";
         }

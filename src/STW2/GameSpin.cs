@@ -462,18 +462,18 @@ namespace STW2
             return GameObject.Find(seatNo);
         }
 
-        public void HighlightWonNumber(string number, int totalWin, int s, int d, int t)
+        public void HighlightWonNumber(string number, int totalWin, int singleWin, int doubleWin, int tripleWin)
         {
             singleBetWinChips = 0;
 
-            string end1 = number;
-            string fr2 = number.Substring(1, 2);
+            string outerWheelNumber = number;
+            string midWheelNumber = number.Substring(1, 2);
 
-            string fr1 = number.Substring(2, 1);
-            GameObject seatSingle = singleBetContainer.transform.Find(fr1).gameObject;
+            string innerWheelNumber = number.Substring(2, 1);
+            GameObject seatSingle = singleBetContainer.transform.Find(innerWheelNumber).gameObject;
             GameController gc = GameController.Instance;
 
-            singleBetWinChips = s;
+            singleBetWinChips = singleWin;
             if (singleBetWinChips > 0)
             {
                 UpdateStatusMsg(Constants.YOU_WIN);
@@ -519,9 +519,9 @@ namespace STW2
             GameController gameController = GameController.Instance;
         }
 
-        public void EnablePlayButton(ButtonType bttonType, bool enable)
+        public void EnablePlayButton(ButtonType buttonType, bool enable)
         {
-            switch (bttonType)
+            switch (buttonType)
             {
                 case ButtonType.CLEAR:
                     if (enable)
@@ -581,9 +581,9 @@ namespace STW2
             if (gamePlayHis.Length > 0)
             {
                 gamePlayHis[index].transform.GetChild(0).GetComponent<Text>().text = data;
-                int c;
-                int.TryParse(data, out c);
-                gamePlayHis[index].GetComponent<Image>().color = scoreCardColors[c];
+                int number;
+                int.TryParse(data, out number);
+                gamePlayHis[index].GetComponent<Image>().color = scoreCardColors[number];
                 if (bonus > 1)
                 {
                     gamePlayHis[index].transform.GetChild(1).gameObject.SetActive(true);
@@ -604,9 +604,9 @@ namespace STW2
             {
                 gamePlayHis[index].transform.GetChild(0).GetComponent<RectTransform>().offsetMin = new Vector2(0f, 20f);
                 gamePlayHis[index].transform.GetChild(0).GetComponent<Text>().text = data;
-                int c;
-                int.TryParse(data, out c);
-                gamePlayHis[index].GetComponent<Image>().color = scoreCardColors[c];
+                int number;
+                int.TryParse(data, out number);
+                gamePlayHis[index].GetComponent<Image>().color = scoreCardColors[number];
             }
         }
 
@@ -826,8 +826,8 @@ namespace STW2
                 if (i == 0)
                 {
                     prevResult = model.luckyNo;
-                    int rotateAmount23 = System.Convert.ToInt32(prevResult);
-                    spinScriptCS3.temp = rotateAmount23;
+                    int value = System.Convert.ToInt32(prevResult);
+                    spinScriptCS3.temp = value;
                     spinScriptCS3.startRotationImmediate(prevResult, 3);
                 }
                 i++;
@@ -986,7 +986,7 @@ namespace STW2
                 }
             }
 
-            string nextSpinTimeString = System.DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
+            string createdTime = System.DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
             this.balance = balance;
             UpdateBalance(balance);
         }
@@ -1181,12 +1181,12 @@ namespace STW2
         public void clrAction()
         {
             int totalBet = 0;
-            foreach (ButtonSTW b in clearbtnSTW)
+            foreach (ButtonSTW button in clearbtnSTW)
             {
-                b.clear();
-                if (seatBetDict.ContainsKey(b.seat))
+                button.clear();
+                if (seatBetDict.ContainsKey(button.seat))
                 {
-                    totalBet += seatBetDict[b.seat];
+                    totalBet += seatBetDict[button.seat];
                 }
             }
 
@@ -1281,7 +1281,7 @@ namespace STW2
         {
             int totalBet = 0;
 
-            var dict = new SFSArray();
+            var betArray = new SFSArray();
 
             var toPrevRandBet = 0;
             int budget = 0;
@@ -1290,7 +1290,7 @@ namespace STW2
             {
                 ValidateRandBet(section, chip);
                 List<string> availableBetList = null;
-                List<string> randomBecList = new List<string>();
+                List<string> randomBetList = new List<string>();
                 int minVal = 0;
                 int maxVal = 0;
 
@@ -1350,27 +1350,27 @@ namespace STW2
                 for (int i = 0; i < chip; i++)
                 {
                     int randomIndex = UnityEngine.Random.Range(0, availableBetList.Count);
-                    string k = availableBetList[randomIndex];
-                    randomBecList.Add(k);
-                    availableBetList.Remove(k);
+                    string slot = availableBetList[randomIndex];
+                    randomBetList.Add(slot);
+                    availableBetList.Remove(slot);
                 }
 
-                foreach (string k in randomBecList)
+                foreach (string slot in randomBetList)
                 {
                     totalBet += curChip;
 
                     if (totalBet <= (balance + toPrevRandBet)) // generate as much bet as can
                     {
-                        ISFSObject obj = new SFSObject();
-                        obj.PutText("seat", k);
-                        obj.PutInt("bet", curChip);
+                        ISFSObject betObj = new SFSObject();
+                        betObj.PutText("seat", slot);
+                        betObj.PutInt("bet", curChip);
 
-                        dict.AddSFSObject(obj);
+                        betArray.AddSFSObject(betObj);
                     }
                 }
 
                 budget = balance + toPrevRandBet;
-                SendRandomBetRequest(section, dict, tripleBetTabIndex, toPrevRandBet, prevRandBetSeats, totalBet, toPrevRandBet);
+                SendRandomBetRequest(section, betArray, tripleBetTabIndex, toPrevRandBet, prevRandBetSeats, totalBet, toPrevRandBet);
             }
             catch (System.Exception e)
             {
@@ -1381,7 +1381,7 @@ namespace STW2
             {
                 return RandomBet.FULL; //generate all bets
             }
-            else if (dict.Count > 0)
+            else if (betArray.Count > 0)
             {
                 return RandomBet.PARTIAL; // generate fract of bet
             }
@@ -1412,15 +1412,15 @@ namespace STW2
             }
         }
 
-        private void UpdateSpinHistory(List<SpinHistory> dt)
+        private void UpdateSpinHistory(List<SpinHistory> spinHistory)
         {
             spinHistoryDict.Clear();
             SFSArray array = new SFSArray();
-            int c = 0;
-            foreach (var item in dt)
+            int i = 0;
+            foreach (var item in spinHistory)
             {
-                spinHistoryDict.Add(c, item);
-                c++;
+                spinHistoryDict.Add(i, item);
+                i++;
             }
         }
 
@@ -1440,15 +1440,15 @@ namespace STW2
             wheel.GetComponent<WheelSTW>().CancelTweens();
 
             string num = luckyNo;
-            int b = int.Parse(num.ToString());
-            int c = int.Parse(num.ToString());
-            int d = int.Parse(num.ToString());
+            int outer = int.Parse(num);
+            int mid = int.Parse(num);
+            int inner = int.Parse(num);
 
             GameController.Instance.wheelSpinSound.Play();
             Result.text = " ";
-            spinScriptCS3.temp = (int)d;
-            ShowResultTxt(num.ToString(),totalWon);
-            spinScriptCS3.startRotation(d.ToString(), 3);
+            spinScriptCS3.temp = inner;
+            ShowResultTxt(num,totalWon);
+            spinScriptCS3.startRotation(inner.ToString(), 3);
             if (GameController.Instance.playerBonus)
             {
                 wheel.GetComponent<WheelSTW>().StartCenterWheelRotation("2xAnim");
@@ -1457,7 +1457,7 @@ namespace STW2
             {
                 wheel.GetComponent<WheelSTW>().StartCenterWheelRotation("Idle");
             }
-            StartCoroutine(Highlight(b.ToString(), c.ToString(),d.ToString(), totalWon, single, doubleW,triple));
+            StartCoroutine(Highlight(outer.ToString(), mid.ToString(),inner.ToString(), totalWon, single, doubleW,triple));
 
         }
 
@@ -1692,10 +1692,10 @@ namespace STW2
             {
                 if (betArray.Count > 0)
                 {
-                    foreach (SFSObject o in betArray)
+                    foreach (SFSObject obj in betArray)
                     {
-                        int bet = o.GetInt("bet");
-                        string seat = o.GetText("seat");
+                        int bet = obj.GetInt("bet");
+                        string seat = obj.GetText("seat");
                         totalChipReq += bet;
 
                         chip = seatBetDict[seat];
@@ -2111,41 +2111,41 @@ namespace STW2
                 inPlay -= prevRandBets;
 
                 int toDecBalance = 0;
-                bool z = false;
+                bool isMaxLimit = false;
 
                 if (betArray != null)
                 {
                     if (betArray.Count > 0)
                     {
-                        foreach (SFSObject o in betArray)
+                        foreach (SFSObject betObj in betArray)
                         {
-                            bool a = false;
-                            int bet = o.GetInt("bet");
-                            string seat = o.GetText("seat");
+                            bool maxLimit = false;
+                            int bet = betObj.GetInt("bet");
+                            string seat = betObj.GetText("seat");
 
                             if (seat.Length == 1)
                             {
                                 if (bet > singleBetLimit)
                                 {
-                                    a = true;
+                                    maxLimit = true;
                                 }
                             }
                             else if (seat.Length == 2)
                             {
                                 if (bet > doubleBetLimit)
                                 {
-                                    a = true;
+                                    maxLimit = true;
                                 }
                             }
                             else if (seat.Length == 3)
                             {
                                 if (bet > tripleBetLimit)
                                 {
-                                    a = true;
+                                    maxLimit = true;
                                 }
                             }
 
-                            if (!a)
+                            if (!maxLimit)
                             {
                                 seatBetDict[seat] = bet;
                                 UpdateChipsOnSeat(seat, bet);
@@ -2153,7 +2153,7 @@ namespace STW2
                             }
                             else
                             {
-                                z = a;
+                                isMaxLimit = maxLimit;
                             }
                         }
                     }
@@ -2165,7 +2165,7 @@ namespace STW2
                 UpdateBalance(balance);
                 UpdatePlayForChips(inPlay);
 
-                if (z)
+                if (isMaxLimit)
                 {
                     UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
                 }
@@ -2365,8 +2365,8 @@ namespace STW2
                             }
                             else if (section == 3)
                             {
-                                int h = tab == 0 ? 0 : tab * 100;
-                                seat = (h + (col + System.Convert.ToInt32(name) * 10)).ToString("D3");
+                                int tabStart = tab == 0 ? 0 : tab * 100;
+                                seat = (tabStart + (col + System.Convert.ToInt32(name) * 10)).ToString("D3");
                             }
 
                         }
@@ -2378,8 +2378,8 @@ namespace STW2
                             }
                             else if (section == 3)
                             {
-                                int h = tab == 0 ? 0 : tab * 100;
-                                seat = (h + (col * 10 + System.Convert.ToInt32(name))).ToString("D3");
+                                int tabStart = tab == 0 ? 0 : tab * 100;
+                                seat = (tabStart + (col * 10 + System.Convert.ToInt32(name))).ToString("D3");
                             }
                         }
 
@@ -2489,7 +2489,7 @@ namespace STW2
         public void ValidateRandBet(int section, int randBetChip)
         {
             List<string> availableBetList = null;
-            List<string> randomBecList = new List<string>();
+            List<string> randomBetList = new List<string>();
 
             int minVal = 0;
             int maxVal = 0;
@@ -2550,7 +2550,7 @@ namespace STW2
             {
                 int randomIndex = UnityEngine.Random.Range(0, availableBetList.Count);
                 string key = availableBetList[randomIndex];
-                randomBecList.Add(key);
+                randomBetList.Add(key);
                 availableBetList.Remove(key);
             }
 
@@ -2559,7 +2559,7 @@ namespace STW2
 
             SFSArray dict = new SFSArray();
 
-            foreach (string k in randomBecList)
+            foreach (string slot in randomBetList)
             {
                 totalBet += curChip;
 
@@ -2653,11 +2653,11 @@ namespace STW2
             StartCoroutine(LoadData(url, printType));
         }
 
-        private string jsonData(WWW url)
+        private string jsonData(WWW www)
         {
-            if (url.isDone)
+            if (www.isDone)
             {
-                return url.text;
+                return www.text;
             }
             else
             {
@@ -2676,19 +2676,19 @@ namespace STW2
             }
             data = jsonData(www);
 
-            JsonData mapsitem = JsonMapper.ToObject(data);
-            JsonData dataObj = mapsitem["data"];
+            JsonData response = JsonMapper.ToObject(data);
+            JsonData dataObj = response["data"];
             GameController.Instance.gameHistory.Clear();
             for (int i = 0; i < dataObj.Count; i++)
             {
                 int tId = (int)dataObj[i]["ticketId"];
                 int pCs = (int)dataObj[i]["playedChips"];
                 int wCs = (int)(double)dataObj[i]["winChips"];
-                bool claimedd = (bool)dataObj[i]["claimed"];
-                int gameIdd = (int)dataObj[i]["gameId"];
+                bool claimed = (bool)dataObj[i]["claimed"];
+                int gameId = (int)dataObj[i]["gameId"];
                 double comm = (double)dataObj[i]["stokezPoints"];
-                string LN = (string)dataObj[i]["luckyNo"];
-                int PSV = (int)dataObj[i]["bonusSpinVal"];
+                string luckyNo = (string)dataObj[i]["luckyNo"];
+                int powerSpinVal = (int)dataObj[i]["bonusSpinVal"];
                 string drawTime = GameController.Instance.nextSpinHis;
                 string ticketTime = (string)dataObj[i]["ticketTime"];
                 bool canceled = (bool)dataObj[i]["cancelled"];
@@ -2701,28 +2701,28 @@ namespace STW2
                 List<Bets> tripleBets = new List<Bets>();
                 List<GroupBets> group = new List<GroupBets>();
 
-                string baseStr = gameIdd.ToString();
-                int lenDiv2 = baseStr.Length / 2;
-                string firstHalf = baseStr.Substring(0, lenDiv2);
-                string secondHalf = baseStr.Substring(lenDiv2, baseStr.Length - lenDiv2);
-                baseStr = firstHalf + "SW" + secondHalf;
+                string gameID = gameId.ToString();
+                int lenDiv2 = gameID.Length / 2;
+                string firstHalf = gameID.Substring(0, lenDiv2);
+                string secondHalf = gameID.Substring(lenDiv2, gameID.Length - lenDiv2);
+                gameID = firstHalf + "SW" + secondHalf;
                 for (int j = 0; j < dataObj[i]["bets"].Count; j++)
                 {
-                    string seatNoo = (string)dataObj[i]["bets"][j]["seatNo"];
-                    int chipss = (int)dataObj[i]["bets"][j]["chips"];
+                    string seatNo = (string)dataObj[i]["bets"][j]["seatNo"];
+                    int chips = (int)dataObj[i]["bets"][j]["chips"];
                     Debug.Log(dataObj[i]["bets"][j]);
                     double prize = (double)dataObj[i]["bets"][j]["prize"];
-                    Bets model = new Bets(seatNoo, chipss, prize);
+                    Bets model = new Bets(seatNo, chips, prize);
 
-                    if (seatNoo.Length == 1)
+                    if (seatNo.Length == 1)
                     {
                         single.Add(model);
                     }
-                    else if (seatNoo.Length == 2)
+                    else if (seatNo.Length == 2)
                     {
                         doubleBets.Add(model);
                     }
-                    else if (seatNoo.Length == 3)
+                    else if (seatNo.Length == 3)
                     {
                         tripleBets.Add(model);
                     }
@@ -2733,15 +2733,15 @@ namespace STW2
 
                 for (int j = 0; j < dataObj[i]["groupBets"].Count; j++)
                 {
-                    string group1 = (string)dataObj[i]["groupBets"][j]["group"];
-                    string seatNoo = (string)dataObj[i]["groupBets"][j]["seatNo"];
-                    int chipss = (int)dataObj[i]["groupBets"][j]["chips"];
+                    string groupName = (string)dataObj[i]["groupBets"][j]["group"];
+                    string seatNo = (string)dataObj[i]["groupBets"][j]["seatNo"];
+                    int chips = (int)dataObj[i]["groupBets"][j]["chips"];
                     double prize = (double)dataObj[i]["groupBets"][j]["prize"];
-                    GroupBets model = new GroupBets(group1, seatNoo, chipss, prize);
+                    GroupBets model = new GroupBets(groupName, seatNo, chips, prize);
                     group.Add(model);
                 }
 
-                GameHistory his = new GameHistory(baseStr, pCs, wCs, claimedd, tId, single, doubleBets, tripleBets, LN, PSV, drawTime, ticketTime, canceled, comm, group, hasBonus);
+                GameHistory his = new GameHistory(gameID, pCs, wCs, claimed, tId, single, doubleBets, tripleBets, luckyNo, powerSpinVal, drawTime, ticketTime, canceled, comm, group, hasBonus);
                 GameController.Instance.gameHistory.Add(his);
             }
 
