@@ -305,10 +305,10 @@ namespace SC1
                 Result.GetChild(1).GetComponent<Image>().enabled = true;
                 // Expects at least two characters. Each digit indexes a sprite array, so each must
                 // be inside that array's bounds.
-                int c1 = int.Parse(number.Substring(0, 1));
-                int c2 = int.Parse(number.Substring(1, 1));
-                Result.GetChild(0).GetComponent<Image>().sprite = CardValueI[c1];
-                Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[c2];
+                int cardValue = int.Parse(number.Substring(0, 1));
+                int cardSuite = int.Parse(number.Substring(1, 1));
+                Result.GetChild(0).GetComponent<Image>().sprite = CardValueI[cardValue];
+                Result.GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cardSuite];
             }
             else
             {
@@ -421,14 +421,14 @@ namespace SC1
 
         }
 
-        public void HighlightWonNumber(string number, int totalWin, int s, int d, int t)
+        public void HighlightWonNumber(string number, int totalWin, int singleWin, int doubleWin, int tripleWin)
         {
             singleBetWinChips = 0;
             totalBetWinChips = 0;
-            string c1 = number.Substring(0, 1);
-            string c2 = number.Substring(1, 1);
+            string cardValue = number.Substring(0, 1);
+            string cardSuite = number.Substring(1, 1);
 
-            GameObject seatObj = GameObject.Find(c1 + c2);
+            GameObject seatObj = GameObject.Find(cardValue + cardSuite);
 
             seatObj.GetComponent<ButtonSC>().PlayAnimation();
 
@@ -467,7 +467,7 @@ namespace SC1
         {
         }
 
-        IEnumerator winHighLight(int seat, string bet)
+        IEnumerator winHighLight(int totalWin, string number)
         {
             yield return new WaitForSeconds(4f);
             ShowWinDialog();
@@ -496,9 +496,9 @@ namespace SC1
             }
         }
 
-        public void EnablePlayButton(ButtonType bttonType, bool enable)
+        public void EnablePlayButton(ButtonType buttonType, bool enable)
         {
-            switch (bttonType)
+            switch (buttonType)
             {
                 case ButtonType.CLEAR:
                     if (enable) clearBtn.GetComponent<Image>().sprite = BtnEnabled;
@@ -537,13 +537,13 @@ namespace SC1
             // are left as they are.
             if (data.Length == 2)
             {
-                int c1 = int.Parse(data.Substring(0, 1));
-                int c2 = int.Parse(data.Substring(1, 1));
+                int cardValue = int.Parse(data.Substring(0, 1));
+                int cardSuite = int.Parse(data.Substring(1, 1));
 
                 if (gamePlayHis.Length > 0)
                 {
-                    gamePlayHis[index].GetChild(0).GetChild(0).GetComponent<Image>().sprite = CardValueI[c1];
-                    gamePlayHis[index].GetChild(0).GetChild(1).GetComponent<Image>().sprite = CardSuiteI[c2];
+                    gamePlayHis[index].GetChild(0).GetChild(0).GetComponent<Image>().sprite = CardValueI[cardValue];
+                    gamePlayHis[index].GetChild(0).GetChild(1).GetComponent<Image>().sprite = CardSuiteI[cardSuite];
                     // Bonus 0 or 1 means no multiplier, and the badge is hidden. Values of 2 and
                     // up pick the badge sprite at index bonus-1.
                     if (bonus != 1 && bonus != 0)
@@ -639,10 +639,10 @@ namespace SC1
             // the second half is longer, for example "123" becomes "1SC23".
             if (roomid.Length >= 2)
             {
-                var a = roomid.Length / 2;
-                var c1 = roomid.Substring(0, a);
-                string c2 = roomid.Substring(a, roomid.Length - a);
-                roomid = c1 + "SC" + c2;
+                var length = roomid.Length / 2;
+                var start = roomid.Substring(0, length);
+                string end = roomid.Substring(length, roomid.Length - length);
+                roomid = start + "SC" + end;
             }
             else
             {
@@ -715,7 +715,7 @@ namespace SC1
                 this.gameTime = gameTime;
             }
             Debug.Log(gameTime + " game Timer init");
-            string JJ = string.Empty;
+            string luckyNo = string.Empty;
             int index = 0;
             spinHistoryDict.Clear();
             index = 0;
@@ -724,16 +724,16 @@ namespace SC1
                 spinHistoryDict.Add(index, item);
                 if (index == 0)
                 {
-                    JJ = item.luckyNo;
-                    Debug.Log(JJ + " lucky");
-                    var c1 = Convert.ToInt32(JJ.Substring(0, 1));
-                    var c2 = Convert.ToInt32(JJ.Substring(1, 1));
-                    var sec1 = Convert.ToInt32(JJ.Substring(0, 1));
-                    Debug.Log(c1 + " " + c2 + " " + sec1);
-                    spinScriptCS0.temp = c1;
-                    spinScriptCS1.temp = c2;
-                    spinScriptCS0.startRotationImmediate(JJ.Substring(0, 1), 1);
-                    spinScriptCS1.startRotationImmediate(JJ.Substring(1, 1), 2);
+                    luckyNo = item.luckyNo;
+                    Debug.Log(luckyNo + " lucky");
+                    var cardValue = Convert.ToInt32(luckyNo.Substring(0, 1));
+                    var cardSuite = Convert.ToInt32(luckyNo.Substring(1, 1));
+                    var sec1 = Convert.ToInt32(luckyNo.Substring(0, 1));
+                    Debug.Log(cardValue + " " + cardSuite + " " + sec1);
+                    spinScriptCS0.temp = cardValue;
+                    spinScriptCS1.temp = cardSuite;
+                    spinScriptCS0.startRotationImmediate(luckyNo.Substring(0, 1), 1);
+                    spinScriptCS1.startRotationImmediate(luckyNo.Substring(1, 1), 2);
                 }
                 index++;
             }
@@ -1069,23 +1069,23 @@ namespace SC1
         public void clrAction()
         {
             int totalSeat = 0;
-            foreach (ButtonSC st in betButtons)
+            foreach (ButtonSC button in betButtons)
             {
-                st.clear();
+                button.clear();
                 // These totals are taken after the buttons are cleared but from the tables.
                 // Clear() empties seatBetDict first, so clearing through it always disables Clear
                 // and Double.
-                if (seatBetDict.ContainsKey(st.seat))
+                if (seatBetDict.ContainsKey(button.seat))
                 {
-                    totalSeat += seatBetDict[st.seat];
+                    totalSeat += seatBetDict[button.seat];
                 }
             }
-            foreach (GroupButtonSC st in grpButtons)
+            foreach (GroupButtonSC button in grpButtons)
             {
-                st.clear();
-                if (seatBetDict.ContainsKey(st.seat))
+                button.clear();
+                if (seatBetDict.ContainsKey(button.seat))
                 {
-                    totalSeat += seatBetDict[st.seat];
+                    totalSeat += seatBetDict[button.seat];
                 }
             }
             if (previousBet.Count > 0 || previousGroupBet.Count > 0) EnablePlayButton(ButtonType.REPEAT, true);
@@ -1392,12 +1392,12 @@ namespace SC1
         {
             CancelTweens();
             Debug.Log(luckyNo + " : lucky number");
-            var v = luckyNo.Substring(0, 1);
-            Debug.Log("c1:" + v);
-            int cardValue = int.Parse(v.ToString());
-            v = luckyNo.Substring(1, 1);
-            int cardSuite = int.Parse(v.ToString());
-            int cardSuite1 = int.Parse(v.ToString());
+            var digit = luckyNo.Substring(0, 1);
+            Debug.Log("c1:" + digit);
+            int cardValue = int.Parse(digit);
+            digit = luckyNo.Substring(1, 1);
+            int cardSuite = int.Parse(digit);
+            int cardSuite1 = int.Parse(digit);
             GameController.Instance.wheelSpinSound.Play();
 
             UpdateResult(string.Empty);
@@ -1706,13 +1706,13 @@ namespace SC1
             {
                 foreach (SFSObject item in betArray)
                 {
-                    int val = item.GetInt("bet");
-                    string seat1 = item.GetText("seat");
-                    amount += val;
-                    chip = seatBetDict[seat1];
-                    chip -= val;
-                    seatBetDict[seat1] = chip;
-                    OnUndo(seat1, chip);
+                    int bet = item.GetInt("bet");
+                    string seat = item.GetText("seat");
+                    amount += bet;
+                    chip = seatBetDict[seat];
+                    chip -= bet;
+                    seatBetDict[seat] = chip;
+                    OnUndo(seat, chip);
                 }
             }
             balance += amount;
@@ -1796,9 +1796,9 @@ namespace SC1
                     }
                 }
 
-                // otp adds up the original stakes of the doubled seats. Doubling a seat costs
+                // chipsPut adds up the original stakes of the doubled seats. Doubling a seat costs
                 // exactly its current stake. For example, 50 becomes 100 and costs 50.
-                int otp = 0;
+                int chipsPut = 0;
                 bool maxReached = false;
                 // Any single seat that would exceed 10000 aborts the whole double before any seat
                 // is doubled or charged.
@@ -1818,27 +1818,27 @@ namespace SC1
                     {
                         curBet = groupBetDict[s];
                     }
-                    int nbalance = curBet * 2;
-                    if (nbalance > 10000)
+                    int doubleChips = curBet * 2;
+                    if (doubleChips > 10000)
                     {
                         throw new MaxLimitReachedException();
                     }
 
                     if (!shouldBet)
                     {
-                        UpdateChipsOnSeat(s, nbalance);
+                        UpdateChipsOnSeat(s, doubleChips);
 
                         // Only the seven "A" keys are treated as group keys. Any other key from
                         // groupBetDict is written into seatBetDict instead.
                         if (isGroupKey(s))
                         {
-                            groupBetDict[s] = nbalance;
+                            groupBetDict[s] = doubleChips;
                         }
                         else
                         {
-                            seatBetDict[s] = nbalance;
+                            seatBetDict[s] = doubleChips;
                         }
-                        otp += curBet;
+                        chipsPut += curBet;
                     }
                     else
                     {
@@ -1855,8 +1855,8 @@ namespace SC1
                 {
                     UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
                 }
-                balance -= otp;
-                inPlay += otp;
+                balance -= chipsPut;
+                inPlay += chipsPut;
 
                 UpdateBalance(balance);
                 UpdatePlayForChips(inPlay);
@@ -1968,9 +1968,9 @@ namespace SC1
             if (playstatus == false) return;
             try
             {
-                int totStart = 0;
+                int total = 0;
                 ISFSArray seats = new SFSArray();
-                int startc = curChip;
+                int chip = curChip;
                 ValidateMultiBet(section, row, tab, name);
                 GroupButtonSC btn = (GroupButtonSC)GameObject.Find(name).GetComponent(typeof(GroupButtonSC));
                 // Each chip placed on a group button is spread over every connected seat, and
@@ -1978,34 +1978,34 @@ namespace SC1
                 // 40.
                 btn.GroupbetCount++;
                 btn.chipValueHistory.Add(curChip);
-                foreach (string o in btn.ConnectButtons)
+                foreach (string seat in btn.ConnectButtons)
                 {
-                    ButtonSC oe = (ButtonSC)GameObject.Find(o).GetComponent(typeof(ButtonSC));
-                    oe.groupBetCount++;
-                    oe.parentName.Add(name);
-                    oe.lastbetGroup = row;
-                    if (oe.lastbetGroup)
+                    ButtonSC seatButton = (ButtonSC)GameObject.Find(seat).GetComponent(typeof(ButtonSC));
+                    seatButton.groupBetCount++;
+                    seatButton.parentName.Add(name);
+                    seatButton.lastbetGroup = row;
+                    if (seatButton.lastbetGroup)
                     {
                         // For a row group, childBetValue is indexed by the seat name's first
                         // digit. For a column group, the second digit is used.
-                        GameObject.Find(oe.parentName[oe.parentName.Count - 1]).GetComponent<GroupButtonSC>().childBetValue[int.Parse(oe.name.Substring(0, 1))]++;
+                        GameObject.Find(seatButton.parentName[seatButton.parentName.Count - 1]).GetComponent<GroupButtonSC>().childBetValue[int.Parse(seatButton.name.Substring(0, 1))]++;
                     }
                     else
                     {
-                        GameObject.Find(oe.parentName[oe.parentName.Count - 1]).GetComponent<GroupButtonSC>().childBetValue[int.Parse(oe.name.Substring(1, 1))]++;
+                        GameObject.Find(seatButton.parentName[seatButton.parentName.Count - 1]).GetComponent<GroupButtonSC>().childBetValue[int.Parse(seatButton.name.Substring(1, 1))]++;
                     }
-                    startc = curChip;
-                    if (seatBetDict.ContainsKey(o))
+                    chip = curChip;
+                    if (seatBetDict.ContainsKey(seat))
                     {
-                        startc+= seatBetDict[o];
+                        chip+= seatBetDict[seat];
                     }
-                    UpdateChipsOnSeat(o, startc);
-                    seatBetDict[o] = startc;
-                    totStart += curChip;
+                    UpdateChipsOnSeat(seat, chip);
+                    seatBetDict[seat] = chip;
+                    total += curChip;
 
                 }
-                balance -= totStart;
-                inPlay += totStart;
+                balance -= total;
+                inPlay += total;
                 UpdateBalance(balance);
                 UpdatePlayForChips(inPlay);
                 UpdateTotalBalanceGroup();
@@ -2064,14 +2064,14 @@ namespace SC1
             {
                 foreach (var item in groupBetDict)
                 {
-                    GroupButtonSC GP = GameObject.Find(item.Key).GetComponent<GroupButtonSC>();
+                    GroupButtonSC groupButton = GameObject.Find(item.Key).GetComponent<GroupButtonSC>();
                     ISFSObject dtBetData = new SFSObject();
                     ISFSArray indiseat = new SFSArray();
-                    dtBetData.PutText("group_id", "SC_GRP" + GP.ConnectButtons.Length);
-                    foreach (var item2 in GP.ConnectButtons)
+                    dtBetData.PutText("group_id", "SC_GRP" + groupButton.ConnectButtons.Length);
+                    foreach (var seat in groupButton.ConnectButtons)
                     {
                         ISFSObject pocketObj = new SFSObject();
-                        pocketObj.PutText("seat", item2);
+                        pocketObj.PutText("seat", seat);
                         indiseat.AddSFSObject(pocketObj);
                     }
                     dtBetData.PutSFSArray("seats", indiseat);
@@ -2283,8 +2283,8 @@ namespace SC1
         {
             // Not reached from the code shown here. It checks five chips' worth of balance, then
             // each slot from 0 to 9.
-            int startc = curChip * 5;
-            if (startc > balance)
+            int chipsRequired = curChip * 5;
+            if (chipsRequired > balance)
             {
                 throw new NotEnoughCoinsException();
             }
@@ -2292,16 +2292,16 @@ namespace SC1
             slots.Clear();
             for (int i = 0; i < 10; i++)
             {
-                string otherSec = null;
+                string seat = null;
                 if (name == "E")
                 {
-                    otherSec = i.ToString();
-                    slots.Add(otherSec);
+                    seat = i.ToString();
+                    slots.Add(seat);
                 }
                 else
                 {
-                    otherSec = i.ToString();
-                    slots.Add(otherSec);
+                    seat = i.ToString();
+                    slots.Add(seat);
                 }
             }
             foreach (string slot in slots)
@@ -2320,7 +2320,7 @@ namespace SC1
         }
         public void ValidateMultiBet(int section, bool row, int tab, string name)
         {
-            int startc = curChip * 10;
+            int chipsRequired = curChip * 10;
             string seat = null;
             if (row)
             {
@@ -2328,8 +2328,8 @@ namespace SC1
                 {
                     // A row group checks 3 seats (0..2 with the tab digit). A column group checks
                     // 4 seats (the tab digit with 0..3). Each seat must pass the single bet check.
-                    startc = curChip * 3;
-                    if (startc > balance)
+                    chipsRequired = curChip * 3;
+                    if (chipsRequired > balance)
                     {
                         throw new NotEnoughCoinsException();
                     }
@@ -2349,8 +2349,8 @@ namespace SC1
             {
                 for (int i = 0; i < 4; i++)
                 {
-                    startc = curChip * 4;
-                    if (startc > balance)
+                    chipsRequired = curChip * 4;
+                    if (chipsRequired > balance)
                     {
                         throw new NotEnoughCoinsException();
                     }
@@ -2535,11 +2535,11 @@ namespace SC1
             StartCoroutine(LoadData(fullUrl, printType));
         }
 
-        private string jsonData(WWW url)
+        private string jsonData(WWW www)
         {
-            if (url.isDone)
+            if (www.isDone)
             {
-                return url.text;
+                return www.text;
             }
             else
             {
@@ -2559,86 +2559,86 @@ namespace SC1
             data = jsonData(www);
 
 
-            JsonData jsonvale2 = JsonMapper.ToObject(data);
-            JsonData jsonvale = jsonvale2["data"];
+            JsonData response = JsonMapper.ToObject(data);
+            JsonData tickets = response["data"];
             // Shared history is replaced entirely before it is rebuilt, so printers below only see
             // today's response.
             GameController.Instance.gameHistory.Clear();
-            for (int j = 0; j < jsonvale.Count; j++)
+            for (int j = 0; j < tickets.Count; j++)
             {
                 // LitJson explicit casts throw if a field has another JSON type. For example,
                 // winChips and startChips are read as doubles, then truncated.
-                int tId = (int)jsonvale[j]["ticketId"];
-                int pCs = (int)jsonvale[j]["playedChips"];
-                int wCs = (int)((double)jsonvale[j]["winChips"]);
-                System.Boolean claimedd = (System.Boolean)jsonvale[j]["claimed"];
-                int gameIdd = (int)jsonvale[j]["gameId"];
-                double comm = ((double)jsonvale[j]["stokezPoints"]);
-                string LN = (string)jsonvale[j]["luckyNo"];
-                int PSV = (int)jsonvale[j]["bonusSpinVal"];
+                int tId = (int)tickets[j]["ticketId"];
+                int pCs = (int)tickets[j]["playedChips"];
+                int wCs = (int)((double)tickets[j]["winChips"]);
+                System.Boolean claimed = (System.Boolean)tickets[j]["claimed"];
+                int gameId = (int)tickets[j]["gameId"];
+                double comm = ((double)tickets[j]["stokezPoints"]);
+                string luckyNo = (string)tickets[j]["luckyNo"];
+                int powerSpinVal = (int)tickets[j]["bonusSpinVal"];
                 string drawTime = GameController.Instance.nextSpinHis;
-                string ticketTime = (string)jsonvale[j]["ticketTime"];
-                bool canceled = (bool)jsonvale[j]["cancelled"];
-                bool hasBonus = (bool)jsonvale[j]["bonusSpin"];
-                int sPoint = (int)((double)jsonvale[j]["startChips"]);
-                int ePoint = (int)((double)jsonvale[j]["endChips"]);
-                List<Bets> bets0 = new List<Bets>();
-                List<Bets> bets1 = new List<Bets>();
-                List<Bets> bets2 = new List<Bets>();
-                List<GroupBets> gbets = new List<GroupBets>();
-                string jsondt = gameIdd.ToString();
+                string ticketTime = (string)tickets[j]["ticketTime"];
+                bool canceled = (bool)tickets[j]["cancelled"];
+                bool hasBonus = (bool)tickets[j]["bonusSpin"];
+                int sPoint = (int)((double)tickets[j]["startChips"]);
+                int ePoint = (int)((double)tickets[j]["endChips"]);
+                List<Bets> singleBets = new List<Bets>();
+                List<Bets> doubleBets = new List<Bets>();
+                List<Bets> tripleBets = new List<Bets>();
+                List<GroupBets> groupBets = new List<GroupBets>();
+                string gameID = gameId.ToString();
                 // Same midpoint split as UpdateRoomID, used for display ids in the history.
-                var sd = jsondt.Length / 2;
-                string val1 = jsondt.Substring(0, sd);
-                string val2 = jsondt.Substring(sd, jsondt.Length - sd);
-                jsondt = val1 + "SC" + val2;
-                for (int k = 0; k < jsonvale[j]["bets"].Count; k++)
+                var length = gameID.Length / 2;
+                string start = gameID.Substring(0, length);
+                string end = gameID.Substring(length, gameID.Length - length);
+                gameID = start + "SC" + end;
+                for (int k = 0; k < tickets[j]["bets"].Count; k++)
                 {
-                    string sn = (string)jsonvale[j]["bets"][k]["seatNo"];
-                    int bt = (int)jsonvale[j]["bets"][k]["chips"];
-                    Debug.Log(jsonvale[j]["bets"][k]);
-                    double sp = (double)jsonvale[j]["bets"][k]["prize"];
-                    Bets b = new Bets(sn, bt, sp);
-                    if (sn.Length == 1)
+                    string seatNo = (string)tickets[j]["bets"][k]["seatNo"];
+                    int chips = (int)tickets[j]["bets"][k]["chips"];
+                    Debug.Log(tickets[j]["bets"][k]);
+                    double prize = (double)tickets[j]["bets"][k]["prize"];
+                    Bets bet = new Bets(seatNo, chips, prize);
+                    if (seatNo.Length == 1)
                     {
-                        bets0.Add(b);
+                        singleBets.Add(bet);
                     }
-                    else if (sn.Length == 2)
+                    else if (seatNo.Length == 2)
                     {
-                        bets1.Add(b);
+                        doubleBets.Add(bet);
                     }
-                    else if (sn.Length == 3)
+                    else if (seatNo.Length == 3)
                     {
-                        bets2.Add(b);
+                        tripleBets.Add(bet);
                     }
 
                 }
                 // Bets are grouped by seat code length and sorted by string order within each
                 // group.
-                bets0.Sort(delegate (Bets x, Bets y)
+                singleBets.Sort(delegate (Bets x, Bets y)
                 {
                     return x.seatNo.CompareTo(y.seatNo);
                 });
-                bets1.Sort(delegate (Bets x, Bets y)
+                doubleBets.Sort(delegate (Bets x, Bets y)
                 {
                     return x.seatNo.CompareTo(y.seatNo);
                 });
-                bets2.Sort(delegate (Bets x, Bets y)
+                tripleBets.Sort(delegate (Bets x, Bets y)
                 {
                     return x.seatNo.CompareTo(y.seatNo);
                 });
-                for (int k = 0; k < jsonvale[j]["groupBets"].Count; k++)
+                for (int k = 0; k < tickets[j]["groupBets"].Count; k++)
                 {
-                    string g_no = (string)jsonvale[j]["groupBets"][k]["group"];
-                    string sn = (string)jsonvale[j]["groupBets"][k]["seatNo"];
-                    int bt = (int)jsonvale[j]["groupBets"][k]["chips"];
-                    double sp = (double)jsonvale[j]["groupBets"][k]["prize"];
-                    GroupBets b = new GroupBets(g_no, sn, bt, sp);
-                    gbets.Add(b);
+                    string group = (string)tickets[j]["groupBets"][k]["group"];
+                    string seatNo = (string)tickets[j]["groupBets"][k]["seatNo"];
+                    int chips = (int)tickets[j]["groupBets"][k]["chips"];
+                    double prize = (double)tickets[j]["groupBets"][k]["prize"];
+                    GroupBets bet = new GroupBets(group, seatNo, chips, prize);
+                    groupBets.Add(bet);
 
                 }
-                GameHistory dt = new GameHistory(jsondt, pCs, wCs, claimedd, tId, bets0, bets1, bets2, LN, PSV, drawTime, ticketTime, canceled, comm, gbets, hasBonus);
-                GameController.Instance.gameHistory.Add(dt);
+                GameHistory history = new GameHistory(gameID, pCs, wCs, claimed, tId, singleBets, doubleBets, tripleBets, luckyNo, powerSpinVal, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
+                GameController.Instance.gameHistory.Add(history);
             }
             if (UIManager.Instance.printTicket)
             {
