@@ -433,7 +433,7 @@ namespace FC1
         {
             return GameObject.Find(seatNo);
         }
-		public void HighlightWonNumber(string number, int totalWin,int s, int d, int t)
+		public void HighlightWonNumber(string number, int totalWin,int singleWin, int doubleWin, int tripleWin)
         {
             singleBetWinChips = 0;
             totalBetWinChips = 0;
@@ -527,9 +527,9 @@ namespace FC1
                 winDialog.GetComponent<WinDialogFC>().EnableDialog(false);
             }
         }
-        public void EnablePlayButton(ButtonType bttonType, bool enable)
+        public void EnablePlayButton(ButtonType buttonType, bool enable)
         {
-            switch (bttonType)
+            switch (buttonType)
             {
                 case ButtonType.CLEAR:
                     if (enable)
@@ -674,10 +674,10 @@ namespace FC1
         {
 			if (roomid.Length >= 2)
 			{
-				int l = roomid.Length / 2;
-				string p1 = roomid.Substring(0, l);
-				string p2 = roomid.Substring(l, roomid.Length - l);
-				roomid = p1 + "FC" + p2;
+				int length = roomid.Length / 2;
+				string start = roomid.Substring(0, length);
+				string end = roomid.Substring(length, roomid.Length - length);
+				roomid = start + "FC" + end;
 			}
 			else
 			{
@@ -1295,15 +1295,15 @@ namespace FC1
                     sectionList.Remove(seat);
                 }
 
-                foreach (string u in randSlots)
+                foreach (string slot in randSlots)
                 {
                     betChips += curChip;
 					if (betChips <= balance + netChips)
                     {
-                        ISFSObject s1 = new SFSObject();
-                        s1.PutText("seat", u);
-                        s1.PutInt("bet", curChip);
-                        seatArray.AddSFSObject(s1);
+                        ISFSObject betObj = new SFSObject();
+                        betObj.PutText("seat", slot);
+                        betObj.PutInt("bet", curChip);
+                        seatArray.AddSFSObject(betObj);
                     }
                 }
 				budget = balance + netChips;
@@ -1367,15 +1367,15 @@ namespace FC1
 			Debug.Log(luckyNo + " : lucky number");
 			GameController.Instance.wheelSpinSound.Play();
             UpdateResult(string.Empty);
-			string getrot = luckyNo.Substring(1, 1);
-			int outer = int.Parse((getrot).ToString());
+			string digit = luckyNo.Substring(1, 1);
+			int outer = int.Parse(digit);
 				if (luckyNo.Length == 3)
 				{
-					getrot = luckyNo.Substring(1, 2);
-					outer = int.Parse((getrot).ToString());
+					digit = luckyNo.Substring(1, 2);
+					outer = int.Parse(digit);
 				}
-			getrot = luckyNo.Substring(0, 1);
-			int mid = int.Parse((getrot).ToString());
+			digit = luckyNo.Substring(0, 1);
+			int mid = int.Parse(digit);
 				spinScriptCS0.temp = outer;
 				spinScriptCS1.temp = mid;
 
@@ -1663,37 +1663,37 @@ namespace FC1
 					}
 					foreach (string seat in seatList)
 					{
-						bool lt = false;
-                        int strPrevBet = 0;
+						bool seatLimitReached = false;
+                        int curChips = 0;
                         if (seatBetDict.ContainsKey(seat))
                         {
-                            strPrevBet = seatBetDict[seat];
+                            curChips = seatBetDict[seat];
                         }
                         else
                         {
-                            strPrevBet = groupBetDict[seat];
+                            curChips = groupBetDict[seat];
                         }
-                        int tempProspectChips = strPrevBet * 2;
-						if(tempProspectChips > 10000)
+                        int doubleChips = curChips * 2;
+						if(doubleChips > 10000)
 						{
 							throw new MaxLimitReachedException();
 						}
-                        if (lt == false)
+                        if (seatLimitReached == false)
                         {
-					        UpdateChipsOnSeat(seat, tempProspectChips);
+					        UpdateChipsOnSeat(seat, doubleChips);
                             if (isGroupKey(seat))
                             {
-                                groupBetDict[seat] = tempProspectChips;
+                                groupBetDict[seat] = doubleChips;
                             }
                             else
                             {
-                                seatBetDict[seat] = tempProspectChips;
+                                seatBetDict[seat] = doubleChips;
                             }
-                            prevBet += strPrevBet;
+                            prevBet += curChips;
                         }
 						else
 						{
-							limitReached = lt;
+							limitReached = seatLimitReached;
 						}
 					}
 					Debug.Log("chipsRequired: " + netChips + ", balance: " + balance);
@@ -1719,7 +1719,7 @@ namespace FC1
         }
 		private bool isGroupKey(string key)
 		{
-			bool val = false;
+			bool isGroup = false;
 			switch(UIManager.Instance.gameType)
 			{
                 case GameType.GameJJ1:
@@ -1727,11 +1727,11 @@ namespace FC1
 				if ((key == "AK") || (key == "AQ") || (key == "AJ")
 					   || (key == "AH") || (key == "AD") || (key == "AC") || (key == "AS"))
 				{
-					val = true;
+					isGroup = true;
 				}
 				else
 				{
-					val = false;
+					isGroup = false;
 				}
 				break;
 			case GameType.RT1:
@@ -1742,15 +1742,15 @@ namespace FC1
 					|| (key == "27") || (key == "28") || (key == "29") || (key == "30") || (key == "31") || (key == "32") || (key == "33")
 					|| (key == "34") || (key == "35") || (key == "36"))
 				{
-					val = false;
+					isGroup = false;
 				}
 				else
 				{
-					val = true;
+					isGroup = true;
 				}
 				break;
 			}
-			return val;
+			return isGroup;
 		}
         public void SendBetRequest(string seat, Action<Exception> onError)
         {
@@ -1758,10 +1758,10 @@ namespace FC1
             {
                 try
                 {
-                    int tempCurChip = curChip;
-                    ValidateSingleBet(tempCurChip, seat);
-                    inPlay = inPlay + tempCurChip;
-                    balance = balance - tempCurChip;
+                    int chip = curChip;
+                    ValidateSingleBet(chip, seat);
+                    inPlay = inPlay + chip;
+                    balance = balance - chip;
                     UpdateBalance(balance);
                     UpdatePlayForChips(inPlay);
                     int prevChipOnSeat = 0;
@@ -1769,7 +1769,7 @@ namespace FC1
 					{
 						prevChipOnSeat = seatBetDict[seat];
 					}
-                    prevChipOnSeat = prevChipOnSeat + tempCurChip;
+                    prevChipOnSeat = prevChipOnSeat + chip;
 					seatBetDict[seat] = prevChipOnSeat;
                     UpdateChipsOnSeat(seat, prevChipOnSeat);
                 }
@@ -1787,10 +1787,10 @@ namespace FC1
 			{
 				try
 				{
-					int tempCurChip = curChip;
+					int chip = curChip;
 					ValidateSingleBet(curChip, seat, true);
-					inPlay = inPlay + tempCurChip;
-					balance = balance - tempCurChip;
+					inPlay = inPlay + chip;
+					balance = balance - chip;
 					UpdateBalance(balance);
 					UpdatePlayForChips(inPlay);
 					int prevChipOnSeat = 0;
@@ -1798,7 +1798,7 @@ namespace FC1
 					{
 						prevChipOnSeat = groupBetDict[seat];
 					}
-					prevChipOnSeat = prevChipOnSeat + tempCurChip;
+					prevChipOnSeat = prevChipOnSeat + chip;
 					groupBetDict[seat] = prevChipOnSeat;
 					UpdateChipsOnSeat(GroupName, prevChipOnSeat);
 				}
@@ -1817,7 +1817,7 @@ namespace FC1
 				{
 					int betChips = 0;
 					ISFSArray seatArray = new SFSArray();
-					int tempCurChip = curChip;
+					int chip = curChip;
 					ValidateMultiBet(section, row, tab, name);
 					balance -= betChips;
 					inPlay += betChips;
@@ -1844,15 +1844,15 @@ namespace FC1
 			foreach (KeyValuePair<string, int> seatBet in seatBetDict)
 			{
 				previousBet.Add(seatBet.Key, seatBet.Value);
-				ISFSObject s1 = new SFSObject();
-				ISFSObject b = new SFSObject();
+				ISFSObject seatData = new SFSObject();
+				ISFSObject betData = new SFSObject();
                 ISFSArray seats = new SFSArray();
-                b.PutText("group_id", "FC_GRP1");
-                s1.PutText("seat", seatBet.Key);
-                seats.AddSFSObject(s1);
-                b.PutSFSArray("seats", seats);
-				b.PutInt("bet", seatBet.Value);
-				betArray.AddSFSObject(b);
+                betData.PutText("group_id", "FC_GRP1");
+                seatData.PutText("seat", seatBet.Key);
+                seats.AddSFSObject(seatData);
+                betData.PutSFSArray("seats", seats);
+				betData.PutInt("bet", seatBet.Value);
+				betArray.AddSFSObject(betData);
 			}
             ISFSObject obj = new SFSObject();
             obj.PutSFSArray("bets", betArray);
@@ -1951,10 +1951,10 @@ namespace FC1
 						prevChips += seatBet.Value;
 						prevSeatsChips.Add(seatBet.Key);
 					}
-					foreach (string u in prevSeatsChips)
+					foreach (string seat in prevSeatsChips)
 					{
-						seatBetDict[u] = 0;
-						UpdateChipsOnSeat(u, 0);
+						seatBetDict[seat] = 0;
+						UpdateChipsOnSeat(seat, 0);
 					}
                     seatNameList = new List<string>();
                     foreach (KeyValuePair<string, int> seatBet in groupBetDict)
@@ -1962,10 +1962,10 @@ namespace FC1
                         prevChips += seatBet.Value;
                         seatNameList.Add(seatBet.Key);
                     }
-                    foreach (string u in seatNameList)
+                    foreach (string seat in seatNameList)
                     {
-                        groupBetDict[u] = 0;
-                        UpdateChipsOnSeat(u, 0);
+                        groupBetDict[seat] = 0;
+                        UpdateChipsOnSeat(seat, 0);
                     }
                     balance += prevChips;
 					inPlay -= prevChips;
@@ -1981,11 +1981,11 @@ namespace FC1
 					}
 					foreach (KeyValuePair<string, int> seatBet in previousGroupBet)
 					{
-						int sPoint = seatBet.Value;
-						string seatN = seatBet.Key;
-						UpdateChipsOnSeat(seatN, sPoint);
-                        groupBetDict[seatN] = sPoint;
-                        newChips += sPoint;
+						int seatPoints = seatBet.Value;
+						string seatName = seatBet.Key;
+						UpdateChipsOnSeat(seatName, seatPoints);
+                        groupBetDict[seatName] = seatPoints;
+                        newChips += seatPoints;
 					}
 					balance -= newChips;
 					inPlay += newChips;
@@ -2035,22 +2035,22 @@ namespace FC1
 			for (int i = 0; i < 10; i++)
 			{
 				
-				string mulSeatN = null;
+				string seat = null;
 				if (name == "E")
 				{
-					mulSeatN = (i).ToString();
-					seatList.Add(mulSeatN);
+					seat = (i).ToString();
+					seatList.Add(seat);
 				}
 				else
 				{
-					mulSeatN = ((i)).ToString();
-					seatList.Add(mulSeatN);
+					seat = ((i)).ToString();
+					seatList.Add(seat);
 				}
 
-				int tempCurChip = curChip;
+				int chip = curChip;
 				try
 				{
-					ValidateSingleBet(tempCurChip, mulSeatN);
+					ValidateSingleBet(chip, seat);
 				}
 				catch(Exception e)
 				{
@@ -2063,7 +2063,7 @@ namespace FC1
 		public void ValidateMultiBet(int section, bool row, int tab, string name)
 		{
 			int netChips = curChip * 10;
-			string mulSeatN = null;
+			string seat = null;
 			if (netChips > balance)
 			{
 				throw new NotEnoughCoinsException();
@@ -2071,18 +2071,18 @@ namespace FC1
 			
 			for (int i = 0; i < 10; i++)
 			{
-				int tempCurChip = curChip;
-				mulSeatN = null;
+				int chip = curChip;
+				seat = null;
 				if (row)
 				{
 					if (section == 2)
 					{
-						mulSeatN =  ((i) + Convert.ToInt32(name) * 10).ToString("D2");
+						seat =  ((i) + Convert.ToInt32(name) * 10).ToString("D2");
 					}
 					else if (section == 3)
 					{
-						int startS = (tab == 0) ? 0 : (tab) * 100;
-						mulSeatN =  (startS + ((i) + Convert.ToInt32(name) * 10)).ToString("D3");
+						int tabStart = (tab == 0) ? 0 : (tab) * 100;
+						seat =  (tabStart + ((i) + Convert.ToInt32(name) * 10)).ToString("D3");
 					}
 
 				}
@@ -2090,17 +2090,17 @@ namespace FC1
 				{
                     if (section == 2)
 					{
-						mulSeatN =  ((i) * 10 + Convert.ToInt32(name)).ToString("D2");
+						seat =  ((i) * 10 + Convert.ToInt32(name)).ToString("D2");
 					}
 					else if (section == 3)
 					{
-						int startS = (tab == 0) ? 0 : (tab) * 100;
-						mulSeatN =  (startS + ((i) * 10 + Convert.ToInt32(name))).ToString("D3");
+						int tabStart = (tab == 0) ? 0 : (tab) * 100;
+						seat =  (tabStart + ((i) * 10 + Convert.ToInt32(name))).ToString("D3");
 					}
 				}
 				try
 				{
-					ValidateSingleBet(tempCurChip, mulSeatN);
+					ValidateSingleBet(chip, seat);
 				}
 				catch(Exception e)
 				{
@@ -2175,19 +2175,19 @@ namespace FC1
 			}
 			
 			int betChips = 0;
-			int setCounter = 0;
+			int possibleBets = 0;
 			ISFSArray seatArray = new SFSArray();
 			
-			foreach (string u in randSlots)
+			foreach (string slot in randSlots)
 			{
 				betChips += curChip;
 				if (betChips <= balance + netChips)
 				{
-					setCounter += 1;
+					possibleBets += 1;
 				}
 			}
 			 
-			if (setCounter <= 0)
+			if (possibleBets <= 0)
 			{
 				throw new NotEnoughCoinsException();
 			}
@@ -2255,11 +2255,11 @@ namespace FC1
 			Debug.Log(url);
 			StartCoroutine(LoadData(url, printType));
 		}
-		private string jsonData(WWW url)
+		private string jsonData(WWW www)
 		{
-			if (url.isDone)
+			if (www.isDone)
 			{
-				return url.text;
+				return www.text;
 			}
 			return "not loaded";
 		}
@@ -2272,41 +2272,41 @@ namespace FC1
 				yield return null;
 			}
 			data = jsonData(www);
-			JsonData fetchedData = JsonMapper.ToObject(data);
-			JsonData fetchedHis = fetchedData["data"];
+			JsonData response = JsonMapper.ToObject(data);
+			JsonData tickets = response["data"];
 			GameController.Instance.gameHistory.Clear();
-			for (int i = 0; i < fetchedHis.Count; i++)
+			for (int i = 0; i < tickets.Count; i++)
 			{
 				
-				int tId = (int)fetchedHis[i]["ticketId"];
-				int pCs = (int)fetchedHis[i]["playedChips"];
-				int wCs = (int)(double)fetchedHis[i]["winChips"];
-				bool claimedd = (bool)fetchedHis[i]["claimed"];
-				int gameIdd = (int)fetchedHis[i]["gameId"];
-				double comm = (double)fetchedHis[i]["stokezPoints"];
-				string LN = (string)fetchedHis[i]["luckyNo"];
-				int PSV = (int)fetchedHis[i]["bonusSpinVal"];
+				int tId = (int)tickets[i]["ticketId"];
+				int pCs = (int)tickets[i]["playedChips"];
+				int wCs = (int)(double)tickets[i]["winChips"];
+				bool claimed = (bool)tickets[i]["claimed"];
+				int gameId = (int)tickets[i]["gameId"];
+				double comm = (double)tickets[i]["stokezPoints"];
+				string luckyNo = (string)tickets[i]["luckyNo"];
+				int powerSpinVal = (int)tickets[i]["bonusSpinVal"];
 				string drawTime =  GameController.Instance.nextSpinHis;
-				string ticketTime = (string)fetchedHis[i]["ticketTime"];
-				bool canceled =(bool)fetchedHis[i]["cancelled"];
-				bool hasBonus =(bool)fetchedHis[i]["bonusSpin"];
-				int sPoint =(int)(double)fetchedHis[i]["startChips"];
-				int ePoint =(int)(double)fetchedHis[i]["endChips"];
+				string ticketTime = (string)tickets[i]["ticketTime"];
+				bool canceled =(bool)tickets[i]["cancelled"];
+				bool hasBonus =(bool)tickets[i]["bonusSpin"];
+				int sPoint =(int)(double)tickets[i]["startChips"];
+				int ePoint =(int)(double)tickets[i]["endChips"];
 				List<Bets> slots = new List<Bets>();
                 List<Bets> row_column_slots = new List<Bets>();
                 List<Bets> rt_slots = new List<Bets>();
                 List<GroupBets> group = new List<GroupBets>();
-				string gID = gameIdd.ToString();
-				int l = gID.Length / 2;
-				string p1 = gID.Substring(0, l);
-				string p2 = gID.Substring(l, gID.Length - l);
-				gID = p1 + "FC" + p2;
-				for (int j = 0; j < fetchedHis[i]["bets"].Count; j++)
+				string gameID = gameId.ToString();
+				int length = gameID.Length / 2;
+				string start = gameID.Substring(0, length);
+				string end = gameID.Substring(length, gameID.Length - length);
+				gameID = start + "FC" + end;
+				for (int j = 0; j < tickets[i]["bets"].Count; j++)
 				{
-					string seatNo = (string)fetchedHis[i]["bets"][j]["seatNo"];
-					int bet = (int)fetchedHis[i]["bets"][j]["chips"];
-					Debug.Log(fetchedHis[i]["bets"][j]);
-					double prize = (double)fetchedHis[i]["bets"][j]["prize"];
+					string seatNo = (string)tickets[i]["bets"][j]["seatNo"];
+					int bet = (int)tickets[i]["bets"][j]["chips"];
+					Debug.Log(tickets[i]["bets"][j]);
+					double prize = (double)tickets[i]["bets"][j]["prize"];
 					Bets bet1 = new Bets(seatNo, bet, prize);
 					if (seatNo.Length == 1)
 					{
@@ -2334,17 +2334,17 @@ namespace FC1
                 {
                     return x.seatNo.CompareTo(y.seatNo);
                 });
-                for (int j = 0; j < fetchedHis[i]["groupBets"].Count; j++)
+                for (int j = 0; j < tickets[i]["groupBets"].Count; j++)
                 {
-                    string tempGrp = (string)fetchedHis[i]["groupBets"][j]["group"];
-                    string seatNo = (string)fetchedHis[i]["groupBets"][j]["seatNo"];
-                    int bet = (int)fetchedHis[i]["groupBets"][j]["chips"];
-                    double prize = (double)fetchedHis[i]["groupBets"][j]["prize"];
-                    GroupBets group1 = new GroupBets(tempGrp, seatNo, bet, prize);
-                    group.Add(group1);
+                    string groupName = (string)tickets[i]["groupBets"][j]["group"];
+                    string seatNo = (string)tickets[i]["groupBets"][j]["seatNo"];
+                    int bet = (int)tickets[i]["groupBets"][j]["chips"];
+                    double prize = (double)tickets[i]["groupBets"][j]["prize"];
+                    GroupBets groupBet = new GroupBets(groupName, seatNo, bet, prize);
+                    group.Add(groupBet);
                 }
 				
-				GameHistory gameHis = new GameHistory(gID, pCs, wCs, claimedd, tId, slots, row_column_slots, rt_slots, LN, PSV, drawTime, ticketTime, canceled,comm,group, hasBonus);
+				GameHistory gameHis = new GameHistory(gameID, pCs, wCs, claimed, tId, slots, row_column_slots, rt_slots, luckyNo, powerSpinVal, drawTime, ticketTime, canceled,comm,group, hasBonus);
 				GameController.Instance.gameHistory.Add(gameHis);
 			}
 			if (UIManager.Instance.printTicket)
@@ -2379,13 +2379,13 @@ namespace FC1
 
 		private void PrintTickets(PrintType printType) // algo to calculate which tickets are for current game
 		{
-			int cnt = 0;
+			int index = 0;
 			foreach (var his in GameController.Instance.gameHistory)
 			{
 				if (his.gameId == GameController.Instance.spinID)
 				{
-                    UIManager.Instance.printJob.CreateData(his,printType, cnt);
-					cnt++;
+                    UIManager.Instance.printJob.CreateData(his,printType, index);
+					index++;
 				}
 			}
 		}
