@@ -127,10 +127,10 @@ namespace FC1
         }
         public void Claim()
         {
-            string t = ticketIDF.text;
-            if (!string.IsNullOrEmpty(t))
+            string tID = ticketIDF.text;
+            if (!string.IsNullOrEmpty(tID))
             {
-                UIManager.Instance.ClaimTicket(t);
+                UIManager.Instance.ClaimTicket(tID);
             }
         }
         public void AutoClaimToggle()
@@ -440,8 +440,8 @@ namespace FC1
             string btn1,btn2;
             btn1 = number.Substring(0, 1);
             btn2 = number.Substring(1);
-            GameObject btngo = GameObject.Find(btn1+btn2);
-            btngo.GetComponent<Animator>().Play("winButton");
+            GameObject seatObj = GameObject.Find(btn1+btn2);
+            seatObj.GetComponent<Animator>().Play("winButton");
             totalBetWinChips = totalWin;
 
             if (totalBetWinChips > 0)
@@ -492,7 +492,7 @@ namespace FC1
                 playWinWI.sprite = normalPlayWinBG;
             }
         }
-        private IEnumerator winHighLight(int seat, string bet)
+        private IEnumerator winHighLight(int totalWin, string number)
         {
 
             yield return new WaitForSeconds(4f);
@@ -741,10 +741,10 @@ namespace FC1
             this.gameStarted = gameStarted;
             this.gameTime = gameTime;
 			GameController.Instance.responceTime = DateTime.Now;
-			TimeSpan dif = GameController.Instance.responceTime.Subtract(GameController.Instance.requesTime);
+			TimeSpan elapsedTime = GameController.Instance.responceTime.Subtract(GameController.Instance.requesTime);
 			if (gameTime > 0)
 			{
-				gameTime -= (int)dif.TotalSeconds;
+				gameTime -= (int)elapsedTime.TotalSeconds;
 				this.gameTime = gameTime;
 			}
 			Debug.Log(gameTime + " game Timer init");
@@ -2025,8 +2025,8 @@ namespace FC1
 		/*Validating odd even seat chips */
 		private void ValidateOEBet(int section, bool row, int tab, string name)
 		{
-			int curNetChips = curChip * 5;
-			if (curNetChips > balance)
+			int chipsRequired = curChip * 5;
+			if (chipsRequired > balance)
 			{
 				throw new NotEnoughCoinsException();
 			}
@@ -2220,11 +2220,11 @@ namespace FC1
 		}
 		public void ValidateRebet()
 		{
-			int currPrevTotal = 0;
+			int currentTotal = 0;
 			int prevTotal = 0;
 			foreach (KeyValuePair<string, int> seatBet in seatBetDict)
 			{
-				currPrevTotal += seatBet.Value;
+				currentTotal += seatBet.Value;
 			}
 			foreach (KeyValuePair<string, int> seatBet in previousBet)
 			{
@@ -2232,14 +2232,14 @@ namespace FC1
 			}
 			foreach (KeyValuePair<string, int> seatBet in groupBetDict)
 			{
-				currPrevTotal += seatBet.Value;
+				currentTotal += seatBet.Value;
 			}
 			foreach (KeyValuePair<string, int> seatBet in previousGroupBet)
 			{
 				prevTotal += seatBet.Value;
 			}
             
-            if(prevTotal > balance + currPrevTotal)
+            if(prevTotal > balance + currentTotal)
 			{
                 throw new NotEnoughCoinsException();
 			}
@@ -2247,11 +2247,11 @@ namespace FC1
 		public void LoadHistory(PrintType printType)
 		{
 			System.DateTime epochStart = new System.DateTime(1970, 1, 1);
-			System.DateTime UIToday = new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);
-			System.TimeSpan joinUnixTime = UIToday.Subtract(epochStart);
-			String unixTime = joinUnixTime.TotalMilliseconds.ToString("####");
-			string localDateTime = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-			string url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/ticketsvc/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=FC1&gametype=2&fromDate=" + unixTime + "&toDate=" + unixTime + "&time=" + localDateTime;
+			System.DateTime today = new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);
+			System.TimeSpan span = today.Subtract(epochStart);
+			String unixTime = span.TotalMilliseconds.ToString("####");
+			string time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+			string url = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/ticketsvc/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=FC1&gametype=2&fromDate=" + unixTime + "&toDate=" + unixTime + "&time=" + time;
 			Debug.Log(url);
 			StartCoroutine(LoadData(url, printType));
 		}

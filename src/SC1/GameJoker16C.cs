@@ -135,12 +135,12 @@ namespace SC1
         }
         public void Claim()
         {
-            string TicketID = ticketIDF.text;
+            string tID = ticketIDF.text;
             // An empty ticket id is never sent. The null check comes after the comparison, but
             // comparing null to Empty is valid.
-            if (TicketID != string.Empty && TicketID != null)
+            if (tID != string.Empty && tID != null)
             {
-                UIManager.Instance.ClaimTicket(TicketID);
+                UIManager.Instance.ClaimTicket(tID);
             }
         }
         public void AutoClaimToggle()
@@ -874,7 +874,7 @@ namespace SC1
                 }
 
             }
-            string dateTime = DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
+            string createdTime = DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
             this.balance = balance;
             UpdateBalance(balance);
         }
@@ -1113,7 +1113,7 @@ namespace SC1
 
         public void DisablePlay(bool enable)
         {
-            GameController st = GameController.Instance;
+            GameController gameController = GameController.Instance;
             foreach (ButtonSC btn in betButtons)
             {
                 btn.clearPlay(enable);
@@ -2194,26 +2194,26 @@ namespace SC1
                 ValidateRebet();
                 int clearChips = 0;
                 int playChips = 0;
-                List<string> clist = new List<string>();
-                List<string> grpcList = new List<string>();
+                List<string> clearSeats = new List<string>();
+                List<string> clearGroupSeats = new List<string>();
                 ValidateRebet();
                 foreach (var item in seatBetDict)
                 {
                     clearChips += item.Value;
-                    clist.Add(item.Key);
+                    clearSeats.Add(item.Key);
                 }
-                foreach (string s in clist)
+                foreach (string s in clearSeats)
                 {
                     seatBetDict[s] = 0;
                     UpdateChipsOnSeat(s, 0);
                 }
-                grpcList = new List<string>();
+                clearGroupSeats = new List<string>();
                 foreach (var item in groupBetDict)
                 {
                     clearChips += item.Value;
-                    grpcList.Add(item.Key);
+                    clearGroupSeats.Add(item.Key);
                 }
-                foreach (string s in grpcList)
+                foreach (string s in clearGroupSeats)
                 {
                     groupBetDict[s] = 0;
                     UpdateChipsOnSeat(s, 0);
@@ -2523,14 +2523,14 @@ namespace SC1
 
         public void LoadHistory(PrintType printType)
         {
-            DateTime start = new DateTime(1970, 1, 1);
-            DateTime datetime = new DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);
+            DateTime epoch = new DateTime(1970, 1, 1);
+            DateTime today = new DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);
             // Epoch milliseconds of today's local midnight are used for both bounds, so the query
             // returns today's tickets only.
-            TimeSpan varTime = (datetime - start);
-            string providedTimeEpoch = varTime.TotalMilliseconds.ToString("####");
-            string timeDate = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-            string fullUrl = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/lotteryservice/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&gametype=2&fromDate=" + providedTimeEpoch + "&toDate=" + providedTimeEpoch + "&time=" + timeDate;
+            TimeSpan span = (today - epoch);
+            string providedTimeEpoch = span.TotalMilliseconds.ToString("####");
+            string time = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+            string fullUrl = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/lotteryservice/printerGameResultREST/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1&gametype=2&fromDate=" + providedTimeEpoch + "&toDate=" + providedTimeEpoch + "&time=" + time;
             Debug.Log(fullUrl);
             StartCoroutine(LoadData(fullUrl, printType));
         }
