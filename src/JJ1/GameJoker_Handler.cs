@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using bb = Galnevio.GameController;
 namespace JJ1
 {
     public partial class GameJoker : MonoBehaviour, GameCentre
@@ -17,8 +16,8 @@ namespace JJ1
         {
             this.gameStarted = gameStarted;
             this.gameTime = gameTime;
-            bb.Instance.responceTime = DateTime.Now;
-            TimeSpan diff = bb.Instance.responceTime.Subtract(bb.Instance.requesTime);
+            GameController.Instance.responceTime = DateTime.Now;
+            TimeSpan diff = GameController.Instance.responceTime.Subtract(GameController.Instance.requesTime);
             if (gameTime > 0)
             {
                 gameTime = gameTime - (int)diff.TotalSeconds;
@@ -191,7 +190,7 @@ namespace JJ1
             gameStarted = true;
             gameTime = rData.gameTime;
             UpdateTimer(gameTime);
-            bb.Instance.lagProcessed = false;
+            GameController.Instance.lagProcessed = false;
             seatBetDict.Clear();
             CloseWinDialog();
             UpdatePlayForChips(inPlay);
@@ -244,7 +243,7 @@ namespace JJ1
                 UpdateStatusMsg(Constants.TICKET_CLAIMED);
                 if(UIManager.Instance.printTicket)
                 {
-                    foreach (GameHistory gh in bb.Instance.gameHistory)
+                    foreach (GameHistory gh in GameController.Instance.gameHistory)
                     {
                         if (gh.ticketId.ToString() == ticketID)
                         {
@@ -301,7 +300,7 @@ namespace JJ1
                 }
                 if(UIManager.Instance.printTicket)
                 {
-                    foreach (GameHistory gh in bb.Instance.gameHistory)
+                    foreach (GameHistory gh in GameController.Instance.gameHistory)
                     {
                         if (gh.ticketId.ToString() == tid)
                         {
@@ -313,14 +312,14 @@ namespace JJ1
             Debug.Log(balance);
             Debug.Log(tid + " delete ticket");
             GameUtils.MultiBet mt = null;
-            foreach (GameUtils.MultiBet v in bb.Instance.multiBetHistory)
+            foreach (GameUtils.MultiBet v in GameController.Instance.multiBetHistory)
             {
                 if (v.ticketID == tid)
                 {
                     mt = v;
                 }
             }
-            bb.Instance.multiBetHistory.Remove(mt);
+            GameController.Instance.multiBetHistory.Remove(mt);
         }
 
         public void UpdateBetResponse(int bal, int betInplay)

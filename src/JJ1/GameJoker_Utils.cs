@@ -7,7 +7,6 @@ using LitJson;
 using Sfs2X.Entities.Data;
 using UnityEngine;
 using UnityEngine.UI;
-using bb = Galnevio.GameController;
 
 namespace JJ1
 {
@@ -230,7 +229,7 @@ namespace JJ1
             spinScriptCS1.temp = int.Parse(luckyNo.Substring(1, 1));
             spinScriptCS0.startRotation(num.ToString(), 1);
             spinScriptCS1.startRotation(num2.ToString(), 2);
-            if (bb.Instance.playerBonus)
+            if (GameController.Instance.playerBonus)
                 wheel.StartCenterWheelRotation("2xAnim");
             else wheel.StartCenterWheelRotation("idle");
             StartCoroutine(Highlight(luckyNo, string.Empty, string.Empty, totalWon, single, doubleW, triple));

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using bb = Galnevio.GameController;
 
 namespace JJ1
 {

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using bb = Galnevio.GameController;
 
 namespace JJ1
 {
@@ -73,7 +72,7 @@ namespace JJ1
                 double comm = (double)o2[i]["stokezPoints"];
                 string LN = (string)o2[i]["luckyNo"];
                 int PSV = (int)o2[i]["bonusSpinVal"];
-                string drawTime = bb.Instance.nextSpinHis;
+                string drawTime = GameController.Instance.nextSpinHis;
                 string ticketTime = (string)o2[i]["ticketTime"];
                 bool canceled = (bool)o2[i]["cancelled"];
                 bool hasBonus = (bool)o2[i]["bonusSpin"];
@@ -136,13 +135,13 @@ namespace JJ1
                 }
 
                 GameHistory gh = new GameHistory(gameId, pCs, wCs, claimedd, tId, n, n1, n2, LN, PSV, drawTime,ticketTime, canceled, comm, grpBet, hasBonus);
-                bb.Instance.gameHistory.Add(gh);
+                GameController.Instance.gameHistory.Add(gh);
             }
             if (UIManager.Instance.printTicket)
             {
                 if (printType == PrintType.BETSAVED)
                 {
-                    foreach(GameHistory gh in bb.Instance.gameHistory)
+                    foreach(GameHistory gh in GameController.Instance.gameHistory)
                     {
                         if(gh.ticketId.ToString() == Galnevio.GameController.Instance.ticketID)
                         {
@@ -166,9 +165,9 @@ namespace JJ1
         void PrintTickets(PrintType printType)
         {
             int n = 0;
-            foreach (GameHistory his in bb.Instance.gameHistory)
+            foreach (GameHistory his in GameController.Instance.gameHistory)
             {
-                if (his.gameId == bb.Instance.spinID)
+                if (his.gameId == GameController.Instance.spinID)
                 {
                     UIManager.Instance.printJob.CreateData(his, printType, n);
                     n++;
@@ -178,11 +177,11 @@ namespace JJ1
 
         void PrintAllTickets(PrintType printType)
         {
-            for (int ab = 0; ab < bb.Instance.allClaimTickets.Count; ab++)
+            for (int ab = 0; ab < GameController.Instance.allClaimTickets.Count; ab++)
             {
-                foreach (GameHistory his in bb.Instance.gameHistory)
+                foreach (GameHistory his in GameController.Instance.gameHistory)
                 {
-                    if (his.ticketId == bb.Instance.allClaimTickets[ab])
+                    if (his.ticketId == GameController.Instance.allClaimTickets[ab])
                     {
                         UIManager.Instance.printJob.CreateData(his, printType, ab);
                     }
