@@ -288,9 +288,9 @@ namespace JJ1
             curChip = selectedChip[0].chips;
             initRandomBetUI(secLeftRandom, sec2RandBetChips, 4);
 
-            spinWheelCtrl0 = (GameObject)wheel.transform.Find("outerWheel").gameObject;
+            spinWheelCtrl0 = wheel.transform.Find("outerWheel").gameObject;
             spinScriptCS0 = (SpinWheelnew)spinWheelCtrl0.GetComponent(typeof(SpinWheelnew));
-            spinWheelCtrl1 = (GameObject)wheel.transform.Find("midWheel").gameObject;
+            spinWheelCtrl1 = wheel.transform.Find("midWheel").gameObject;
             spinScriptCS1 = (SpinWheelnew)spinWheelCtrl1.GetComponent(typeof(SpinWheelnew));
 
             for (int c = 0; c < rowButtonPanel.childCount; c++)
@@ -303,10 +303,10 @@ namespace JJ1
                 g.transform.GetChild(0).GetComponent<Text>().text = "Play";
                 g.transform.GetChild(0).GetComponent<Text>().color = Color.white;
 
-                switch ((int)UIManager.Instance.gameType)
+                switch (UIManager.Instance.gameType)
                 {
-                    case (int)GameType.GameJJ2:
-                    case (int)GameType.GameJJ3:
+                    case GameType.GameJJ2:
+                    case GameType.GameJJ3:
                         g.transform.GetChild(0).GetComponent<Text>().text = string.Empty;
                         g.SetActive(false);
                         break;
@@ -322,10 +322,10 @@ namespace JJ1
                 g.transform.GetChild(0).GetComponent<Text>().text = "Play";
                 g.transform.GetChild(0).GetComponent<Text>().color = Color.white;
 
-                switch ((int)UIManager.Instance.gameType)
+                switch (UIManager.Instance.gameType)
                 {
-                    case (int)GameType.GameJJ2:
-                    case (int)GameType.GameJJ3:
+                    case GameType.GameJJ2:
+                    case GameType.GameJJ3:
                         g.transform.GetChild(0).GetComponent<Text>().text = string.Empty;
                         g.SetActive(false);
                         break;
@@ -335,23 +335,23 @@ namespace JJ1
             for (int d = 0; d < betButtonContainer.childCount; d++)
             {
                 GameObject g = Instantiate(chipVPrefab, betButtonContainer.GetChild(d));
-                switch ((int)UIManager.Instance.gameType)
+                switch (UIManager.Instance.gameType)
                 {
-                    case (int)GameType.RT1:
+                    case GameType.RT1:
                         break;
-                    case (int)GameType.GameJJ2:
+                    case GameType.GameJJ2:
                         g.transform.localPosition = new Vector3(1.26f, -20);
                         break;
-                    case (int)GameType.GameJJ3:
+                    case GameType.GameJJ3:
                         g.transform.GetChild(0).GetComponent<Text>().text = string.Empty;
                         g.SetActive(false);
                         break;
-                    case (int)GameType.GameJJ1:
+                    case GameType.GameJJ1:
                         g.transform.localPosition = new Vector3(0, -20);
                         break;
-                    case (int)GameType.Game52C:
+                    case GameType.Game52C:
                         break;
-                    case (int)GameType.Game16C:
+                    case GameType.Game16C:
                         break;
                 }
                 betButtonContainer.GetChild(d).GetComponent<ButtonJJ>().valueChipG = g;
@@ -434,16 +434,16 @@ namespace JJ1
             RandomBet isLeftRandBtmProccessed = GenRandomBet(section, randomChip, OnError);
             bool showWarning = false;
             bool showTopUpWarning = false;
-            switch ((int)isLeftRandBtmProccessed)
+            switch (isLeftRandBtmProccessed)
             {
-                case (int)RandomBet.FULL:
+                case RandomBet.FULL:
                     showWarning = true;
                     break;
-                case (int)RandomBet.PARTIAL:
+                case RandomBet.PARTIAL:
                     showWarning = true;
                     showTopUpWarning = true;
                     break;
-                case (int)RandomBet.NONE:
+                case RandomBet.NONE:
                     showWarning = false;
                     break;
             }
@@ -495,10 +495,10 @@ namespace JJ1
             string c1 = number.Substring(0, 1);
             string c2 = number.Substring(1, 1);
 
-            switch ((int)UIManager.Instance.gameType)
+            switch (UIManager.Instance.gameType)
             {
-                case (int)GameType.GameJJ3:
-                case (int)GameType.GameJJ1:
+                case GameType.GameJJ3:
+                case GameType.GameJJ1:
                     GameObject b = GameObject.Find(c1 + c2);
                     b.GetComponent<ButtonJJ>().PlayAnimation();
                     break;
@@ -569,7 +569,7 @@ namespace JJ1
         {
             get
             {
-                return (int)GameController.Instance.balance;
+                return GameController.Instance.balance;
             }
             set
             {

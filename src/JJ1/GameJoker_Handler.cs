@@ -26,11 +26,11 @@ namespace JJ1
             Debug.Log(gameTime + " game Timer init");
             string luckyNo = string.Empty;
             int powerSpinValu = 0;
-            switch ((int)UIManager.Instance.gameType)
+            switch (UIManager.Instance.gameType)
             {
-                case (int)GameType.GameJJ1:
-                case (int)GameType.GameJJ3:
-                case (int)GameType.GameJJ2:
+                case GameType.GameJJ1:
+                case GameType.GameJJ3:
+                case GameType.GameJJ2:
                     spinHistoryDict.Clear();
                     int c = 0;
                     foreach (SpinHistory sh in spinHistory)

@@ -568,31 +568,31 @@ namespace JJ1
                 totalBet += groupBetDict[seat];
             }
 
-            switch ((int)UIManager.Instance.gameType)
+            switch (UIManager.Instance.gameType)
             {
-                case (int)GameType.GameJJ2:
-                case (int)GameType.GameJJ3:
-                case (int)GameType.GameJJ1:
+                case GameType.GameJJ2:
+                case GameType.GameJJ3:
+                case GameType.GameJJ1:
                     if (totalBet > 10000)
                     {
                         throw new MaxLimitReachedException();
                     }
                     break;
-                case (int)GameType.Game52C:
-                    if (totalBet > 10000)
-                    {
-                        throw new MaxLimitReachedException();
-                    }
-                    break;
-
-                case (int)GameType.Game16C:
+                case GameType.Game52C:
                     if (totalBet > 10000)
                     {
                         throw new MaxLimitReachedException();
                     }
                     break;
 
-                case (int)GameType.RT1:
+                case GameType.Game16C:
+                    if (totalBet > 10000)
+                    {
+                        throw new MaxLimitReachedException();
+                    }
+                    break;
+
+                case GameType.RT1:
                     if (totalBet > 5000)
                     {
                         throw new MaxLimitReachedException();
@@ -670,7 +670,7 @@ namespace JJ1
         {
             int bet = curChip * 10;
             string seatNo = null;
-            switch ((int)UIManager.Instance.gameType)
+            switch (UIManager.Instance.gameType)
             {
                 default:
                     {
@@ -719,9 +719,9 @@ namespace JJ1
                         }
                     }
                     break;
-                case (int)GameType.GameJJ1:
-                case (int)GameType.GameJJ2:
-                case (int)GameType.GameJJ3:
+                case GameType.GameJJ1:
+                case GameType.GameJJ2:
+                case GameType.GameJJ3:
                     if (row)
                     {
                         for (int i = 0; i < 3; i++)
@@ -765,7 +765,7 @@ namespace JJ1
                         }
                     }
                     break;
-                case (int)GameType.Game16C:
+                case GameType.Game16C:
                         if (row)
                         {
                             for (int i = 0; i < 3; i++)

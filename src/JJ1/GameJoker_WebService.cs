@@ -20,12 +20,12 @@ namespace JJ1
             string date_milliSecond = diffBetween.TotalMilliseconds.ToString("####");
 
             string gameType = "JJ1";
-            switch((int)UIManager.Instance.gameType)
+            switch(UIManager.Instance.gameType)
             {
-                case (int)GameType.GameJJ2:
+                case GameType.GameJJ2:
                     gameType = "JJ2";
                     break;
-                 case (int)GameType.GameJJ3:
+                 case GameType.GameJJ3:
                     gameType = "JJ3";
                     break;
             }
