@@ -431,10 +431,10 @@ namespace JJ1
         {
             AudioManager.Instance.PlayMusic(Music.BUTTON);
 
-            RandomBet isLeftRandBtmProccessed = GenRandomBet(section, randomChip, OnError);
+            RandomBet randomBetResult = GenRandomBet(section, randomChip, OnError);
             bool showWarning = false;
             bool showTopUpWarning = false;
-            switch (isLeftRandBtmProccessed)
+            switch (randomBetResult)
             {
                 case RandomBet.FULL:
                     showWarning = true;
@@ -540,7 +540,7 @@ namespace JJ1
         {
         }
 
-        IEnumerator winHighLight(int seat, string bet)
+        IEnumerator winHighLight(int totalWin, string number)
         {
             yield return new WaitForSeconds(4f);
             ShowWinDialog();

@@ -760,7 +760,7 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         }
     }
 
-    private IEnumerator winHighLight(int seat, string bet)
+    private IEnumerator winHighLight(int totalWin, string number)
     {
         yield return new WaitForSeconds(4);
         if (powerSpinValue > 1)
