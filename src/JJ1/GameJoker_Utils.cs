@@ -179,56 +179,55 @@ namespace JJ1
 
             string value = luckyNo.Substring(0, 1);
             Debug.Log("c1:" + value);
-            int num = int.Parse(value.ToString());
+            int outerSlot = int.Parse(value);
             value = luckyNo.Substring(1, 1);
-            int num2 = int.Parse(value.ToString());
-            int num3 = int.Parse(value.ToString());
+            int midSlot = int.Parse(value);
             Galnevio.GameController.Instance.wheelSpinSound.Play();
             UpdateResult(string.Empty);
-            switch (num)
+            switch (outerSlot)
             {
                 case 0:
                 case 3:
                 case 6:
                 case 9:
-                    num = 0;
+                    outerSlot = 0;
                     break;
                 case 1:
                 case 4:
                 case 7:
-                    num = 1;
+                    outerSlot = 1;
                     break;
                 case 2:
                 case 5:
                 case 8:
-                    num = 2;
+                    outerSlot = 2;
                     break;
             }
-            switch (num2)
+            switch (midSlot)
             {
                 case 0:
                 case 4:
                 case 8:
-                    num2 = 0;
+                    midSlot = 0;
                     break;
                 case 1:
                 case 5:
                 case 9:
-                    num2 = 1;
+                    midSlot = 1;
                     break;
                 case 2:
                 case 6:
-                    num2 = 2;
+                    midSlot = 2;
                     break;
                 case 3:
                 case 7:
-                    num2 = 3;
+                    midSlot = 3;
                     break;
             }
             spinScriptCS0.temp = int.Parse(luckyNo.Substring(0, 1));
             spinScriptCS1.temp = int.Parse(luckyNo.Substring(1, 1));
-            spinScriptCS0.startRotation(num.ToString(), 1);
-            spinScriptCS1.startRotation(num2.ToString(), 2);
+            spinScriptCS0.startRotation(outerSlot.ToString(), 1);
+            spinScriptCS1.startRotation(midSlot.ToString(), 2);
             if (GameController.Instance.playerBonus)
                 wheel.StartCenterWheelRotation("2xAnim");
             else wheel.StartCenterWheelRotation("idle");
