@@ -25,7 +25,6 @@ namespace JJ1
             }
             Debug.Log(gameTime + " game Timer init");
             string luckyNo = string.Empty;
-            int powerSpinValu = 0;
             switch (UIManager.Instance.gameType)
             {
                 case GameType.GameJJ1:
@@ -40,16 +39,13 @@ namespace JJ1
                         {
 
                             luckyNo = sh.luckyNo;
-                            SpinWheelnew spinScriptCS0 = this.spinScriptCS0;
-                            SpinWheelnew spinScriptCS = this.spinScriptCS1;
                             Debug.Log(luckyNo + " lucky");
                             int v = Convert.ToInt32(luckyNo.Substring(0, 1));
                             int s = Convert.ToInt32(luckyNo.Substring(1, 1));
-                            int d = Convert.ToInt32(luckyNo.Substring(0, 1));
                             spinScriptCS0.temp = v;
-                            spinScriptCS.temp = s;
+                            spinScriptCS1.temp = s;
                             spinScriptCS0.startRotationImmediate(luckyNo.Substring(0, 1), 1);
-                            spinScriptCS.startRotationImmediate(luckyNo.Substring(1, 1), 2);
+                            spinScriptCS1.startRotationImmediate(luckyNo.Substring(1, 1), 2);
                         }
                         c++;
                     }
@@ -225,7 +221,6 @@ namespace JJ1
                 }
             }
 
-            string c = DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
             this.balance = balance;
             UpdateBalance(balance);
         }

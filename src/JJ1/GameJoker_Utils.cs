@@ -152,7 +152,6 @@ namespace JJ1
         void UpdateSpinHistory(List<SpinHistory> dt)
         {
             spinHistoryDict.Clear();
-            ISFSArray spinHis = new SFSArray();
             int c = 0;
             foreach (SpinHistory spin in dt)
             {

@@ -880,7 +880,6 @@ namespace JJ1
 
             int totBetChip = 0;
             int getSeat = 0;
-            ISFSArray betArray = new SFSArray();
             foreach (string randSeatNo in randSeatNoList)
             {
                 totBetChip += curChip;

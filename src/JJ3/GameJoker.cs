@@ -602,7 +602,6 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
     public void RandBet(int section, int randomChip)
     {
         AudioManager.Instance.PlayMusic(Music.BUTTON);
-        Galnevio.GameController con = Galnevio.GameController.Instance;
         GameUtils.RandomBet isBetDone = GenRandomBet(section, randomChip, OnError);
 
         bool showWarn = false;
@@ -999,7 +998,6 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
 
                 int number1 = Convert.ToInt32(luckyNo.Substring(0, 1));
                 int number2 = Convert.ToInt32(luckyNo.Substring(1, 1));
-                int number3 = Convert.ToInt32(luckyNo.Substring(0, 1));
                 spinScriptCS0.temp = number1;
                 spinScriptCS1.temp = number2;
 
@@ -1192,7 +1190,6 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
             }
             
         }
-        string saveDate = System.DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
         this.balance = balance;
         UpdateBalance(balance);
     }
@@ -1539,7 +1536,6 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
     public void ClrAction(bool timeOver = false)
     {
         int betCounter = 0;
-        Galnevio.GameController c = Galnevio.GameController.Instance;
         foreach (ButtonJJ b in GameJoker.betButtons)
         {
             b.Clear(timeOver);
@@ -1832,10 +1828,9 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         Debug.Log(luckyNo + " : lucky number");
 
         string number1 = luckyNo.Substring(0, 1);
-        int index1 = int.Parse(number1.ToString());
+        int index1 = int.Parse(number1);
         number1 = luckyNo.Substring(1, 1);
-        int index2 = int.Parse(number1.ToString());
-        int index3 = int.Parse(number1.ToString());
+        int index2 = int.Parse(number1);
         AudioManager.Instance.PlayEffects(Effects.WHEEL1);
         UpdateResult(string.Empty);
         switch (index1)
@@ -2848,7 +2843,6 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
 
         int chips = 0;
         int trasnactedTimes = 0;
-        ISFSArray randomBet = new SFSArray();
 
         foreach (string item in indexOfSlotsPicked)
         {
