@@ -633,8 +633,8 @@ namespace JJ1
                 throw new NotEnoughCoinsException();
             }
             
-            List<string> section1Slots = new List<string>();
-            section1Slots.Clear();
+            List<string> slots = new List<string>();
+            slots.Clear();
 
             for (int i = 0; i < 10; i++)
             {
@@ -642,16 +642,16 @@ namespace JJ1
                 if (name == "E")
                 {
                     num = i.ToString();
-                    section1Slots.Add(num);
+                    slots.Add(num);
                 }
                 else
                 {
                     num = i.ToString();
-                    section1Slots.Add(num);
+                    slots.Add(num);
                 }
             }
 
-            foreach (string numSlot in section1Slots)
+            foreach (string numSlot in slots)
             {
                 int button_numValue = curChip;
                 try
@@ -815,7 +815,7 @@ namespace JJ1
 
         public void ValidateRandBet(int section, int randBetChip)
         {
-            List<string> section1Slots = null;
+            List<string> slots = null;
             List<string> randSeatNoList = new List<string>();
 
             int idxStart = 0;
@@ -824,45 +824,45 @@ namespace JJ1
             {
                 idxStart = 0;
                 idxEnd = this.section1Slots.Count;
-                section1Slots = new List<string>(this.section1Slots);
+                slots = new List<string>(this.section1Slots);
             }
             else if (section == 2)
             {
                 idxStart = 0;
                 idxEnd = section2Slots.Count;
-                section1Slots = new List<string>(section2Slots);
+                slots = new List<string>(section2Slots);
             }
             else if (section == 3)
             {
                 idxStart = tripleBetTabIndex * 100;
                 idxEnd = (tripleBetTabIndex + 1) * 100;
-                section1Slots = new List<string>();
+                slots = new List<string>();
                 for (int i = idxStart; i < idxEnd; i++)
                 {
-                    section1Slots.Add(section3Slots[i] + "");
+                    slots.Add(section3Slots[i] + "");
                 }
             }
             else if (section == 4)
             {
                 idxStart = 0;
                 idxEnd = section4Slots.Count;
-                section1Slots = new List<string>(section4Slots);
+                slots = new List<string>(section4Slots);
             }
             else if (section == 5)
             {
                 idxStart = 0;
                 idxEnd = section5Slots.Count;
-                section1Slots = new List<string>(section5Slots);
+                slots = new List<string>(section5Slots);
             }
             else if (section == 6)
             {
                 idxStart = 0;
                 idxEnd = section6Slots.Count;
-                section1Slots = new List<string>(section6Slots);
+                slots = new List<string>(section6Slots);
             }
 
             int prevBet = 0;
-            foreach (var v in section1Slots)
+            foreach (var v in slots)
             {
                 if (seatBetDict.ContainsKey(v))
                 {
@@ -872,10 +872,10 @@ namespace JJ1
 
             for (int i = 0; i < randBetChip; i++)
             {
-                int a = UnityEngine.Random.Range(0, section1Slots.Count);
-                string seatNumber = section1Slots[a];
+                int a = UnityEngine.Random.Range(0, slots.Count);
+                string seatNumber = slots[a];
                 randSeatNoList.Add(seatNumber);
-                section1Slots.Remove(seatNumber);
+                slots.Remove(seatNumber);
             }
 
             int totBetChip = 0;
