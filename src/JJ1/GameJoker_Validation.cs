@@ -279,14 +279,14 @@ namespace JJ1
                     ValidateMultiBet(section, row, tab, name);
 
 
-                    GroupButtonJJ grp_value = GameObject.Find(name).GetComponent<GroupButtonJJ>();
-                    grp_value.GroupbetCount++;
+                    GroupButtonJJ groupButton = GameObject.Find(name).GetComponent<GroupButtonJJ>();
+                    groupButton.GroupbetCount++;
 
-                    grp_value.chipValueHistory.Add(curChip);
+                    groupButton.chipValueHistory.Add(curChip);
 
-                    foreach (string text in grp_value.ConnectButtons)
+                    foreach (string seat in groupButton.ConnectButtons)
                     {
-                        ButtonJJ butJJ = GameObject.Find(text).GetComponent<ButtonJJ>();
+                        ButtonJJ butJJ = GameObject.Find(seat).GetComponent<ButtonJJ>();
 
                         butJJ.groupBetCount++;
 
@@ -304,12 +304,12 @@ namespace JJ1
 
 
                         betSecAmount = curChip;
-                        if (seatBetDict.ContainsKey(text))
+                        if (seatBetDict.ContainsKey(seat))
                         {
-                            betSecAmount += seatBetDict[text];
+                            betSecAmount += seatBetDict[seat];
                         }
-                        UpdateChipsOnSeat(text, betSecAmount);
-                        seatBetDict[text] = betSecAmount;
+                        UpdateChipsOnSeat(seat, betSecAmount);
+                        seatBetDict[seat] = betSecAmount;
 
                         betAmount += curChip;
                     }
@@ -379,16 +379,16 @@ namespace JJ1
             {
                 foreach (var v in groupBetDict)
                 {
-                    GroupButtonJJ grp_value = GameObject.Find(v.Key).GetComponent<GroupButtonJJ>();
+                    GroupButtonJJ groupButton = GameObject.Find(v.Key).GetComponent<GroupButtonJJ>();
                     SFSObject mainGrpObj = new SFSObject();
 
                     ISFSArray subGrpObj = new SFSArray();
-                    mainGrpObj.PutText("group_id", "GRP" + grp_value.ConnectButtons.Length);
-                    foreach (string text in grp_value.ConnectButtons)
+                    mainGrpObj.PutText("group_id", "GRP" + groupButton.ConnectButtons.Length);
+                    foreach (string seat in groupButton.ConnectButtons)
                     {
                         SFSObject seatObj = new SFSObject();
 
-                        seatObj.PutText("seat", text);
+                        seatObj.PutText("seat", seat);
                         subGrpObj.AddSFSObject(seatObj);
                     }
                     mainGrpObj.PutSFSArray("seats", subGrpObj);

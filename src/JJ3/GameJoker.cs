@@ -2511,15 +2511,15 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         {
             foreach (KeyValuePair<string, int> item in groupBetDict)
             {
-                GroupButtonJJ gg = GameObject.Find(item.Key).GetComponent<GroupButtonJJ>();
+                GroupButtonJJ groupButton = GameObject.Find(item.Key).GetComponent<GroupButtonJJ>();
                 ISFSObject groupObj = new SFSObject();
                 ISFSArray seatsArr = new SFSArray();
-                groupObj.PutText("group_id", "GRP" + gg.ConnectButtons.Length);
+                groupObj.PutText("group_id", "GRP" + groupButton.ConnectButtons.Length);
 
-                foreach (string t in gg.ConnectButtons)
+                foreach (string seat in groupButton.ConnectButtons)
                 {
                     ISFSObject seatO = new SFSObject();
-                    seatO.PutText("seat", t);
+                    seatO.PutText("seat", seat);
                     seatsArr.AddSFSObject(seatO);
                 }
                 groupObj.PutSFSArray("seats", seatsArr);
