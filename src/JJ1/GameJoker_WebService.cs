@@ -59,29 +59,29 @@ namespace JJ1
                 yield break;
             }
             data = jsonData(www);
-            JsonData item = JsonMapper.ToObject(data);
-            JsonData o2 = item["data"];
+            JsonData response = JsonMapper.ToObject(data);
+            JsonData tickets = response["data"];
             Galnevio.GameController.Instance.gameHistory.Clear();
-            for (int i = 0; i < o2.Count; i++)
+            for (int i = 0; i < tickets.Count; i++)
             {
-                int tId = (int)o2[i]["ticketId"];
-                int pCs = (int)o2[i]["playedChips"];
-                int wCs = (int)(double)o2[i]["winChips"];
-                bool claimedd = (bool)o2[i]["claimed"];
-                int gameIdd = (int)o2[i]["gameId"];
-                double comm = (double)o2[i]["stokezPoints"];
-                string LN = (string)o2[i]["luckyNo"];
-                int PSV = (int)o2[i]["bonusSpinVal"];
+                int tId = (int)tickets[i]["ticketId"];
+                int pCs = (int)tickets[i]["playedChips"];
+                int wCs = (int)(double)tickets[i]["winChips"];
+                bool claimedd = (bool)tickets[i]["claimed"];
+                int gameIdd = (int)tickets[i]["gameId"];
+                double comm = (double)tickets[i]["stokezPoints"];
+                string LN = (string)tickets[i]["luckyNo"];
+                int PSV = (int)tickets[i]["bonusSpinVal"];
                 string drawTime = GameController.Instance.nextSpinHis;
-                string ticketTime = (string)o2[i]["ticketTime"];
-                bool canceled = (bool)o2[i]["cancelled"];
-                bool hasBonus = (bool)o2[i]["bonusSpin"];
+                string ticketTime = (string)tickets[i]["ticketTime"];
+                bool canceled = (bool)tickets[i]["cancelled"];
+                bool hasBonus = (bool)tickets[i]["bonusSpin"];
 
-                int sPoint = (int)(double)o2[i]["startChips"];
-                int ePoint = (int)(double)o2[i]["endChips"];
-                List<Bets> n = new List<Bets>();
-                List<Bets> n1 = new List<Bets>();
-                List<Bets> n2 = new List<Bets>();
+                int sPoint = (int)(double)tickets[i]["startChips"];
+                int ePoint = (int)(double)tickets[i]["endChips"];
+                List<Bets> singleBets = new List<Bets>();
+                List<Bets> doubleBets = new List<Bets>();
+                List<Bets> tripleBets = new List<Bets>();
                 List<GroupBets> grpBet = new List<GroupBets>();
 
                 string gameId = gameIdd.ToString();
@@ -90,51 +90,51 @@ namespace JJ1
                 string subGameId2 = gameId.Substring(midIndex, gameId.Length - midIndex);
                 gameId = subGameId1 + "JJ" + subGameId2;
 
-                for (int r = 0; r < o2[i]["bets"].Count; r++)
+                for (int r = 0; r < tickets[i]["bets"].Count; r++)
                 {
-                    string seatN = (string)o2[i]["bets"][r]["seatNo"];
-                    int bChip = (int)o2[i]["bets"][r]["chips"];
-                    Debug.Log(o2[i]["bets"][r]);
-                    double Pri = (double)o2[i]["bets"][r]["prize"];
+                    string seatN = (string)tickets[i]["bets"][r]["seatNo"];
+                    int bChip = (int)tickets[i]["bets"][r]["chips"];
+                    Debug.Log(tickets[i]["bets"][r]);
+                    double Pri = (double)tickets[i]["bets"][r]["prize"];
                     Bets b = new Bets(seatN, bChip, Pri);
                     if (seatN.Length == 1)
                     {
-                        n.Add(b);
+                        singleBets.Add(b);
                     }
                     else if (seatN.Length == 2)
                     {
-                        n1.Add(b);
+                        doubleBets.Add(b);
                     }
                     else if (seatN.Length == 3)
                     {
-                        n2.Add(b);
+                        tripleBets.Add(b);
                     }
                 }
-                n.Sort((Bets x, Bets y) =>
+                singleBets.Sort((Bets x, Bets y) =>
                 {
                     return x.seatNo.CompareTo(y.seatNo);
                 });
-                n1.Sort((Bets x, Bets y) =>
+                doubleBets.Sort((Bets x, Bets y) =>
                 {
                     return x.seatNo.CompareTo(y.seatNo);
                 });
-                n2.Sort((Bets x, Bets y) =>
+                tripleBets.Sort((Bets x, Bets y) =>
                 {
                     return x.seatNo.CompareTo(y.seatNo);
                 });
 
 
-                for (int r = 0; r < o2[i]["groupBets"].Count; r++)
+                for (int r = 0; r < tickets[i]["groupBets"].Count; r++)
                 {
-                    string gId = (string)o2[i]["groupBets"][r]["group"];
-                    string seat = (string)o2[i]["groupBets"][r]["seatNo"];
-                    int bChip = (int)o2[i]["groupBets"][r]["chips"];
-                    double Pri = (double)o2[i]["groupBets"][r]["prize"];
+                    string gId = (string)tickets[i]["groupBets"][r]["group"];
+                    string seat = (string)tickets[i]["groupBets"][r]["seatNo"];
+                    int bChip = (int)tickets[i]["groupBets"][r]["chips"];
+                    double Pri = (double)tickets[i]["groupBets"][r]["prize"];
                     GroupBets grp = new GroupBets(gId, seat, bChip, Pri);
                     grpBet.Add(grp);
                 }
 
-                GameHistory gh = new GameHistory(gameId, pCs, wCs, claimedd, tId, n, n1, n2, LN, PSV, drawTime,ticketTime, canceled, comm, grpBet, hasBonus);
+                GameHistory gh = new GameHistory(gameId, pCs, wCs, claimedd, tId, singleBets, doubleBets, tripleBets, LN, PSV, drawTime,ticketTime, canceled, comm, grpBet, hasBonus);
                 GameController.Instance.gameHistory.Add(gh);
             }
             if (UIManager.Instance.printTicket)
@@ -177,13 +177,13 @@ namespace JJ1
 
         void PrintAllTickets(PrintType printType)
         {
-            for (int ab = 0; ab < GameController.Instance.allClaimTickets.Count; ab++)
+            for (int i = 0; i < GameController.Instance.allClaimTickets.Count; i++)
             {
                 foreach (GameHistory his in GameController.Instance.gameHistory)
                 {
-                    if (his.ticketId == GameController.Instance.allClaimTickets[ab])
+                    if (his.ticketId == GameController.Instance.allClaimTickets[i])
                     {
-                        UIManager.Instance.printJob.CreateData(his, printType, ab);
+                        UIManager.Instance.printJob.CreateData(his, printType, i);
                     }
                 }
             }

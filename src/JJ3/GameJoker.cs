@@ -2954,19 +2954,19 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
     IEnumerator LoadData(string url, PrintType printType)
     {
         string data = string.Empty;
-        WWW wwwImgUrl = new WWW(url);
+        WWW www = new WWW(url);
 
-        while (!wwwImgUrl.isDone)
+        while (!www.isDone)
         {
             yield return null;
         }
 
 
-        if (wwwImgUrl.error != null)
+        if (www.error != null)
         {
             yield break;
         }
-        data = jsonData(wwwImgUrl);
+        data = jsonData(www);
 
         JsonData jsonD = LitJson.JsonMapper.ToObject(data);
 
