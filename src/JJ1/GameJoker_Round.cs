@@ -54,13 +54,13 @@ namespace JJ1
         public void clrAction()
         {
 
-            int inPla = 0;
+            int betTotal = 0;
             foreach (ButtonJJ btn in betButtons)
             {
                 btn.clear();
                 if (seatBetDict.ContainsKey(btn.seat))
                 {
-                    inPla += seatBetDict[btn.seat];
+                    betTotal += seatBetDict[btn.seat];
                 }
             }
             foreach (GroupButtonJJ gBtn in grpButtons)
@@ -68,7 +68,7 @@ namespace JJ1
                 gBtn.clear();
                 if (seatBetDict.ContainsKey(gBtn.seat))
                 {
-                    inPla += seatBetDict[gBtn.seat];
+                    betTotal += seatBetDict[gBtn.seat];
                 }
             }
             
@@ -81,7 +81,7 @@ namespace JJ1
                 EnablePlayButton(ButtonType.REPEAT, false);
             }
 
-            if (inPla <= 0)
+            if (betTotal <= 0)
             {
                 EnablePlayButton(ButtonType.CLEAR, false);
                 EnablePlayButton(ButtonType.DOUBLE, false);

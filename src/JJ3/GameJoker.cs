@@ -1353,13 +1353,13 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
 
             foreach (SFSObject obj in undobets)
             {
-                int lt = obj.GetInt("bet");
-                string st = obj.GetText("seat");
-                UpdateChipsOnSeat(st, lt);
-                seatBetDict.Remove(st);
-                if (lt > 0)
+                int bet = obj.GetInt("bet");
+                string seatNo = obj.GetText("seat");
+                UpdateChipsOnSeat(seatNo, bet);
+                seatBetDict.Remove(seatNo);
+                if (bet > 0)
                 {
-                    seatBetDict.Add(st, lt);
+                    seatBetDict.Add(seatNo, bet);
                 }
             }
         }
@@ -1545,12 +1545,12 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
             }
         }
 
-        foreach (GroupButtonJJ c1 in GameJoker.grpBetButtons)
+        foreach (GroupButtonJJ g in GameJoker.grpBetButtons)
         {
-            c1.clear(timeOver);
-            if (groupBetDict.ContainsKey(c1.seat))
+            g.clear(timeOver);
+            if (groupBetDict.ContainsKey(g.seat))
             {
-                betCounter = betCounter + groupBetDict[c1.seat];
+                betCounter = betCounter + groupBetDict[g.seat];
             }
         }
 
@@ -2122,13 +2122,13 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
 
             foreach (SFSObject obj1 in betArray)
             {
-                int lt = obj1.GetInt("bet");
-                string st = obj1.GetText("seat");
-                DecValue = DecValue + lt;
-                net = seatBetDict[st];
-                net = net - lt;
-                seatBetDict[st] = net;
-                OnUndo(st, net);
+                int bet = obj1.GetInt("bet");
+                string seatNo = obj1.GetText("seat");
+                DecValue = DecValue + bet;
+                net = seatBetDict[seatNo];
+                net = net - bet;
+                seatBetDict[seatNo] = net;
+                OnUndo(seatNo, net);
             }
         }
         balance = balance + DecValue;
@@ -2173,18 +2173,18 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
 
                 int chipDoubleTotal = 0;
                 bool maxValueAchived = false;
-                foreach (string st in seatList)
+                foreach (string seatNo in seatList)
                 {
                     bool isMaxed = false;
 
                     int prevBets = 0;
-                    if (seatBetDict.ContainsKey(st))
+                    if (seatBetDict.ContainsKey(seatNo))
                     {
-                        prevBets = seatBetDict[st];
+                        prevBets = seatBetDict[seatNo];
                     }
                     else
                     {
-                        prevBets = groupBetDict[st];
+                        prevBets = groupBetDict[seatNo];
                     }
 
                     int chips = prevBets * 2;
@@ -2196,14 +2196,14 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
 
                     if (!isMaxed)
                     {
-                        UpdateChipsOnSeat(st, chips);
-                        if (isGroupKey(st))
+                        UpdateChipsOnSeat(seatNo, chips);
+                        if (isGroupKey(seatNo))
                         {
-                            groupBetDict[st] = chips;
+                            groupBetDict[seatNo] = chips;
                         }
                         else
                         {
-                            seatBetDict[st] = chips;
+                            seatBetDict[seatNo] = chips;
                         }
                         chipDoubleTotal += prevBets;
                     }
