@@ -2922,16 +2922,16 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
     public void LoadHistory(PrintType printType)
     {
         DateTime origin = new DateTime(1970, 1, 1);
-        DateTime todayy = new DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day); //12:00:00 AM
-        TimeSpan timeSpan1 = (todayy - origin);
+        DateTime today = new DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day); //12:00:00 AM
+        TimeSpan sinceOrigin = (today - origin);
 
-        string endDate = timeSpan1.TotalMilliseconds.ToString("####");
-        string endDate2 = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
+        string todayMillis = sinceOrigin.TotalMilliseconds.ToString("####");
+        string requestTime = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
 
         string getURL = "http://" + Galnevio.SFSConnect.Host("203.0.113.10") + ":9097/gameserver/printerGameResultREST/printerGameResultREST/index?username=" +
             Galnevio.GameController.Instance.userName + "&game=" + gameID + "&gametype=2&fromDate="
-            + endDate + "&toDate=" + endDate + "&"
-            + "time=" + endDate2;
+            + todayMillis + "&toDate=" + todayMillis + "&"
+            + "time=" + requestTime;
 
         Debug.Log(getURL);
         StartCoroutine(LoadData(getURL, printType));
