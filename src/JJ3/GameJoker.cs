@@ -1511,7 +1511,7 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         wheel.GetComponent<WheelJJ>().ShowPowerModeAfterSpin(powerSpinValue, powerSpinMode);
     }
 
-    public void UpdatePowerModeOnRest(bool powerSpinMode, int powerSpinValue)
+    public void UpdatePowerModeOnReset(bool powerSpinMode, int powerSpinValue)
     {
         wheel.GetComponent<WheelJJ>().ShowPowerModeOnReset(powerSpinValue, powerSpinMode);
     }
@@ -2072,7 +2072,7 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
         seatBetDict.Clear();
         UpdateInPlayChips(inPlay);
         EnableBlocker(false);
-        UpdatePowerModeOnRest(powerSpinMode, powerSpinValue);
+        UpdatePowerModeOnReset(powerSpinMode, powerSpinValue);
         CloseWinDialog();
         SendClearRequest();
 
