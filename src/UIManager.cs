@@ -271,9 +271,9 @@ public class UIManager : MonoBehaviour
     {
         Galnevio.LoginController loginController = GameObject.Find("Main Camera").GetComponent<Galnevio.LoginController>();
         // The password is kept protected for the current user, never in plain text.
-        var jsonData = loginController.nameInput.text + "," + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(loginController.passInput.text), null, DataProtectionScope.CurrentUser)) + "," + (rememberMe == true ? ("1") : ("0"));
+        var savedUser = loginController.nameInput.text + "," + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(loginController.passInput.text), null, DataProtectionScope.CurrentUser)) + "," + (rememberMe == true ? ("1") : ("0"));
         Debug.Log("Saving Data : " + loginController.nameInput.text);
-        PlayerPrefs.SetString(Application.identifier + string.Empty + Application.version, jsonData);
+        PlayerPrefs.SetString(Application.identifier + string.Empty + Application.version, savedUser);
     }
     public void LoadUser()
     {
@@ -281,15 +281,15 @@ public class UIManager : MonoBehaviour
         if (PlayerPrefs.HasKey(Application.identifier + string.Empty + Application.version))
         {
             Galnevio.LoginController loginController = GameObject.Find("Main Camera").GetComponent<Galnevio.LoginController>();
-            var dt = PlayerPrefs.GetString(Application.identifier + string.Empty + Application.version);
-            string[] dtS = dt.Split(',');
-            bool isRememberedMe = dtS[2] == "1";
+            var savedUser = PlayerPrefs.GetString(Application.identifier + string.Empty + Application.version);
+            string[] fields = savedUser.Split(',');
+            bool isRememberedMe = fields[2] == "1";
             if (isRememberedMe)
             {
-                loginController.nameInput.text = dtS[0];
+                loginController.nameInput.text = fields[0];
                 try
                 {
-                    loginController.passInput.text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(dtS[1]), null, DataProtectionScope.CurrentUser));
+                    loginController.passInput.text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(fields[1]), null, DataProtectionScope.CurrentUser));
                 }
                 catch (Exception e) when (e is FormatException || e is CryptographicException)
                 {
@@ -392,8 +392,7 @@ public class UIManager : MonoBehaviour
         autoClaimCheckBox.interactable = false;
         Debug.Log("SendAutoClaimRequest: ");
         Sfs2X.Entities.Data.SFSObject request = new Sfs2X.Entities.Data.SFSObject();
-        var ac = !autoClaim;
-        request.PutBool("auto_claim", ac);
+        request.PutBool("auto_claim", !autoClaim);
         request.PutUtfString("cmd", "auto_claim");
         Galnevio.SFSConnect.Instance.SendExtensionRequest("PRINTER_AUTO_CLAIM", request);
         Debug.Log("end: ");
@@ -742,8 +741,8 @@ public class UIManager : MonoBehaviour
         Scene scene = SceneManager.GetSceneByName("Game90");
         if (scene.isLoaded)
         {
-            var s = scene.GetRootGameObjects();
-            foreach (var obj in s)
+            var rootObjects = scene.GetRootGameObjects();
+            foreach (var obj in rootObjects)
             {
                 Canvas canvas = obj.GetComponent<Canvas>();
                 if (canvas != null)
@@ -940,8 +939,8 @@ public class UIManager : MonoBehaviour
         Scene scene = SceneManager.GetSceneByName(sceneName);
         if (scene.isLoaded)
         {
-            var s = scene.GetRootGameObjects();
-            foreach (var obj in s)
+            var rootObjects = scene.GetRootGameObjects();
+            foreach (var obj in rootObjects)
             {
                 Canvas canvas = obj.GetComponent<Canvas>();
                 if (canvas != null)
@@ -1053,9 +1052,9 @@ public class UIManager : MonoBehaviour
         gc.UpdateRoundTwoResponse(sec, seatBet);
     }
 
-    internal void UpdateLuckyResponse(string luckyNumber, bool hasWin, int betA, int winAmount, GameUtils.TotalWinAmount TWA, List<GameUtils.SpinHistory> spinHistory, int bal, string gID, bool powerSpinM, int powerSpinV)
+    internal void UpdateLuckyResponse(string luckyNumber, bool hasWin, int betAmount, int winAmount, GameUtils.TotalWinAmount TWA, List<GameUtils.SpinHistory> spinHistory, int bal, string gID, bool powerSpinM, int powerSpinV)
     {
-        gc.UpdateLuckyResponse(luckyNumber, hasWin, betA, winAmount, TWA, spinHistory, bal, gID, powerSpinM, powerSpinV);
+        gc.UpdateLuckyResponse(luckyNumber, hasWin, betAmount, winAmount, TWA, spinHistory, bal, gID, powerSpinM, powerSpinV);
     }
 
     public void UpdateCheckNetworkResponse(string cmd, Sfs2X.Entities.Data.SFSObject obj)
@@ -1221,14 +1220,14 @@ public class UIManager : MonoBehaviour
         gc.SendBetRequest(betName, onError);
     }
 
-    internal void SendClearSingleBetRequest(int lastB, string seat, bool v)
+    internal void SendClearSingleBetRequest(int lastBet, string seat, bool group)
     {
-        gc.SendClearSingleBetRequest(lastB, seat, v);
+        gc.SendClearSingleBetRequest(lastBet, seat, group);
     }
 
-    internal void SendBetArrayRequest(int v, bool row, int tab, string name, Action<Exception> onError)
+    internal void SendBetArrayRequest(int section, bool row, int tab, string name, Action<Exception> onError)
     {
-        gc.SendBetArrayRequest(v, row, tab, name, onError);
+        gc.SendBetArrayRequest(section, row, tab, name, onError);
     }
 
     internal void SendUndoGroupBetRequest(Sfs2X.Entities.Data.ISFSArray betArray)
@@ -1236,14 +1235,14 @@ public class UIManager : MonoBehaviour
         gc.SendUndoGroupBetRequest(betArray);
     }
 
-    internal void UpdateGameTimer(int v)
+    internal void UpdateGameTimer(int seconds)
     {
-        gc.UpdateGameTimer(v);
+        gc.UpdateGameTimer(seconds);
     }
 
-    internal void SendGroupBetRequest(string name1, string name2, Action<Exception> onError)
+    internal void SendGroupBetRequest(string seat, string groupName, Action<Exception> onError)
     {
-        gc.SendGroupBetRequest(name1, name2, onError);
+        gc.SendGroupBetRequest(seat, groupName, onError);
     }
 
     internal void UpdateStatusMsg(string msg)
