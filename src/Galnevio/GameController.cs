@@ -176,8 +176,7 @@ namespace Galnevio
                         int gameSecs = dt.GetInt("sec");
                         responceTime = System.DateTime.Now;
                         Debug.Log(gameSecs + " game Timer init");
-                        int i = dt.GetInt("spin_no");
-                        string spin_no = i.ToString();
+                        string spin_no = dt.GetInt("spin_no").ToString();
 
                         ISFSArray result = new SFSArray();
                         result = dt.GetSFSArray("result");
@@ -469,13 +468,13 @@ namespace Galnevio
                         List<Bets> double_bets = new List<Bets>();
                         List<Bets> triple_bets = new List<Bets>();
                         List<GroupBets> dataList = new List<GroupBets>();
-                        foreach (SFSObject x in seats1)
+                        foreach (SFSObject seat in seats1)
                         {
-                            string seatnum = x.GetText("seat");
+                            string seatnum = seat.GetText("seat");
                             // Chip amounts arrive as floats and are truncated to int, so 2.9
                             // counts as 2 in both the bet and the total.
-                            int betAmt = (int)x.GetFloat("chips");
-                            string groupId = x.GetText("groupId");
+                            int betAmt = (int)seat.GetFloat("chips");
+                            string groupId = seat.GetText("groupId");
 
                             amount = amount + betAmt;
 
@@ -514,7 +513,7 @@ namespace Galnevio
                                     break;
                             }
                         }
-                        GameHistory h = new GameHistory(gameIdNum, amount, 0, false, (int)ticketId, single_bets, double_bets, triple_bets, string.Empty, 0,next_spin, ticket_time, false, 0,dataList, true);
+                        GameHistory history = new GameHistory(gameIdNum, amount, 0, false, (int)ticketId, single_bets, double_bets, triple_bets, string.Empty, 0,next_spin, ticket_time, false, 0,dataList, true);
 
                         // A ticket id of "0" means no bet was placed, so isBetPlaced stays as it
                         // was.
@@ -527,7 +526,7 @@ namespace Galnevio
                         // stored property that later result responses fall back on.
                         this.balance = (int)dt.GetLong("balance");
                         nextSpinHis = dt.GetText("next_spin");
-                        UIManager.Instance.UpdateBetSavedResponse(h, this.balance, ticketID, nextSpinHis);
+                        UIManager.Instance.UpdateBetSavedResponse(history, this.balance, ticketID, nextSpinHis);
 
                         break;
 
