@@ -154,7 +154,6 @@ public class InfoPanel : MonoBehaviour
 				long ticketId = 0;
 				if (!string.IsNullOrEmpty (selectedTicket)) {
 						SFSObject data = new SFSObject ();
-						GameController gc = GameController.Instance;
 
 						foreach (GameHistory g in GameController.Instance.gameHistory) {
 								if (g.ticketId == int.Parse (selectedTicket)) {
@@ -249,26 +248,26 @@ public class InfoPanel : MonoBehaviour
 				return "not loaded";
 		}
 
-		IEnumerator loadData (WWW url)
+		IEnumerator loadData (WWW www)
 		{
-				Debug.Log (url.url);
-				while (!url.isDone) {
+				Debug.Log (www.url);
+				while (!www.isDone) {
 						yield return null;
 				}
-				if (url.error != null) {
+				if (www.error != null) {
 						// A failed request leaves the list as it was.
 						blocker.SetActive (false);
 						gameHistoryloadingPanel.SetActive (false);
 						yield break;
 				}
-				data = jsonData (url);
-				JsonData temp = JsonMapper.ToObject (data);
+				data = jsonData (www);
+				JsonData json = JsonMapper.ToObject (data);
 
 				GameController.Instance.gameHistory.Clear ();
 
 				totalCurrentEntry = 0;
-				JsonData jsonTemps = temp ["data"];
-				int totalEntrys = (int)temp ["totalCount"];
+				JsonData tickets = json ["data"];
+				int totalEntrys = (int)json ["totalCount"];
 				totalPages = 0;
 
 				while (totalEntrys > 200) {
@@ -279,31 +278,31 @@ public class InfoPanel : MonoBehaviour
 						totalPages++;
 				}
 
-				for (int i = 0; i < jsonTemps.Count; i++) {
-						int tId = (int)jsonTemps [i] ["ticketId"];
-						int pCs = int.Parse ((string)jsonTemps [i] ["playedChips"]);
-						int wCs = int.Parse ((string)jsonTemps [i] ["winChips"]);
-						bool claimedd = (bool)jsonTemps [i] ["claimed"];
-						int gameIdd = (int)jsonTemps [i] ["gameId"];
-						double comm = (double)jsonTemps [i] ["stokezPoints"];
-						string LN = (string)jsonTemps [i] ["luckyNo"];
-						int PSV = (int)jsonTemps [i] ["bonusSpinVal"];
-						string drawTime = (string)jsonTemps [i] ["spinTime"];
-						string ticketTime = (string)jsonTemps [i] ["ticketTime"];
-						bool canceled = (bool)jsonTemps [i] ["cancelled"];
+				for (int i = 0; i < tickets.Count; i++) {
+						int ticketId = (int)tickets [i] ["ticketId"];
+						int playedChips = int.Parse ((string)tickets [i] ["playedChips"]);
+						int winChips = int.Parse ((string)tickets [i] ["winChips"]);
+						bool claimed = (bool)tickets [i] ["claimed"];
+						int gameId = (int)tickets [i] ["gameId"];
+						double comm = (double)tickets [i] ["stokezPoints"];
+						string luckyNo = (string)tickets [i] ["luckyNo"];
+						int bonusSpinVal = (int)tickets [i] ["bonusSpinVal"];
+						string drawTime = (string)tickets [i] ["spinTime"];
+						string ticketTime = (string)tickets [i] ["ticketTime"];
+						bool canceled = (bool)tickets [i] ["cancelled"];
 						bool hasBonus = true;
 						List<Bets> singleBets = new List<Bets> ();
 						List<Bets> doubleBets = new List<Bets> ();
 						List<Bets> tripleBets = new List<Bets> ();
 
-						string gameIdString = gameIdd.ToString ();
+						string gameIdString = gameId.ToString ();
 						int gameIdLen = gameIdString.Length / 2;
-						int betAmtNoComm = pCs - wCs;
+						int betAmtNoComm = playedChips - winChips;
 
-						for (int j = 0; j < jsonTemps [i] ["bets"].Count; j++) {
-								string seat = (string)jsonTemps [i] ["bets"] [j] ["seatNo"];
-								int chips = (int)jsonTemps [i] ["bets"] [j] ["chips"];
-								double prize = (double)jsonTemps [i] ["bets"] [j] ["prize"];
+						for (int j = 0; j < tickets [i] ["bets"].Count; j++) {
+								string seat = (string)tickets [i] ["bets"] [j] ["seatNo"];
+								int chips = (int)tickets [i] ["bets"] [j] ["chips"];
+								double prize = (double)tickets [i] ["bets"] [j] ["prize"];
 
 								Bets b = new Bets (seat, chips, prize);
 								if (seat.Length == 1)
@@ -346,20 +345,20 @@ public class InfoPanel : MonoBehaviour
 						}
 
 						List<GroupBets> groupBets = new List<GroupBets> ();
-						for (int j = 0; j < jsonTemps [i] ["groupBets"].Count; j++) {
+						for (int j = 0; j < tickets [i] ["groupBets"].Count; j++) {
 
-								string group = (string)jsonTemps [i] ["groupBets"] [j] ["group"];
-								string seatNo = (string)jsonTemps [i] ["groupBets"] [j] ["seatNo"];
-								int chips = (int)jsonTemps [i] ["groupBets"] [j] ["chips"];
-								double prize = (double)jsonTemps [i] ["groupBets"] [j] ["prize"];
+								string group = (string)tickets [i] ["groupBets"] [j] ["group"];
+								string seatNo = (string)tickets [i] ["groupBets"] [j] ["seatNo"];
+								int chips = (int)tickets [i] ["groupBets"] [j] ["chips"];
+								double prize = (double)tickets [i] ["groupBets"] [j] ["prize"];
 
 								GroupBets gBet = new GroupBets (group, seatNo, chips, prize);
 
 								groupBets.Add (gBet);
 						}
 
-						GameHistory item = new GameHistory (gameIdString, pCs, wCs, claimedd, tId, singleBets,
-								                doubleBets, tripleBets, LN, PSV, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
+						GameHistory item = new GameHistory (gameIdString, playedChips, winChips, claimed, ticketId, singleBets,
+								                doubleBets, tripleBets, luckyNo, bonusSpinVal, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
 						GameController.Instance.gameHistory.Add (item);
 				}
 
@@ -743,34 +742,34 @@ public class InfoPanel : MonoBehaviour
 				}
 		}
 
-		IEnumerator loadResult (WWW url)
+		IEnumerator loadResult (WWW www)
 		{
-				while (!url.isDone) {
+				while (!www.isDone) {
 						yield return null;
 				}
-				Debug.Log (url.url);
+				Debug.Log (www.url);
 				resulthistory.Clear ();
-				if (url.error != null) {
+				if (www.error != null) {
 						// A failed request leaves the results as they were.
 						resultLoadingPanel.SetActive (false);
 						yield break;
 				}
-				data = jsonData (url);
+				data = jsonData (www);
 
-				JsonData temp = JsonMapper.ToObject (data);
+				JsonData json = JsonMapper.ToObject (data);
 
-				for (int i = 0; i < temp.Count; i++) {
-						string drawTime = (string)temp [i] ["spinTime"];
-						string LN = (string)temp [i] ["luckyNo"];
-						int PSV = (int)temp [i] ["bonusSpinVal"];
+				for (int i = 0; i < json.Count; i++) {
+						string drawTime = (string)json [i] ["spinTime"];
+						string luckyNo = (string)json [i] ["luckyNo"];
+						int bonusSpinVal = (int)json [i] ["bonusSpinVal"];
 
 						string multipulier;
-						if (PSV == 1) {
+						if (bonusSpinVal == 1) {
 								multipulier = "N";
 						} else {
-								multipulier = PSV + "X";
+								multipulier = bonusSpinVal + "X";
 						}
-						ResultHistory result = new ResultHistory (drawTime, LN, multipulier);
+						ResultHistory result = new ResultHistory (drawTime, luckyNo, multipulier);
 						resulthistory.Add (result);
 
 				}
@@ -964,7 +963,7 @@ public class InfoPanel : MonoBehaviour
 						return;
 				}
 
-				int podition = 0;
+				int position = 0;
 				Vector2 cellSize = betDetailsConstant.transform.GetComponent<RectTransform> ().sizeDelta;
 				List<GameObject> allBets = new List<GameObject> ();
 				int size = selectedGame.BetS.Count + selectedGame.BetD.Count + selectedGame.BetT.Count + selectedGame.GroupBs.Count;
@@ -974,8 +973,8 @@ public class InfoPanel : MonoBehaviour
 
 				// singles
 				foreach (Bets singles in selectedGame.BetS) {
-						GameObject bonus = Instantiate (BetDetailsItem);
-						bonus.transform.SetParent (betDetailsConstant.transform.GetChild (0).GetChild (0), false);
+						GameObject row = Instantiate (BetDetailsItem);
+						row.transform.SetParent (betDetailsConstant.transform.GetChild (0).GetChild (0), false);
 						string betType = string.Empty;
 						if (singles.seatNo.Length == 1) {
 								betType = "Single : ";
@@ -985,21 +984,21 @@ public class InfoPanel : MonoBehaviour
 								betType = "Triple :";
 						}
 
-						bonus.transform.GetChild (0).GetComponent<Text> ().text = betType + singles.seatNo;
-						bonus.transform.GetChild (1).GetComponent<Text> ().text = singles.chips.ToString ();
-						bonus.transform.GetChild (2).GetComponent<Text> ().text = singles.prize.ToString ();
-						bonus.name = singles.seatNo + "D";
-						allBets.Add (bonus);
-						bonus.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
-						bonus.transform.localPosition = new Vector3 (322, -(podition * bonus.GetComponent<RectTransform> ().sizeDelta.y + podition * 10 + 20), 0);
+						row.transform.GetChild (0).GetComponent<Text> ().text = betType + singles.seatNo;
+						row.transform.GetChild (1).GetComponent<Text> ().text = singles.chips.ToString ();
+						row.transform.GetChild (2).GetComponent<Text> ().text = singles.prize.ToString ();
+						row.name = singles.seatNo + "D";
+						allBets.Add (row);
+						row.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
+						row.transform.localPosition = new Vector3 (322, -(position * row.GetComponent<RectTransform> ().sizeDelta.y + position * 10 + 20), 0);
 
-						podition++;
+						position++;
 				}
 
 				// doubles now
 				foreach (Bets doubles in selectedGame.BetD) {
-						GameObject bonus = Instantiate (BetDetailsItem);
-						bonus.transform.SetParent (betDetailsConstant.transform.GetChild (0).GetChild (0), false);
+						GameObject row = Instantiate (BetDetailsItem);
+						row.transform.SetParent (betDetailsConstant.transform.GetChild (0).GetChild (0), false);
 						string betType = string.Empty;
 						if (doubles.seatNo.Length == 1) {
 								betType = "Single : ";
@@ -1008,20 +1007,20 @@ public class InfoPanel : MonoBehaviour
 						} else if (doubles.seatNo.Length == 3) {
 								betType = "Triple :";
 						}
-						bonus.transform.GetChild (0).GetComponent<Text> ().text = betType + doubles.seatNo;
-						bonus.transform.GetChild (1).GetComponent<Text> ().text = doubles.chips.ToString ();
-						bonus.transform.GetChild (2).GetComponent<Text> ().text = doubles.prize.ToString ();
-						bonus.name = doubles.seatNo + "D";
-						allBets.Add (bonus);
-						bonus.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
-						bonus.transform.localPosition = new Vector3 (322, -(podition * bonus.GetComponent<RectTransform> ().sizeDelta.y + podition * 10 + 20), 0);
-						podition++;
+						row.transform.GetChild (0).GetComponent<Text> ().text = betType + doubles.seatNo;
+						row.transform.GetChild (1).GetComponent<Text> ().text = doubles.chips.ToString ();
+						row.transform.GetChild (2).GetComponent<Text> ().text = doubles.prize.ToString ();
+						row.name = doubles.seatNo + "D";
+						allBets.Add (row);
+						row.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
+						row.transform.localPosition = new Vector3 (322, -(position * row.GetComponent<RectTransform> ().sizeDelta.y + position * 10 + 20), 0);
+						position++;
 				}
 
 				// now triples
 				foreach (Bets triples in selectedGame.BetT) {
-						GameObject bonus = Instantiate (BetDetailsItem);
-						bonus.transform.SetParent (betDetailsConstant.transform.GetChild (0).GetChild (0), false);
+						GameObject row = Instantiate (BetDetailsItem);
+						row.transform.SetParent (betDetailsConstant.transform.GetChild (0).GetChild (0), false);
 						string betType = string.Empty;
 						if (triples.seatNo.Length == 1) {
 								betType = "Single : ";
@@ -1030,20 +1029,20 @@ public class InfoPanel : MonoBehaviour
 						} else if (triples.seatNo.Length == 3) {
 								betType = "Triple :";
 						}
-						bonus.transform.GetChild (0).GetComponent<Text> ().text = betType + triples.seatNo;
-						bonus.transform.GetChild (1).GetComponent<Text> ().text = triples.chips.ToString ();
-						bonus.transform.GetChild (2).GetComponent<Text> ().text = triples.prize.ToString ();
-						bonus.name = triples.seatNo + "D";
-						allBets.Add (bonus);
-						bonus.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
-						bonus.transform.localPosition = new Vector3 (322, -(podition * bonus.GetComponent<RectTransform> ().sizeDelta.y + podition * 10 + 20), 0);
-						podition++;
+						row.transform.GetChild (0).GetComponent<Text> ().text = betType + triples.seatNo;
+						row.transform.GetChild (1).GetComponent<Text> ().text = triples.chips.ToString ();
+						row.transform.GetChild (2).GetComponent<Text> ().text = triples.prize.ToString ();
+						row.name = triples.seatNo + "D";
+						allBets.Add (row);
+						row.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
+						row.transform.localPosition = new Vector3 (322, -(position * row.GetComponent<RectTransform> ().sizeDelta.y + position * 10 + 20), 0);
+						position++;
 				}
 
 				// Now Goups
 				foreach (GroupBets group in selectedGame.GroupBs) {
-						GameObject bonus = Instantiate (BetDetailsItem);
-						bonus.transform.SetParent (betDetailsConstant.transform.GetChild (0).GetChild (0), false);
+						GameObject row = Instantiate (BetDetailsItem);
+						row.transform.SetParent (betDetailsConstant.transform.GetChild (0).GetChild (0), false);
 
 						switch (UIManager.Instance.gameType) {
 						case GameUtils.GameType.TFC1:
@@ -1051,66 +1050,66 @@ public class InfoPanel : MonoBehaviour
 						case GameUtils.GameType.GameJJ3:
 						case GameUtils.GameType.GameJJ1:
 						case GameUtils.GameType.Game16C:
-								bonus.transform.GetChild (0).GetComponent<Text> ().text = JJResultProcessTxt (group.seatNo);
+								row.transform.GetChild (0).GetComponent<Text> ().text = JJResultProcessTxt (group.seatNo);
 								break;
 						case GameUtils.GameType.RT1:
-								bonus.transform.GetChild (0).GetComponent<Text> ().text = RouletteGroupsName (group.groupID, group.seatNo);
+								row.transform.GetChild (0).GetComponent<Text> ().text = RouletteGroupsName (group.groupID, group.seatNo);
 								break;
 						}
 
-						bonus.transform.GetChild (1).GetComponent<Text> ().text = group.chips.ToString ();
-						bonus.transform.GetChild (2).GetComponent<Text> ().text = group.prize.ToString ();
-						bonus.name = group.seatNo + "D";
-						allBets.Add (bonus);
-						bonus.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
-						bonus.transform.localPosition = new Vector3 (322, -(podition * bonus.GetComponent<RectTransform> ().sizeDelta.y + podition * 10 + 20), 0);
-						podition++;
+						row.transform.GetChild (1).GetComponent<Text> ().text = group.chips.ToString ();
+						row.transform.GetChild (2).GetComponent<Text> ().text = group.prize.ToString ();
+						row.name = group.seatNo + "D";
+						allBets.Add (row);
+						row.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
+						row.transform.localPosition = new Vector3 (322, -(position * row.GetComponent<RectTransform> ().sizeDelta.y + position * 10 + 20), 0);
+						position++;
 				}
 		}
 
 		private string RouletteGroupsName (string groupID, string seatNo)
 		{
-				string temp = seatNo;
+				string label = seatNo;
 
 				switch (groupID) {
 				case "R_GRP1":
-						temp = (seatNo == "37") ? "00" : seatNo;
+						label = (seatNo == "37") ? "00" : seatNo;
 						break;
 				case "R_GRPC12":
-						temp = seatNo;
+						label = seatNo;
 						break;
 				case "R_GRPR12":
-						temp = seatNo;
+						label = seatNo;
 						break;
 				case "R_GRP1-18":
-						temp = "1 - 18";
+						label = "1 - 18";
 						break;
 				case "R_GRP19-36":
-						temp = "19 - 36";
+						label = "19 - 36";
 						break;
 				case "R_GRPR":
-						temp = "RED";
+						label = "RED";
 						break;
 				case "R_GRPB":
-						temp = "BLACK";
+						label = "BLACK";
 						break;
 				case "R_GRPO":
-						temp = "ODD";
+						label = "ODD";
 						break;
 				case "R_GRPE":
-						temp = "EVEN";
+						label = "EVEN";
 						break;
 				default:
-						string[] s = seatNo.Split (',');
-						for (int i = 0; i < s.Length; i++) {
-								if (s [i] == "37") {
-										s [i] = "00";
+						string[] seats = seatNo.Split (',');
+						for (int i = 0; i < seats.Length; i++) {
+								if (seats [i] == "37") {
+										seats [i] = "00";
 								}
 						}
-						temp = string.Join (",", s);
+						label = string.Join (",", seats);
 						break;
 				}
-				return temp;
+				return label;
 		}
 
 		public void ClaimTicket ()
@@ -1150,13 +1149,13 @@ public class InfoPanel : MonoBehaviour
 				}
 
 				Debug.Log (gm.allClaimTickets.Count + " all claim length");
-				long val = long.Parse (gameHistory0.date);
-				long val1 = long.Parse (gameHistory1.date);
-				Debug.Log (val + " " + val1);
+				long fromDate = long.Parse (gameHistory0.date);
+				long toDate = long.Parse (gameHistory1.date);
+				Debug.Log (fromDate + " " + toDate);
 				SFSObject data = new SFSObject ();
 				data.PutUtfString ("cmd", "claim_today_tickets");
-				data.PutLong ("from_date", val);
-				data.PutLong ("to_date", val1);
+				data.PutLong ("from_date", fromDate);
+				data.PutLong ("to_date", toDate);
 
 				SFSConnect.Instance.SendExtensionRequest ("PRINTER_CLAIM_TODAY_TICKETS", data);
 		}
@@ -1324,75 +1323,75 @@ public class InfoPanel : MonoBehaviour
 
 		string addGameIDSeperator (string gID)
 		{
-				string history = gID;
+				string gameId = gID;
 				switch (UIManager.Instance.gameType) {
 				case GameUtils.GameType.TC1:
 				case GameUtils.GameType.TC2:
-						int idHalf = history.Length / 2;
-						string idH1 = history.Substring (0, idHalf);
-						string idH2 = history.Substring (idHalf, history.Length - idHalf);
-						history = idH1 + "TC" + idH2;
+						int idHalf = gameId.Length / 2;
+						string idH1 = gameId.Substring (0, idHalf);
+						string idH2 = gameId.Substring (idHalf, gameId.Length - idHalf);
+						gameId = idH1 + "TC" + idH2;
 						break;
 
 				case GameUtils.GameType.DC_AB1:
-						idHalf = history.Length / 2;
-						idH1 = history.Substring (0, idHalf);
-						idH2 = history.Substring (idHalf, history.Length - idHalf);
-						history = idH1 + "AB" + idH2;
+						idHalf = gameId.Length / 2;
+						idH1 = gameId.Substring (0, idHalf);
+						idH2 = gameId.Substring (idHalf, gameId.Length - idHalf);
+						gameId = idH1 + "AB" + idH2;
 						break;
 
 				case GameUtils.GameType.HR1:
-						idHalf = history.Length / 2;
-						idH1 = history.Substring (0, idHalf);
-						idH2 = history.Substring (idHalf, history.Length - idHalf);
-						history = idH1 + "HR" + idH2;
+						idHalf = gameId.Length / 2;
+						idH1 = gameId.Substring (0, idHalf);
+						idH2 = gameId.Substring (idHalf, gameId.Length - idHalf);
+						gameId = idH1 + "HR" + idH2;
 						break;
 
 				case GameUtils.GameType.GameS2W:
 				case GameUtils.GameType.GameS2W2:
-						idHalf = history.Length / 2;
-						idH1 = history.Substring (0, idHalf);
-						idH2 = history.Substring (idHalf, history.Length - idHalf);
-						history = idH1 + "SW" + idH2;
+						idHalf = gameId.Length / 2;
+						idH1 = gameId.Substring (0, idHalf);
+						idH2 = gameId.Substring (idHalf, gameId.Length - idHalf);
+						gameId = idH1 + "SW" + idH2;
 						break;
 
 				case GameUtils.GameType.DOUBLE_CHANCE:
-						idHalf = history.Length / 2;
-						idH1 = history.Substring (0, idHalf);
-						idH2 = history.Substring (idHalf, history.Length - idHalf);
-						history = idH1 + "DC" + idH2;
+						idHalf = gameId.Length / 2;
+						idH1 = gameId.Substring (0, idHalf);
+						idH2 = gameId.Substring (idHalf, gameId.Length - idHalf);
+						gameId = idH1 + "DC" + idH2;
 						break;
 
 				case GameUtils.GameType.GameJJ1:
 				case GameUtils.GameType.GameJJ2:
 				case GameUtils.GameType.GameJJ3:
-						idHalf = history.Length / 2;
-						idH1 = history.Substring (0, idHalf);
-						idH2 = history.Substring (idHalf, history.Length - idHalf);
-						history = idH1 + "JJ" + idH2;
+						idHalf = gameId.Length / 2;
+						idH1 = gameId.Substring (0, idHalf);
+						idH2 = gameId.Substring (idHalf, gameId.Length - idHalf);
+						gameId = idH1 + "JJ" + idH2;
 						break;
 
 				case GameUtils.GameType.Game16C:
-						idHalf = history.Length / 2;
-						idH1 = history.Substring (0, idHalf);
-						idH2 = history.Substring (idHalf, history.Length - idHalf);
-						history = idH1 + "SC" + idH2;
+						idHalf = gameId.Length / 2;
+						idH1 = gameId.Substring (0, idHalf);
+						idH2 = gameId.Substring (idHalf, gameId.Length - idHalf);
+						gameId = idH1 + "SC" + idH2;
 						break;
 				case GameUtils.GameType.TFC1:
-						idHalf = history.Length / 2;
-						idH1 = history.Substring (0, idHalf);
-						idH2 = history.Substring (idHalf, history.Length - idHalf);
-						history = idH1 + "TFC" + idH2;
+						idHalf = gameId.Length / 2;
+						idH1 = gameId.Substring (0, idHalf);
+						idH2 = gameId.Substring (idHalf, gameId.Length - idHalf);
+						gameId = idH1 + "TFC" + idH2;
 						break;
 
 				case GameUtils.GameType.RT1:
-						idHalf = history.Length / 2;
-						idH1 = history.Substring (0, idHalf);
-						idH2 = history.Substring (idHalf, history.Length - idHalf);
-						history = idH1 + "RT" + idH2;
+						idHalf = gameId.Length / 2;
+						idH1 = gameId.Substring (0, idHalf);
+						idH2 = gameId.Substring (idHalf, gameId.Length - idHalf);
+						gameId = idH1 + "RT" + idH2;
 						break;
 				}
-				return history;
+				return gameId;
 		}
 
 		int playTotal;
@@ -1890,10 +1889,10 @@ public class InfoPanel : MonoBehaviour
 				string suit = string.Empty;
 				string num = string.Empty;
 				string afterBefore = string.Empty;
-				int three = int.Parse (data.Substring (0, 1));
-				string four = data.Substring (1, 1);
-				string five = data.Substring (2, 1);
-				switch (three) {
+				int side = int.Parse (data.Substring (0, 1));
+				string suitCode = data.Substring (1, 1);
+				string rankCode = data.Substring (2, 1);
+				switch (side) {
 				case 0:
 						afterBefore = "ANDAR";
 						break;
@@ -1902,8 +1901,8 @@ public class InfoPanel : MonoBehaviour
 						break;
 				}
 				if (data.Length == 4)
-						five = data.Substring (2, 2);
-				switch (four) {
+						rankCode = data.Substring (2, 2);
+				switch (suitCode) {
 				case "0":
 						suit = "H";
 						break;
@@ -1920,7 +1919,7 @@ public class InfoPanel : MonoBehaviour
 						break;
 				}
 
-				switch (five) {
+				switch (rankCode) {
 				case "0":
 						num = "A";
 						break;
@@ -1934,7 +1933,7 @@ public class InfoPanel : MonoBehaviour
 						num = "K";
 						break;
 				default:
-						num = (int.Parse (five) + 1).ToString ();
+						num = (int.Parse (rankCode) + 1).ToString ();
 						break;
 				}
 				return afterBefore + " " + suit + string.Empty + num;
@@ -2127,11 +2126,11 @@ public class InfoPanel : MonoBehaviour
 				string suit = string.Empty;
 
 
-				string index2 = data.Substring (0, 1);
-				string index3 = data.Substring (1, 1);
+				string suitCode = data.Substring (0, 1);
+				string rankCode = data.Substring (1, 1);
 				if (data.Length == 3)
-						index3 = data.Substring (1, 2);
-				switch (index2) {
+						rankCode = data.Substring (1, 2);
+				switch (suitCode) {
 				case "0":
 						suit = "H";
 						break;
@@ -2149,7 +2148,7 @@ public class InfoPanel : MonoBehaviour
 						break;
 				}
 
-				switch (index3) {
+				switch (rankCode) {
 				case "0":
 						num = "A";
 						break;
@@ -2226,8 +2225,8 @@ public class InfoPanel : MonoBehaviour
 				ClearGameHistory (gameHistoryCont);
 		}
 
-		internal void EnablePanel (bool v)
+		internal void EnablePanel (bool enable)
 		{
-				gameObject.SetActive (v);
+				gameObject.SetActive (enable);
 		}
 }
