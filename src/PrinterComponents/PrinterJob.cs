@@ -15,7 +15,7 @@ namespace PrinterComponents {
         String pathToDownload;  
         private StreamReader streamDataReader;
         private StreamReader barcodeReader;
-        private PrintType PT;
+        private PrintType printType;
         Font printFont;
 
         private void Start() {
@@ -59,14 +59,14 @@ namespace PrinterComponents {
         /// labels get set widths, other labels are padded by length (1 to 17 characters), and
         /// longer labels get no padding.
         /// </summary>
-        private string groupBetSpacingRT(string data)
+        private string groupBetSpacingRT(string label)
         {
             string x = string.Empty;
-            switch (data)
+            switch (label)
             {
                 default:
                     {
-                        switch (data.Length)
+                        switch (label.Length)
                         {
 
                             case 1: x = new string(' ', 37); break;
@@ -107,11 +107,11 @@ namespace PrinterComponents {
         /// Returns padding for the card labels that JJResultProcess and JJ24ResultProcess produce;
         /// a label not listed here, such as "AH" from JJ16, gets no padding at all.
         /// </summary>
-        private string groupSpacing(string length)
+        private string groupSpacing(string label)
         {
             string x = string.Empty;
 
-            switch (length)
+            switch (label)
             {
                 case "JH":
                 case "JS":
@@ -154,11 +154,11 @@ namespace PrinterComponents {
         /// Card labels from JJ52ResultProcess are written suit first, as in "H10"; any label not
         /// listed gets twelve spaces.
         /// </summary>
-        private string groupSpacing52(string length)
+        private string groupSpacing52(string label)
         {
             string x = "           ";
 
-            switch (length)
+            switch (label)
             {
                 case "HJ":
                 case "SJ":
@@ -218,10 +218,10 @@ namespace PrinterComponents {
         /// </summary>
         private string groupBetItems(List<GroupBets> groupBet)
         {
-            string y = string.Empty;
-            string A = string.Empty;
-            string B = string.Empty;
-            string C = string.Empty;
+            string firstItem = string.Empty;
+            string firstPoints = string.Empty;
+            string secondItem = string.Empty;
+            string secondPoints = string.Empty;
             string data =string.Empty;
             int groupBetCount = groupBet.Count;
             string comparData = string.Empty;
@@ -239,94 +239,94 @@ namespace PrinterComponents {
                     case GameUtils.GameType.GameJJ3:
                         comparData = JJResultProcess(groupBet[i].seatNo);
                         comparCount = groupBet[i].chips.ToString().Length;
-                        y = JJResultProcess(groupBet[i].seatNo) + groupSpacing(comparData);
+                        firstItem = JJResultProcess(groupBet[i].seatNo) + groupSpacing(comparData);
                         
-                        A = groupBet[i].chips + groupBetSpacing(comparCount);
+                        firstPoints = groupBet[i].chips + groupBetSpacing(comparCount);
                         // When the count is odd, the last line fills its second pair with ten
                         // spaces each.
                         if (i + 1 < groupBetCount)
                         {
                             compGroupData = JJResultProcess(groupBet[i+1].seatNo);
                             compGroupCount = groupBet[i + 1].chips.ToString().Length;
-                            B = JJResultProcess(groupBet[i + 1].seatNo) + groupSpacing(compGroupData); ;
-                            C = groupBet[i + 1].chips + groupBetSpacing(compGroupCount);
+                            secondItem = JJResultProcess(groupBet[i + 1].seatNo) + groupSpacing(compGroupData); ;
+                            secondPoints = groupBet[i + 1].chips + groupBetSpacing(compGroupCount);
                             // The index moves past the second bet of the pair, so each pass of the
                             // loop writes one line covering two bets.
                             i++;
                         }
                         else
                         {
-                            B = "          ";
-                            C = "          ";
+                            secondItem = "          ";
+                            secondPoints = "          ";
                         }
 
-                        data = data + y + A + string.Empty + B + C + "\n";
+                        data = data + firstItem + firstPoints + string.Empty + secondItem + secondPoints + "\n";
                         break;
                     case GameUtils.GameType.Game16C:
                         comparData = JJ16ResultProcess(groupBet[i].seatNo);
                         comparCount = groupBet[i].chips.ToString().Length;
-                        y = JJ16ResultProcess(groupBet[i].seatNo) + groupSpacing(comparData);
+                        firstItem = JJ16ResultProcess(groupBet[i].seatNo) + groupSpacing(comparData);
 
-                        A = groupBet[i].chips + groupBetSpacing(comparCount);
+                        firstPoints = groupBet[i].chips + groupBetSpacing(comparCount);
                         if (i + 1 < groupBetCount)
                         {
                             compGroupData = JJ16ResultProcess(groupBet[i + 1].seatNo);
                             compGroupCount = groupBet[i + 1].chips.ToString().Length;
-                            B = JJ16ResultProcess(groupBet[i + 1].seatNo) + groupSpacing(compGroupData); ;
-                            C = groupBet[i + 1].chips + groupBetSpacing(compGroupCount);
+                            secondItem = JJ16ResultProcess(groupBet[i + 1].seatNo) + groupSpacing(compGroupData); ;
+                            secondPoints = groupBet[i + 1].chips + groupBetSpacing(compGroupCount);
                             i++;
                         }
                         else
                         {
-                            B = "          ";
-                            C = "          ";
+                            secondItem = "          ";
+                            secondPoints = "          ";
                         }
 
-                        data = data + y + A + string.Empty + B + C + "\n";
+                        data = data + firstItem + firstPoints + string.Empty + secondItem + secondPoints + "\n";
                         break;
                     case GameUtils.GameType.TFC1:
                         comparData = JJ24ResultProcess(groupBet[i].seatNo);
                         comparCount = groupBet[i].chips.ToString().Length;
-                        y = JJ24ResultProcess(groupBet[i].seatNo) + groupSpacing(comparData);
+                        firstItem = JJ24ResultProcess(groupBet[i].seatNo) + groupSpacing(comparData);
 
-                        A = groupBet[i].chips + groupBetSpacing(comparCount);
+                        firstPoints = groupBet[i].chips + groupBetSpacing(comparCount);
                         if (i + 1 < groupBetCount)
                         {
                             compGroupData = JJ24ResultProcess(groupBet[i + 1].seatNo);
                             compGroupCount = groupBet[i + 1].chips.ToString().Length;
-                            B = JJ24ResultProcess(groupBet[i + 1].seatNo) + groupSpacing(compGroupData); ;
-                            C = groupBet[i + 1].chips + groupBetSpacing(compGroupCount);
+                            secondItem = JJ24ResultProcess(groupBet[i + 1].seatNo) + groupSpacing(compGroupData); ;
+                            secondPoints = groupBet[i + 1].chips + groupBetSpacing(compGroupCount);
                             i++;
                         }
                         else
                         {
-                            B = "          ";
-                            C = "          ";
+                            secondItem = "          ";
+                            secondPoints = "          ";
                         }
 
-                        data = data + y + A + string.Empty + B + C + "\n";
+                        data = data + firstItem + firstPoints + string.Empty + secondItem + secondPoints + "\n";
                         break;
                     case GameUtils.GameType.Game52C:
                         comparData = JJ52ResultProcess(groupBet[i].seatNo);
                         comparCount = groupBet[i].chips.ToString().Length;
-                        y = JJ52ResultProcess(groupBet[i].seatNo) + groupSpacing52(comparData);
+                        firstItem = JJ52ResultProcess(groupBet[i].seatNo) + groupSpacing52(comparData);
 
-                        A = groupBet[i].chips + groupBetSpacing(comparCount);
+                        firstPoints = groupBet[i].chips + groupBetSpacing(comparCount);
                         if (i + 1 < groupBetCount)
                         {
                             compGroupData = JJ52ResultProcess(groupBet[i + 1].seatNo);
                             compGroupCount = groupBet[i + 1].chips.ToString().Length;
-                            B = JJ52ResultProcess(groupBet[i + 1].seatNo) + groupSpacing52(compGroupData); ;
-                            C = groupBet[i + 1].chips + groupBetSpacing(compGroupCount);
+                            secondItem = JJ52ResultProcess(groupBet[i + 1].seatNo) + groupSpacing52(compGroupData); ;
+                            secondPoints = groupBet[i + 1].chips + groupBetSpacing(compGroupCount);
                             i++;
                         }
                         else
                         {
-                            B = "          ";
-                            C = "          ";
+                            secondItem = "          ";
+                            secondPoints = "          ";
                         }
 
-                        data = data + y + A + string.Empty + B + C + "\n";
+                        data = data + firstItem + firstPoints + string.Empty + secondItem + secondPoints + "\n";
                         break;
                 }
             }
@@ -335,9 +335,9 @@ namespace PrinterComponents {
 
         private string groupBetItemsABC(List<GroupBets> groupBet)
         {
-            string y = string.Empty;
-            string A = string.Empty;
-            string B = string.Empty;
+            string item = string.Empty;
+            string points = string.Empty;
+            string lines = string.Empty;
             // At most 200 group bets are listed; any beyond that are left off the ticket, while
             // Total Point still shows the full amount played.
             int size = groupBet.Count() > 200 ? 200 : groupBet.Count();
@@ -355,18 +355,18 @@ namespace PrinterComponents {
             {
                 comparData = ABCResultProcess(groupBet[i].seatNo,groupBet[i].groupID);
                 comparCount = groupBet[i].chips.ToString().Length;
-                y = ABCResultProcess(groupBet[i].seatNo, groupBet[i].groupID) + groupBetSpacingABC(comparData);
-                A = groupBet[i].chips.ToString();
-                B = B + y + A + "\n";
+                item = ABCResultProcess(groupBet[i].seatNo, groupBet[i].groupID) + groupBetSpacingABC(comparData);
+                points = groupBet[i].chips.ToString();
+                lines = lines + item + points + "\n";
             }
-            return B;
+            return lines;
         }
 
         private string groupBetItemsRT(List<GroupBets> groupBet)
         {
-            string y = string.Empty;
-            string A = string.Empty;
-            string B = string.Empty;
+            string item = string.Empty;
+            string points = string.Empty;
+            string lines = string.Empty;
             int size = groupBet.Count() > 200 ? 200 : groupBet.Count();
 
             string comparData = string.Empty;
@@ -376,12 +376,12 @@ namespace PrinterComponents {
             {
                 comparData = RTResultProcess(groupBet[i].seatNo, groupBet[i].groupID); 
                 comparCount = groupBet[i].chips.ToString().Length;
-                y = RTResultProcess(groupBet[i].seatNo, groupBet[i].groupID) + groupBetSpacingRT(comparData);
-                A = groupBet[i].chips.ToString();
-                B = B + y + A + "\n";
+                item = RTResultProcess(groupBet[i].seatNo, groupBet[i].groupID) + groupBetSpacingRT(comparData);
+                points = groupBet[i].chips.ToString();
+                lines = lines + item + points + "\n";
             }
                 
-            return B;
+            return lines;
         }
 
         /// <summary>
@@ -389,12 +389,12 @@ namespace PrinterComponents {
         /// five bets give two lines, and the second line fills its last pair with ten spaces.
         /// </summary>
         private static string betItems(List<Bets> bets) {
-            string y = string.Empty;
-            string A = string.Empty;
-            string B = string.Empty;
-            string C = string.Empty;
-            string D = string.Empty;
-            string T = string.Empty;
+            string firstItem = string.Empty;
+            string firstPoints = string.Empty;
+            string secondItem = string.Empty;
+            string secondPoints = string.Empty;
+            string thirdItem = string.Empty;
+            string thirdPoints = string.Empty;
             string data = string.Empty;
             int size = bets.Count() > 200 ? 200 : bets.Count();
 
@@ -410,42 +410,42 @@ namespace PrinterComponents {
             {
                 seatCount = bets[i].seatNo.Length;
                 chipCount = bets[i].chips.ToString().Length;
-                y = bets[i].seatNo + spacing(seatCount);
-                A = bets[i].chips + spacing(chipCount);
+                firstItem = bets[i].seatNo + spacing(seatCount);
+                firstPoints = bets[i].chips + spacing(chipCount);
 
                 if (i + 1 < size)
                 {
                     seatSpace = bets[i + 1].seatNo.Length;
                     chipSpace = bets[i + 1].chips.ToString().Length;
-                    B = bets[i + 1].seatNo + spacing(seatSpace);
-                    C = bets[i + 1].chips + spacing(chipSpace);
+                    secondItem = bets[i + 1].seatNo + spacing(seatSpace);
+                    secondPoints = bets[i + 1].chips + spacing(chipSpace);
                     // The index is advanced inside the loop body, so one pass of the for loop
                     // takes up to three bets.
                     i++;
                 }
                 else
                 {
-                    B = "          ";
-                    C = "          ";
+                    secondItem = "          ";
+                    secondPoints = "          ";
                 }
 
                 if (i + 1 < size)
                 {
                     seatSpace2 = bets[i + 1].seatNo.Length;
                     chipSpace2 = bets[i + 1].chips.ToString().Length;
-                    D = bets[i + 1].seatNo + spacing(seatSpace2);
-                    T = bets[i + 1].chips + spacing(chipSpace2);
+                    thirdItem = bets[i + 1].seatNo + spacing(seatSpace2);
+                    thirdPoints = bets[i + 1].chips + spacing(chipSpace2);
                     i++;
                 }
                 else
                 {
-                    D = "          ";
-                    T = "          ";
+                    thirdItem = "          ";
+                    thirdPoints = "          ";
                 }
 
                 // The empty strings add nothing to the text; each line is three item-and-point
                 // pairs and nothing more.
-                data = data + y + A + string.Empty + B + C + string.Empty + D + T + "\n";
+                data = data + firstItem + firstPoints + string.Empty + secondItem + secondPoints + string.Empty + thirdItem + thirdPoints + "\n";
             }
             return data;
         }
@@ -456,12 +456,12 @@ namespace PrinterComponents {
         /// </summary>
         private static string betItemsDCI(List<Bets> bets)
         {
-            string y = string.Empty;
-            string A = string.Empty;
-            string B = string.Empty;
-            string C = string.Empty;
-            string D = string.Empty;
-            string T = string.Empty;
+            string firstItem = string.Empty;
+            string firstPoints = string.Empty;
+            string secondItem = string.Empty;
+            string secondPoints = string.Empty;
+            string thirdItem = string.Empty;
+            string thirdPoints = string.Empty;
             string data = string.Empty;
             int size = bets.Count() > 200 ? 200 : bets.Count();
 
@@ -478,39 +478,39 @@ namespace PrinterComponents {
             {
                 seatCount = (comSeat + bets[i].seatNo).Length;
                 chipCount = bets[i].chips.ToString().Length;
-                y = comSeat + bets[i].seatNo + spacing(seatCount);
-                A = bets[i].chips + spacing(chipCount);
+                firstItem = comSeat + bets[i].seatNo + spacing(seatCount);
+                firstPoints = bets[i].chips + spacing(chipCount);
 
                 if (i + 1 < size)
                 {
                     seatSpace = (comSeat + bets[i + 1].seatNo).Length;
                     chipSpace = bets[i + 1].chips.ToString().Length;
-                    B = comSeat + bets[i + 1].seatNo + spacing(seatSpace);
-                    C = bets[i + 1].chips + spacing(chipSpace);
+                    secondItem = comSeat + bets[i + 1].seatNo + spacing(seatSpace);
+                    secondPoints = bets[i + 1].chips + spacing(chipSpace);
                     i++;
                 }
                 else
                 {
-                    B = "          ";
-                    C = "          ";
+                    secondItem = "          ";
+                    secondPoints = "          ";
                 }
 
                 if (i + 1 < size)
                 {
                     seatSpace2 = (comSeat + bets[i + 1].seatNo).Length;
                     chipSpace2 = bets[i + 1].chips.ToString().Length;
-                    D = comSeat + bets[i + 1].seatNo + spacing(seatSpace2);
+                    thirdItem = comSeat + bets[i + 1].seatNo + spacing(seatSpace2);
 
-                    T = bets[i + 1].chips + spacing(chipSpace2);
+                    thirdPoints = bets[i + 1].chips + spacing(chipSpace2);
                     i++;
                 }
                 else
                 {
-                    D = "          ";
-                    T = "          ";
+                    thirdItem = "          ";
+                    thirdPoints = "          ";
                 }
 
-                data = data + y + A + string.Empty + B + C + string.Empty + D + T + "\n";
+                data = data + firstItem + firstPoints + string.Empty + secondItem + secondPoints + string.Empty + thirdItem + thirdPoints + "\n";
             }
             return data;
         }
@@ -546,12 +546,12 @@ namespace PrinterComponents {
             }
             else
             {
-                string[] gD = data.Split(',');
-                string gN = string.Empty;
-                JJ1.GroupButtonJJ[] jj = MonoBehaviour.FindObjectsOfType<JJ1.GroupButtonJJ>();
-                foreach (JJ1.GroupButtonJJ b in jj)
+                string[] seats = data.Split(',');
+                string groupSeat = string.Empty;
+                JJ1.GroupButtonJJ[] groupButtons = MonoBehaviour.FindObjectsOfType<JJ1.GroupButtonJJ>();
+                foreach (JJ1.GroupButtonJJ b in groupButtons)
                 {
-                    if (b.ConnectButtons.Length == gD.Length)
+                    if (b.ConnectButtons.Length == seats.Length)
                     {
 
                         int compare = 0;
@@ -559,19 +559,19 @@ namespace PrinterComponents {
                         {
                             // Buttons are compared position by position, so the same buttons
                             // listed in a different order do not match.
-                            if (b.ConnectButtons[i] == gD[i])
+                            if (b.ConnectButtons[i] == seats[i])
                             {
                                 compare++;
                             }
                         }
 
-                        if (compare == gD.Length)
+                        if (compare == seats.Length)
                         {
-                            gN = b.seat;
+                            groupSeat = b.seat;
                         }
                     }
                 }
-                result = gN; 
+                result = groupSeat; 
             }
             return result;
         }
@@ -687,13 +687,13 @@ namespace PrinterComponents {
                 case GameUtils.GameType.ABC1:
                     if (data != string.Empty)
                     {
-                        string[] gD = data.Split(',');
-                        ABC1.GroupButtonAB[] ab = MonoBehaviour.FindObjectsOfType<ABC1.GroupButtonAB>();
-                        foreach (ABC1.GroupButtonAB b in ab)
+                        string[] seats = data.Split(',');
+                        ABC1.GroupButtonAB[] groupButtons = MonoBehaviour.FindObjectsOfType<ABC1.GroupButtonAB>();
+                        foreach (ABC1.GroupButtonAB b in groupButtons)
                         {
-                            if (b.connectButtons.Length == gD.Length)
+                            if (b.connectButtons.Length == seats.Length)
                             {
-                                var compare = b.connectButtons.Except(gD).ToArray();
+                                var compare = b.connectButtons.Except(seats).ToArray();
                                 if (compare.Length == 0)
                                 {
                                     switch (b._groupBetTypes)
@@ -735,13 +735,13 @@ namespace PrinterComponents {
             return result;
         }
 
-        private string groupBetSpacingABC(string data) {
+        private string groupBetSpacingABC(string label) {
             string x = string.Empty;
-            switch (data)
+            switch (label)
             {                 
                 default:
                     {
-                        switch (data.Length)
+                        switch (label.Length)
                         {
 
                             case 1: x = new string(' ', 37); break;
@@ -794,24 +794,24 @@ namespace PrinterComponents {
                 case "R_GRP5":
                 case "R_GRP6":
 
-                    string[] gD = data.Split(',');
+                    string[] seats = data.Split(',');
                     Debug.Log(data);
-                    for(int i=0;i<gD.Length; i++) {
-                        Debug.Log("|"+gD[i]+"|");
-                        if(gD[i] == "37"){
-                            gD[i] = "00";
+                    for(int i=0;i<seats.Length; i++) {
+                        Debug.Log("|"+seats[i]+"|");
+                        if(seats[i] == "37"){
+                            seats[i] = "00";
                         }
                     }
-                    result = string.Join( ",", gD );
+                    result = string.Join( ",", seats );
                     break;
                 case "R_GRPC12":
-                    RT1.ButtonConnecter[] dCol = MonoBehaviour.FindObjectsOfType<RT1.ButtonConnecter>();
-                    foreach (RT1.ButtonConnecter b in dCol)
+                    RT1.ButtonConnecter[] connecters = MonoBehaviour.FindObjectsOfType<RT1.ButtonConnecter>();
+                    foreach (RT1.ButtonConnecter b in connecters)
                     {
-                        string js = string.Join(",", b.ConnectButtons);
+                        string joined = string.Join(",", b.ConnectButtons);
                         // The match needs the joined button list to equal the seat string exactly,
                         // so order and separators have to be the same.
-                        if (data.Length == js.Length && data == js)
+                        if (data.Length == joined.Length && data == joined)
                         {
                             result = b.name;
                         }
@@ -824,11 +824,11 @@ namespace PrinterComponents {
                     }
                     break;
                 case "R_GRPR12":
-                    dCol = MonoBehaviour.FindObjectsOfType<RT1.ButtonConnecter>();
-                    foreach (RT1.ButtonConnecter b in dCol)
+                    connecters = MonoBehaviour.FindObjectsOfType<RT1.ButtonConnecter>();
+                    foreach (RT1.ButtonConnecter b in connecters)
                     {
-                        string R = string.Join(",", b.ConnectButtons);
-                        if (data.Length == R.Length && data == R)
+                        string joined = string.Join(",", b.ConnectButtons);
+                        if (data.Length == joined.Length && data == joined)
                         {
                             result = b.name;
                         }
@@ -899,20 +899,20 @@ namespace PrinterComponents {
             string tTime = gameHistory.ticketTime;
             int tId = gameHistory.ticketId;
             string gId = gameHistory.gameId;
-            string d = string.Empty;
-            string c = string.Empty;
-            string t = string.Empty;
+            string info = string.Empty;
+            string content = string.Empty;
+            string body = string.Empty;
             List<Bets> bets = new List<Bets>();
-            List<GroupBets> comparData = new List<GroupBets>();
+            List<GroupBets> groupBets = new List<GroupBets>();
             string luckyNumber = gameHistory.luckyNo;
-            int payoutChips = gameHistory.playedChips;
-            int gamwWinChips = gameHistory.winChips;
+            int playedChips = gameHistory.playedChips;
+            int winChips = gameHistory.winChips;
             header = "          For Amusement Only\n";
             header2 = "           PLAY ZONE\n";
             switch (pType)
             {
                 case PrintType.BETSAVED:
-                    d = "Game Name : " + GameName() + "\nTerminal : " + gameController.userName + "\nGame ID : " + gId + "\nTicket ID: " + tId + "\n";
+                    info = "Game Name : " + GameName() + "\nTerminal : " + gameController.userName + "\nGame ID : " + gId + "\nTicket ID: " + tId + "\n";
                     for (int i = 0; i < gameHistory.BetS.Count; i++)
                     {
                         bets.Add(gameHistory.BetS[i]);
@@ -947,66 +947,66 @@ namespace PrinterComponents {
 
                     for (int i = 0; i < gameHistory.GroupBs.Count; i++)
                     {
-                        comparData.Add(gameHistory.GroupBs[i]);
+                        groupBets.Add(gameHistory.GroupBs[i]);
                     }
-                    comparData.Sort(delegate (GroupBets x, GroupBets y)
+                    groupBets.Sort(delegate (GroupBets x, GroupBets y)
                     {
                         return parseInt(x.seatNo).CompareTo(parseInt(y.seatNo));
                     });
                     switch (UIManager.Instance.gameType) {
                         default:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem"+
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem"+
                                 "   point  Item   point  Item   point\n"  + betItems(bets) + "\n";
                             break;
                         case GameUtils.GameType.GameJJ2:
                         case GameUtils.GameType.GameJJ3:
                         case GameUtils.GameType.GameJJ1:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem        point"+
-                                "        Item        point\n" + groupBetItems(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem        point"+
+                                "        Item        point\n" + groupBetItems(groupBets) + "\n";
                             break;
                         case GameUtils.GameType.RT1:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem" +
-                                "                            point\n" + groupBetItemsRT(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem" +
+                                "                            point\n" + groupBetItemsRT(groupBets) + "\n";
                             break;
                         case GameUtils.GameType.Game52C:
                         case GameUtils.GameType.Game16C:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem        point" +
-                                "        Item        point\n" + groupBetItems(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem        point" +
+                                "        Item        point\n" + groupBetItems(groupBets) + "\n";
                             break;
                         case GameUtils.GameType.ABC1:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem" +
-                                "                            point\n" + groupBetItemsABC(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem" +
+                                "                            point\n" + groupBetItemsABC(groupBets) + "\n";
                             break;
                         case GameUtils.GameType.TFC1:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem        point" +
-                                "        Item        point\n" + groupBetItems(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem        point" +
+                                "        Item        point\n" + groupBetItems(groupBets) + "\n";
                             break;
                     }
 
-                    c = d + t;
+                    content = info + body;
                     footer = string.Empty;
                     break;
                 case PrintType.CANCEL:
-                    d = "User : " + gameController.userName + "\n" + "Game Name : " + GameName() + "\n";
-                    t = "TICKET ID: " + tId + "\nDraw Time : " + dTime + "\nTicket Time : " + tTime + "\nTotal Points : " + payoutChips + "\n";
+                    info = "User : " + gameController.userName + "\n" + "Game Name : " + GameName() + "\n";
+                    body = "TICKET ID: " + tId + "\nDraw Time : " + dTime + "\nTicket Time : " + tTime + "\nTotal Points : " + playedChips + "\n";
                     // The cancel time is the terminal's local clock at print time, in the short
                     // general format.
                     footer = "Cancel Time : \n" + DateTime.Now.ToString("g") + "\n";
-                    c = d + t;
+                    content = info + body;
                     break;
                 case PrintType.ALL_CLAIM:
                 case PrintType.AUTO_CLAIM:
                 case PrintType.CLAIM:
-                    d = "      CLAIM TICKET\n" + "Game Name : " + GameName() + "\nPLAYER NAME : " + gameController.userName + "\nGAME ID : " + gId + "\n";
-                    t = "TICKET ID: " + tId + "\nDraw Time : " + dTime +  "\nCLAIM POINTS : " + gamwWinChips + "\n";
-                    c = d + t;
+                    info = "      CLAIM TICKET\n" + "Game Name : " + GameName() + "\nPLAYER NAME : " + gameController.userName + "\nGAME ID : " + gId + "\n";
+                    body = "TICKET ID: " + tId + "\nDraw Time : " + dTime +  "\nCLAIM POINTS : " + winChips + "\n";
+                    content = info + body;
                     footer = "Claim Time : \n" + DateTime.Now.ToString("g") + "\n";
                     // The claim time line is built and then discarded, so claim tickets carry no
                     // footer.
                     footer = string.Empty;
                     break;
                 case PrintType.REPRINT:
-                    d = "Game Name : " + GameName() + "\nTerminal : " + gameController.userName + "\nGame ID : " + gId + "\nTicket ID: " + tId + "\n";
+                    info = "Game Name : " + GameName() + "\nTerminal : " + gameController.userName + "\nGame ID : " + gId + "\nTicket ID: " + tId + "\n";
                     for (int i = 0; i < gameHistory.BetS.Count; i++)
                     {
                         bets.Add(gameHistory.BetS[i]);
@@ -1030,40 +1030,40 @@ namespace PrinterComponents {
                     });
                     for (int i = 0; i < gameHistory.GroupBs.Count; i++)
                     {
-                        comparData.Add(gameHistory.GroupBs[i]);
+                        groupBets.Add(gameHistory.GroupBs[i]);
                     }
-                    comparData.Sort(delegate (GroupBets x, GroupBets y)
+                    groupBets.Sort(delegate (GroupBets x, GroupBets y)
                     {
                         return parseInt(x.seatNo).CompareTo(parseInt(y.seatNo));
                     });
                     switch (UIManager.Instance.gameType)
                     {
                         default:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem" +
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem" +
                                 "   point  Item   point  Item   point\n" + betItems(bets) + "\n";
                             break;
                         case GameUtils.GameType.GameJJ2:
                         case GameUtils.GameType.GameJJ3:
                         case GameUtils.GameType.GameJJ1:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem        point" +
-                                "        Item        point\n" + groupBetItems(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem        point" +
+                                "        Item        point\n" + groupBetItems(groupBets) + "\n";
                             break;
                         case GameUtils.GameType.RT1:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem" +
-                                "                            point\n" + groupBetItemsRT(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem" +
+                                "                            point\n" + groupBetItemsRT(groupBets) + "\n";
                             break;
                         case GameUtils.GameType.Game52C:
                         case GameUtils.GameType.Game16C:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem        point" +
-                                "        Item        point\n" + groupBetItems(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem        point" +
+                                "        Item        point\n" + groupBetItems(groupBets) + "\n";
                             break;
                         case GameUtils.GameType.ABC1:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem" +
-                                "                            point\n" + groupBetItemsABC(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem" +
+                                "                            point\n" + groupBetItemsABC(groupBets) + "\n";
                             break;
                         case GameUtils.GameType.TFC1:
-                            t = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + payoutChips + "\nItem        point" +
-                                "        Item        point\n" + groupBetItems(comparData) + "\n";
+                            body = "Draw Time : " + dTime + "\n" + "Ticket Time : " + tTime + "\nTotal Point : " + playedChips + "\nItem        point" +
+                                "        Item        point\n" + groupBetItems(groupBets) + "\n";
                             break;
                     }
                     subHeader = "Duplicate Copy Time : \n" + DateTime.Now.ToString("g") + "\n";
@@ -1072,10 +1072,10 @@ namespace PrinterComponents {
                     subHeader = string.Empty;
                     footer = "         **Ticket not for sale**\n          *DUPLICATE COPY*\n";
                     footer = string.Empty;
-                    c = d + t + subHeader;
+                    content = info + body + subHeader;
                     break;
             }
-            CreateFile(header, header2, c, footer, tId, index, pType);
+            CreateFile(header, header2, content, footer, tId, index, pType);
         }
 
         public Stream GenerateStreamFromString(string s)
@@ -1090,15 +1090,14 @@ namespace PrinterComponents {
         public void CreateReportData(string data) {
             try
             {
-                string text = data;
-                streamDataReader = new System.IO.StreamReader(GenerateStreamFromString(text));
+                streamDataReader = new System.IO.StreamReader(GenerateStreamFromString(data));
 
                 try
                 {
-                    System.Drawing.Printing.PrintDocument printDoc1 = new System.Drawing.Printing.PrintDocument();
-                    printDoc1.PrintPage += new PrintPageEventHandler(
+                    System.Drawing.Printing.PrintDocument printDoc = new System.Drawing.Printing.PrintDocument();
+                    printDoc.PrintPage += new PrintPageEventHandler(
                        this.pd_PrintReportPage);
-                    printDoc1.Print();
+                    printDoc.Print();
                 }
                 finally
                 {
@@ -1117,8 +1116,8 @@ namespace PrinterComponents {
             try
             {
                 string text = string.Empty;
-                PT = pType;
-                switch (PT)
+                printType = pType;
+                switch (printType)
                 {
                     case PrintType.BETSAVED:
                     case PrintType.REPRINT:
@@ -1154,10 +1153,10 @@ namespace PrinterComponents {
                 oLinear.Rotate = Rotate.Rotate0;
 
                 byte[] imageData = oLinear.drawBarcodeAsBytes();
-                Stream baromageFileStream= new MemoryStream(imageData);
+                Stream barcodeImageStream= new MemoryStream(imageData);
 
                 // The barcode bytes are kept on the instance; pd_PrintPage draws them below the text.
-                barcodeReader = new StreamReader(baromageFileStream);
+                barcodeReader = new StreamReader(barcodeImageStream);
 
                 try
                 {
