@@ -452,7 +452,7 @@ public class UIManager : MonoBehaviour
 
     #region UI Changes
 
-    public void RestLoginAndLobby(bool enableLogin, bool enableLobby)
+    public void ResetLoginAndLobby(bool enableLogin, bool enableLobby)
     {
         EnableLogin(enableLogin);
         EnableLobby(enableLobby);
@@ -1099,7 +1099,7 @@ public class UIManager : MonoBehaviour
         StopGame();
         lobby.GetComponent<LobbyCS>().showBanner = true;
         EnableHeader(false);
-        RestLoginAndLobby(true, false);
+        ResetLoginAndLobby(true, false);
         frontPanel.SetActive(true);
         retryConPanel.SetActive(true);
         alertDialog.GetComponent<AlertDialog>().SetText("Unable to connect server...");

@@ -126,7 +126,7 @@ namespace Galnevio
                     // Flags the lobby to show its banner the next time it opens.
                     UIManager.Instance.lobby.GetComponent<LobbyCS>().showBanner = true;
                     UIManager.Instance.EnableHeader(false);
-                    UIManager.Instance.RestLoginAndLobby(true, false);
+                    UIManager.Instance.ResetLoginAndLobby(true, false);
                     UIManager.Instance.frontPanel.SetActive(true);
                     UIManager.Instance.retryConPanel.SetActive(true);
                     UIManager.Instance.alertDialog.GetComponent<AlertDialog>().SetText("Unable to connect server...");
