@@ -67,7 +67,7 @@ namespace JJ1
                 int tId = (int)tickets[i]["ticketId"];
                 int pCs = (int)tickets[i]["playedChips"];
                 int wCs = (int)(double)tickets[i]["winChips"];
-                bool claimedd = (bool)tickets[i]["claimed"];
+                bool claimed = (bool)tickets[i]["claimed"];
                 int gameIdd = (int)tickets[i]["gameId"];
                 double comm = (double)tickets[i]["stokezPoints"];
                 string LN = (string)tickets[i]["luckyNo"];
@@ -134,7 +134,7 @@ namespace JJ1
                     grpBet.Add(grp);
                 }
 
-                GameHistory gh = new GameHistory(gameId, pCs, wCs, claimedd, tId, singleBets, doubleBets, tripleBets, LN, PSV, drawTime,ticketTime, canceled, comm, grpBet, hasBonus);
+                GameHistory gh = new GameHistory(gameId, pCs, wCs, claimed, tId, singleBets, doubleBets, tripleBets, LN, PSV, drawTime,ticketTime, canceled, comm, grpBet, hasBonus);
                 GameController.Instance.gameHistory.Add(gh);
             }
             if (UIManager.Instance.printTicket)

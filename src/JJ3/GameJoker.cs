@@ -2979,8 +2979,8 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
             int tId = (int)jsonArray[i]["ticketId"];
             int pCs = (int)jsonArray[i]["playedChips"];
             int wCs = (int)(double)jsonArray[i]["winChips"];
-            Boolean claimedd = (Boolean)jsonArray[i]["claimed"];
-            int gameIdd = (int)jsonArray[i]["gameId"];
+            Boolean claimed = (Boolean)jsonArray[i]["claimed"];
+            int gameId = (int)jsonArray[i]["gameId"];
             double comm = (double)jsonArray[i]["stokezPoints"];
             string LN = ((string)jsonArray[i]["luckyNo"]);
             int PSV = ((int)jsonArray[i]["bonusSpinVal"]);
@@ -2997,7 +2997,7 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
             List<Bets> s2gameBets = new List<Bets>();
             List<Bets> s3gameBets = new List<Bets>();
             List<GroupBets> groupBets = new List<GroupBets>();
-            string gId = gameIdd.ToString();
+            string gId = gameId.ToString();
             int mid = gId.Length / 2; //get the midpoint
             string firstHalf = gId.Substring(0, mid);
             string secondHalf = gId.Substring(mid, gId.Length - mid);
@@ -3045,7 +3045,7 @@ public class GameJoker : MonoBehaviour, GameUtils.GameCentre
                 GroupBets gBet = new GroupBets(group, seatN, chipC, payout);
                 groupBets.Add(gBet);
             }
-            GameHistory gHisty = new GameHistory(gId, pCs, wCs, claimedd, tId, s1gameBets, s2gameBets, s3gameBets, LN, PSV, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
+            GameHistory gHisty = new GameHistory(gId, pCs, wCs, claimed, tId, s1gameBets, s2gameBets, s3gameBets, LN, PSV, drawTime, ticketTime, canceled, comm, groupBets, hasBonus);
             Galnevio.GameController.Instance.gameHistory.Add(gHisty);
         }
 
